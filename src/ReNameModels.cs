@@ -1,0 +1,11 @@
+public class ReNameModels : ModelsBase
+{
+    private int tag = 0;
+
+    public int Tag
+    {
+        get { return tag; }
+        set { tag = value; }
+    }
+
+}

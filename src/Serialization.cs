@@ -1,0 +1,56 @@
+/*
+ * Wraps a List or a Dictionary in a serializable object. The dictionary form copies its entries
+ * into parallel key and value lists before serialization and rebuilds the dictionary from them
+ * afterwards.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+
+
+[System.Serializable]
+public class Serialization<T>
+{
+    [SerializeField]
+    List<T> target;
+    public List<T> ToList() { return target; }
+
+    public Serialization(List<T> target)
+    {
+        this.target = target;
+    }
+}
+
+[System.Serializable]
+public class Serialization<TKey, TValue> : ISerializationCallbackReceiver
+{
+    [SerializeField]
+    List<TKey> keys;
+    [SerializeField]
+    List<TValue> values;
+
+    Dictionary<TKey, TValue> target;
+    public Dictionary<TKey, TValue> ToDictionary() { return target; }
+
+    public Serialization(Dictionary<TKey, TValue> target)
+    {
+        this.target = target;
+    }
+
+    public void OnBeforeSerialize()
+    {
+        keys = new List<TKey>(target.Keys);
+        values = new List<TValue>(target.Values);
+    }
+
+    public void OnAfterDeserialize()
+    {
+        // Only pairs present in both lists are rebuilt, so 3 keys with 2 values yield 2 entries; a
+        // repeated key makes Add throw.
+        var count = System.Math.Min(keys.Count, values.Count);
+        target = new Dictionary<TKey, TValue>(count);
+        for (var i = 0; i < count; ++i)
+        {
+            target.Add(keys[i], values[i]);
+        }
+    }
+}

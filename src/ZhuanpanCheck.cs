@@ -1,0 +1,46 @@
+using OfflineGame;
+using System;
+using UniRx;
+using UnityEngine;
+
+/// <summary>
+/// Shows the wheel's red dot from level 5 while fewer than 10 free draws have been used today.
+/// </summary>
+public class ZhuanpanCheck : MonoBehaviour
+{
+    public Transform RedPoint;
+
+
+    // Use this for initialization
+    void Start()
+    {
+
+        RedPoint.HideCanvasGroup();
+        bool isShow = false;
+        // Polled every 3 seconds with no AddTo, so it keeps running after this object is
+        // destroyed.
+        Observable
+                .Interval(TimeSpan.FromSeconds(3))
+                .Subscribe(_ =>
+                {
+                    
+                    isShow = false;
+
+                    if (Sender.PlayerLv.Value >= 5
+                    && ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.TodayFreeLottery < 10)
+                    {
+                        isShow = true;
+                    }
+
+                    if (isShow)
+                    {
+                        RedPoint.ShowCanvasGroup();
+                    }
+                    else
+                    {
+                        RedPoint.HideCanvasGroup();
+                    }
+                });
+    }
+
+}
