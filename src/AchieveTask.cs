@@ -7,6 +7,17 @@ using UnityEngine.UI;
 /// </summary>
 public class AchieveTask : IAchieveTask
 {
+    /// <summary>
+    /// TaskType of the "AchieveTask" table rows (same numbers as TaskView's switch).
+    /// </summary>
+    public enum TaskType
+    {
+        Ads = 2,        //看广告次数
+        MergeCar = 6,   //合成车次数
+        LockCar = 7,    //解锁某级车次数
+        Lv = 8,         //玩家等级
+    }
+
     private static AchieveTask mInstance;
     public static AchieveTask Instance
     {

@@ -55,7 +55,7 @@ public class CarPrice
         }
 
         // Flattens the JSON array into records split at "@", with fields split at ",".
-        content = content.Replace("[", "").Replace("]", "").Replace("{", "").Replace("},", "@");
+        content = content.Replace("[", "").Replace("]", "").Replace("{", "").Replace("},", "@").Replace("}", "");
         var content2 = content.Split('@');
         mDic_carInfo = new Dictionary<int, CarPriceInfo>(content2.Length);
         for (int i = 0; i < content2.Length; i++)

@@ -419,7 +419,7 @@ public class ParkSpace : MonoBehaviour, IDropHandler
                             if (GuidePanel.Instance != null)
                             {
                                 var currentIndex = GuidePanel.Instance.GetGuideIndex;
-                                GuidePanel.Instance.ClickGuide();
+                                GuidePanel.Instance.ClickGuide(0f);
                             }
                             #endregion
 

@@ -31,6 +31,7 @@ public class ParseTable
         data = data.Replace("]", "");
         data = data.Replace("{", "");
         data = data.Replace("},", "@");
+        data = data.Replace("}", "");
         string[] DataLine = data.Split('@');
         foreach (string dataLine in DataLine)
         {

@@ -1,0 +1,6 @@
+/*
+ * Marker of the gift-box logic (GiftContral); nothing is called through it.
+ */
+public interface IGiftLogic
+{
+}
