@@ -125,10 +125,11 @@ public static class Program
         return words;
     }
 
-    // The screen: the active tree with each object's texts.
+    // The screen: the active tree with each object's texts (a CanvasGroup at alpha 0 hides its tree).
     static void Print(Transform t, int depth)
     {
-        if (!t.gameObject.activeInHierarchy)
+        CanvasGroup group = t.GetComponent<CanvasGroup>();
+        if (!t.gameObject.activeInHierarchy || (group != null && group.alpha <= 0f))
             return;
         Text text = t.GetComponent<Text>();
         Console.WriteLine(new string(' ', depth * 2) + t.name + (text != null ? " \"" + text.text + "\"" : ""));

@@ -32,8 +32,6 @@ namespace UnityEngine.EventSystems
         {
             string why = Blocked(from);
             if (why != null) return Refuse("drag from", from, why);
-            why = Blocked(to);
-            if (why != null) return Refuse("drag to", to, why);
             var data = new PointerEventData(EventSystem.current);
             GameObject press = Press(from, data);
             GameObject drag = GetEventHandler<IDragHandler>(from);
@@ -52,10 +50,12 @@ namespace UnityEngine.EventSystems
             }
             Execute<IDragHandler>(drag, h => h.OnDrag(data));
             Execute<IPointerUpHandler>(press, h => h.OnPointerUp(data));
-            GameObject drop = GetEventHandler<IDropHandler>(to);
+            why = Blocked(to); // the raycast where the finger lifts
+            GameObject drop = why == null ? GetEventHandler<IDropHandler>(to) : null;
             Execute<IDropHandler>(drop, h => h.OnDrop(data));
             Execute<IEndDragHandler>(drag, h => h.OnEndDrag(data));
             Exit(to, null, data);
+            if (why != null) return Refuse("drag to", to, why);
             return drop != null || Refuse("drag", to, "nothing up its parents handles drop");
         }
 
