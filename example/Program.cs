@@ -20,6 +20,8 @@ public static class Program
     {
         // The game's server address is a setting: this machine unless told otherwise.
         AppConst.SocketAddress = Environment.GetEnvironmentVariable("GAME_SERVER_ADDRESS") ?? "127.0.0.1";
+        // A player who skips the rewarded ads (the ad network then reports them not watched).
+        Services.AdNetwork.WatchRewarded = Environment.GetEnvironmentVariable("GAME_ADS_WATCHED") != "0";
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += OnSceneLoaded;
 
         GameObject boot = new GameObject("AppInit");
