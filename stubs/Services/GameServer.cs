@@ -5,7 +5,8 @@
 // - HTTP POST (HttpClient through BestHTTP) to http://127.0.0.1:<port>/ with HttpClient's
 //   request head {"actionId":n,"data":"...",...} -> 200 {"result":0,"msgId":m,"errMsg":"","actionId":n,"data":"...","sign":""}.
 // The reply data is what Handler returns for (actionId, request data); by default the request
-// data itself (an acknowledgement). A request it cannot read gets result 1 (HTTP 400).
+// data itself (an acknowledgement); when Handler returns null the request is refused (result 1).
+// A request it cannot read gets result 1 (HTTP 400).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,7 +21,7 @@ namespace Services
 {
     public static class GameServer
     {
-        /// <summary>Stand-in hook: reply data for (actionId, request data). Default: echo.</summary>
+        /// <summary>Stand-in hook: reply data for (actionId, request data), null to refuse. Default: echo.</summary>
         public static Func<int, string, string> Handler;
 
         public static bool Running { get { return s_Listener != null; } }
@@ -187,9 +188,9 @@ namespace Services
             return Reply(w =>
             {
                 w.WriteNumber("actionId", actionId);
-                w.WriteNumber("result", 0);
-                w.WriteString("errMsg", "");
-                w.WriteString("data", answer);
+                w.WriteNumber("result", answer == null ? 1 : 0);
+                w.WriteString("errMsg", answer == null ? "refused" : "");
+                w.WriteString("data", answer ?? "");
             });
         }
 
@@ -280,11 +281,11 @@ namespace Services
                     string answer = Answer(actionId, data, "HTTP");
                     replyJson = Reply(w =>
                     {
-                        w.WriteNumber("result", 0);
+                        w.WriteNumber("result", answer == null ? 1 : 0);
                         w.WriteNumber("msgId", msgId);
-                        w.WriteString("errMsg", "");
+                        w.WriteString("errMsg", answer == null ? "refused" : "");
                         w.WriteNumber("actionId", actionId);
-                        w.WriteString("data", answer);
+                        w.WriteString("data", answer ?? "");
                         w.WriteString("sign", "");
                     });
                 }
@@ -323,7 +324,7 @@ namespace Services
             {
                 return data ?? "";
             }
-            return handler(actionId, data) ?? "";
+            return handler(actionId, data);
         }
 
         /// <summary>A string property as is, any other value as its JSON text, missing as null.</summary>
