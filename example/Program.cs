@@ -46,7 +46,7 @@ public static class Program
     static void Run(string line)
     {
         List<string> words = Split(line);
-        string rest = line.Substring(words[0].Length).Trim();
+        string rest = line.Substring(words[0].Length).Trim().Replace("\"", "");
         switch (words[0])
         {
             case "wait":

@@ -919,11 +919,10 @@ public class HelperPanel : BasePanel
                     {
                         // Slot 2 pays with GetWorkCoin, which uses fractional minutes, while the
                         // displayed text comes from GetWorkReward. The amount paid can therefore
-                        // differ from the amount shown.
+                        // differ from the amount shown. UpdateCoins plays the coin animation itself.
                         bool mIsMax;
                         var number = GetWorkCoin(id, out mIsMax);
                         ConverCoin.Instace.UpdateCoins(new ConverCoin.ConverCoinInfo() { Describe = "秘书工作奖励", number = (int)number });
-                        Coins_Flower.Instance.PlayConvertCoinAni();
                     }
                     // The timer restarts only after the reward has been granted, so the reward
                     // above is computed from the old start time.
