@@ -97,9 +97,25 @@ public static class Program
             PlayerLoop.RunFrame(FrameLength);
     }
 
+    // A path as GameObject.Find takes it; "Name#3" picks the third active child of that name (rows
+    // cloned from one template share their name).
     static GameObject Find(string path)
     {
-        GameObject go = GameObject.Find(path);
+        string[] steps = path.Split('/');
+        GameObject go = GameObject.Find(path.Contains("#") ? steps[0] : path);
+        for (int i = 1; i < steps.Length && go != null && path.Contains("#"); i++)
+        {
+            string[] step = steps[i].Split('#');
+            int count = step.Length > 1 ? int.Parse(step[1]) : 1;
+            Transform parent = go.transform;
+            go = null;
+            for (int c = 0; c < parent.childCount && go == null; c++)
+            {
+                Transform child = parent.GetChild(c);
+                if (child.name == step[0] && child.gameObject.activeInHierarchy && --count == 0)
+                    go = child.gameObject;
+            }
+        }
         if (go == null)
             Console.WriteLine("not found: " + path);
         return go;

@@ -26,8 +26,9 @@ public class PigBonus : MonoBehaviour
         // one exists.
         CoinCar.Instance.CoinCarIsRun(true);
         CheckIsShowGuide();
-        // Not read in the shown code.
+        // The truck leaves the road when its alive time is over, and the next one may come.
         m_AliveTime = UnityEngine.Random.Range(11f, 17f);
+        Destroy(gameObject, m_AliveTime);
         GameObject Effect = GameObject.Instantiate(ResourcesLoad.Load<GameObject>("Prefab/Effect/Bonus_Cloud_Effect_01"));
         Effect.transform.SetParent(transform.parent, false);
         Effect.transform.localPosition = transform.localPosition;
