@@ -27,7 +27,6 @@ public static class Program
         GameObject boot = new GameObject("AppInit");
         UnityEngine.Object.DontDestroyOnLoad(boot);
         boot.AddComponent<AppInit>();
-        PlayerLoop.SendApplicationPause(false);
         RunFrames(1);
 
         string line;

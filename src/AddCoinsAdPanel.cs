@@ -82,7 +82,7 @@ public class AddCoinsAdPanel : BasePanel
   private void TodayIsShowPanel()
   {
     var mChageImage = transform.Find("BG/IsShowPanenBtn/Image");
-    mChageImage.gameObject.SetActive(UserBaseInfoControl.Instance.m_UserInfo.TodayAdCoinsIsShowPanel);
+    mChageImage.gameObject.SetActive(!UserBaseInfoControl.Instance.m_UserInfo.TodayAdCoinsIsShowPanel);
     transform.Find("BG/IsShowPanenBtn").GetButton().onClick.AddListener(delegate
     {
       UserBaseInfoControl.Instance.m_UserInfo.TodayAdCoinsIsShowPanel =

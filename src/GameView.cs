@@ -51,8 +51,8 @@ public class GameView : ViewBase<GameView>
     public int m_OpenShopCount;
     public int m_PigCount;
     /// <summary>
-    /// Cached income per second. The value used for offline rewards is the one saved through
-    /// setSecondGold, not this field.
+    /// Cached income per second, set with the saved value in CalculationSecondGold. The value used
+    /// for offline rewards is the one saved through setSecondGold.
     /// </summary>
     public double m_SecGold = 0d;
     private bool EampIsTouchCar;
@@ -525,6 +525,7 @@ public class GameView : ViewBase<GameView>
         // The stored value is the unboosted rate. CountOffLineReward multiplies it, so the speed
         // boost does not carry into offline earnings.
         ControlsBase<UserBaseInfoControl>.Instance.setSecondGold(secondGold);
+        m_SecGold = secondGold;
         if(m_IsSpeedUp)
         {
             // During a speed boost the displayed rate is scaled by timeScale, because laps finish

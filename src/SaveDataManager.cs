@@ -29,7 +29,8 @@ public class SaveDataManager : Util.Singleton<SaveDataManager>
     /// <summary>
     /// Per theme (0 normal, 1 beach): the Car objects in CarControl stand for that theme's cars.
     /// Cleared by ReadData (GameView rebuilds the board after it) and set once a car of that theme
-    /// is seen, so an empty board that was not loaded yet never wipes the saved cars.
+    /// is seen while it is the theme in play, so an empty board that was not loaded yet, or the
+    /// other theme's board being torn down on a switch, never wipes the saved cars.
     /// </summary>
     private bool[] m_CarsLive = new bool[2];
 
@@ -128,7 +129,7 @@ public class SaveDataManager : Util.Singleton<SaveDataManager>
 
     private Dictionary<int, CarInfo> CollectCars(int theme, Dictionary<int, Car> cars, Dictionary<int, CarInfo> saved)
     {
-        if (cars.Count > 0)
+        if (cars.Count > 0 && theme == m_UserInfo.ThemeId)
         {
             m_CarsLive[theme] = true;
         }

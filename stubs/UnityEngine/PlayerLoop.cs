@@ -248,6 +248,8 @@ namespace UnityEngine
                 b.m_Awoken = true;
                 Messages m = Messages.Of(b.GetType());
                 if (m.Awake != null) Send(b, m.Awake, null);
+                // As on a device, each behaviour hears OnApplicationPause(false) as it starts, after Awake.
+                if (m.OnApplicationPause != null && !b.m_Destroyed) Send(b, m.OnApplicationPause, m.PauseTakesBool ? new object[] { false } : null);
             }
             if (b.m_Destroyed || !go.m_InScene || go.m_Destroying || !b.m_Awoken) return;
             bool on = b.enabled && go.activeInHierarchy;
