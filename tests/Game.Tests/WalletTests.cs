@@ -16,7 +16,7 @@ public class WalletTests
     const string OpenInvest = "click Canvas/GameView/UI/Anchor_Bottom/investBtn\nwait 1\n";
 
     // A start time saved as a player who comes back later would have it.
-    static string Ago(int minutes) => DateTime.Now.AddMinutes(-minutes).ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
+    static string Ago(double minutes) => DateTime.Now.AddMinutes(-minutes).ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
 
     // What the n-th (from 0) print of path showed, or null.
     static string Printed(string output, string path, int n = 0)
@@ -105,7 +105,7 @@ public class WalletTests
     [Fact]
     public void AfterItsMinutesAnInvestmentShowsTheRedDotAndPaysItsGoldOnce()
     {
-        GameRun run = new GameRun().Player("\"Lv\":6,\"UnlockCarLv\":6").Save("MINVEST_1", Ago(11)).Save("MINVEST_2", Ago(28));
+        GameRun run = new GameRun().Player("\"Lv\":6,\"UnlockCarLv\":6").Save("MINVEST_1", Ago(11)).Save("MINVEST_2", Ago(28.5));
         string output = run.Start("wait 5\nprint Canvas/GameView/UI/Anchor_Bottom/investBtn\nprint Canvas/GameView/UI/Anchor_Mid/totalGold\n" +
             OpenInvest + "print " + Rows + "Item(Clone)\nclick " + Rows + "Item/GetButton\nwait 1\n" +
             "click Canvas/UIPanelCavas/AddCoinPanel(Clone)/Top/Button\nwait 2\nprint Canvas/GameView/UI/Anchor_Mid/totalGold\n" +
