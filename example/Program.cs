@@ -28,6 +28,8 @@ public static class Program
         UnityEngine.Object.DontDestroyOnLoad(boot);
         boot.AddComponent<AppInit>();
         RunFrames(1);
+        Console.WriteLine("boot: AppInit started, resources checked: " + Util.Singleton<LoadResManager>.Instance.m_bLoadRes
+            + ", LoadResManager complete: " + Util.Singleton<LoadResManager>.Instance.m_bComplete);
 
         string line;
         while (!Application.QuitRequested && (line = Console.ReadLine()) != null)
