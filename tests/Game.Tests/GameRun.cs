@@ -4,6 +4,7 @@
  */
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Text.Json.Nodes;
 
@@ -13,6 +14,9 @@ public class GameRun
     public bool WatchAds = true;
 
     public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+    // The save the start reads and writes (int, float and string buckets).
+    public string PrefsFile => Path.Combine(DataPath, "PlayerPrefs.json");
 
     public GameRun()
     {
@@ -45,14 +49,13 @@ public class GameRun
     // A save as a player who played before would have it: an int, float or string under key.
     public GameRun Save(string key, object value)
     {
-        string file = Path.Combine(DataPath, "PlayerPrefs.json");
-        JsonObject prefs = File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)).AsObject()
+        JsonObject prefs = File.Exists(PrefsFile) ? JsonNode.Parse(File.ReadAllText(PrefsFile)).AsObject()
             : new JsonObject { ["int"] = new JsonObject(), ["float"] = new JsonObject(), ["string"] = new JsonObject() };
         string kind = value is int ? "int" : value is float ? "float" : "string";
         foreach (var bucket in prefs)
             bucket.Value.AsObject().Remove(key);
         prefs[kind][key] = JsonValue.Create(value);
-        File.WriteAllText(file, prefs.ToJsonString());
+        File.WriteAllText(PrefsFile, prefs.ToJsonString());
         return this;
     }
 
@@ -67,5 +70,38 @@ public class GameRun
     public string Start(string commands)
     {
         return Play("wait 12\n" + commands);
+    }
+
+    // The values saved under kind ("int", "float" or "string") after a run.
+    public JsonObject Prefs(string kind = "string")
+    {
+        return JsonNode.Parse(File.ReadAllText(PrefsFile))[kind].AsObject();
+    }
+
+    // A time as the game writes it ("yyyy/MM/dd HH:mm:ss", invariant culture).
+    public static string Time(DateTime time)
+    {
+        return time.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
+    }
+
+    // A day as the game writes it (LastTaskTime, the day keys): "2024/3/9".
+    public static string Day(DateTime day)
+    {
+        return day.Year + "/" + day.Month + "/" + day.Day;
+    }
+
+    // The lines printed by the n-th (0-based) "print path" command.
+    public static string Printed(string output, string path, int n = 0)
+    {
+        string echo = "> print " + path + "\n";
+        int at = -1;
+        for (int i = 0; i <= n; i++)
+        {
+            at = output.IndexOf(echo, at + 1, StringComparison.Ordinal);
+            Xunit.Assert.True(at >= 0, "no " + echo + output);
+        }
+        at += echo.Length;
+        int end = output.IndexOf("\n> ", at, StringComparison.Ordinal);
+        return end < 0 ? output.Substring(at) : output.Substring(at, end + 1 - at);
     }
 }
