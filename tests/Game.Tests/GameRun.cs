@@ -7,6 +7,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Text.Json.Nodes;
+using Xunit;
 
 public class GameRun
 {
@@ -98,7 +99,7 @@ public class GameRun
         for (int i = 0; i <= n; i++)
         {
             at = output.IndexOf(echo, at + 1, StringComparison.Ordinal);
-            Xunit.Assert.True(at >= 0, "no " + echo + output);
+            Assert.True(at >= 0, "no " + echo + output);
         }
         at += echo.Length;
         int end = output.IndexOf("\n> ", at, StringComparison.Ordinal);

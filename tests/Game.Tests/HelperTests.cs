@@ -4,7 +4,6 @@
  * bottom buttons as a saved player would.
  */
 using System;
-using System.Globalization;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -26,11 +25,6 @@ public class HelperTests
         int at = output.LastIndexOf("> " + command, StringComparison.Ordinal);
         Assert.True(at >= 0, output);
         return output.Substring(at);
-    }
-
-    static string HoursAgo(int hours)
-    {
-        return DateTime.Now.AddHours(-hours).ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
     }
 
     // J35: the helper button opens the panel only from player level 8.
@@ -145,7 +139,7 @@ public class HelperTests
     [Fact]
     public void HelperWorkEarnsOverTimeAndIsClaimed()
     {
-        string ago = HoursAgo(5);
+        string ago = GameRun.Time(DateTime.Now.AddHours(-5));
         string output = new GameRun().Player("\"Lv\":15,\"UnlockCarLv\":6")
             .Save("helper0", ago).Save("helper1", ago).Save("helper2", ago).Start(HelperBtn
             + "click " + Panel + "/RewardClickArea/WorkTab\nwait 1\nprint " + Work + "\n"

@@ -14,8 +14,6 @@ public class MainScreenJobsTests
     const string BuyTwoAndMerge = "click Canvas/GameView/UI/Anchor_Bottom/buyBtn\nwait 0.5\nclick Canvas/GameView/UI/Anchor_Bottom/buyBtn\nwait 1\n"
         + "drag " + Park + "ParkSpace1/Car(Clone) " + Park + "ParkSpace2\nwait 1\n";
 
-    static string Today { get { return DateTime.Now.Year + "/" + DateTime.Now.Month + "/" + DateTime.Now.Day; } }
-
     // A job that the game gives by chance: plays fresh runs until marker shows (each try is new).
     static string UntilShown(Func<string> play, string marker)
     {
@@ -59,7 +57,7 @@ public class MainScreenJobsTests
     [Fact]
     public void CashTruckTenthTapOfTheDayGivesTheBiggerReward()
     {
-        string output = new GameRun().Player("\"Lv\":4,\"UnlockCarLv\":6,\"Gold\":0,\"TodayCoinCar\":10,\"LastTaskTime\":\"" + Today + "\"")
+        string output = new GameRun().Player("\"Lv\":4,\"UnlockCarLv\":6,\"Gold\":0,\"TodayCoinCar\":10,\"LastTaskTime\":\"" + GameRun.Day(DateTime.Now) + "\"")
             .Start("click Canvas/GameView/GameView/CarRoad/Pig(Clone)\nwait 1\nprint " + Panels.TrimEnd('/') + "\nprint " + Mid + "totalGold");
         Assert.True(output.Contains("Number \"+19K\"") || output.Contains("Num \"300\""), output);
         Assert.Contains("num \"0\"", output);
@@ -68,7 +66,7 @@ public class MainScreenJobsTests
     [Fact]
     public void GiftBoxesBringTheOfflineRewardAsCars()
     {
-        string output = new GameRun().Player("\"Lv\":5,\"UnlockCarLv\":6").Save("GAME_CREATGIFT", DateTime.Now.AddMinutes(-5).ToString("yyyy/MM/dd HH:mm:ss"))
+        string output = new GameRun().Player("\"Lv\":5,\"UnlockCarLv\":6").Save("GAME_CREATGIFT", GameRun.Time(DateTime.Now.AddMinutes(-5)))
             .Play("wait 2.7\nprint SecPageCanvas\nwait 16\nprint " + Park + "ParkSpace1\nclick " + Park + "ParkSpace1/Gift(Clone)\nwait 1.5\nprint " + Park + "ParkSpace1");
         Assert.Contains("content \"获取离线奖励\"", output);
         int box = output.IndexOf("Gift(Clone)");

@@ -30,21 +30,6 @@ public class MainScreenTests
         return run.Save("GAME_CARINFO", "{\"keys\":[" + keys + "],\"values\":[" + values + "]}");
     }
 
-    // The lines printed by the n-th (0-based) "print path" command.
-    static string Shown(string output, string path, int n = 0)
-    {
-        string echo = "> print " + path + "\n";
-        int at = -1;
-        for (int i = 0; i <= n; i++)
-        {
-            at = output.IndexOf(echo, at + 1, StringComparison.Ordinal);
-            Assert.True(at >= 0, "no " + echo + output);
-        }
-        at += echo.Length;
-        int end = output.IndexOf("\n> ", at, StringComparison.Ordinal);
-        return end < 0 ? output.Substring(at) : output.Substring(at, end + 1 - at);
-    }
-
     static string Drag(int from, string to)
     {
         return "drag " + Park + from + "/Car(Clone) " + to + "\n";
@@ -54,8 +39,8 @@ public class MainScreenTests
     public void NewPlayerSeesLoadingViewThenTutorialAndTablesLoadCleanly()
     {
         string output = new GameRun().Play("wait 4\nprint Canvas/UIPanelCavas\nwait 10\nprint Canvas/UIPanelCavas");
-        Assert.Contains("Loading(Clone)", Shown(output, "Canvas/UIPanelCavas"));
-        Assert.DoesNotContain("Loading(Clone)", Shown(output, "Canvas/UIPanelCavas", 1));
+        Assert.Contains("Loading(Clone)", GameRun.Printed(output, "Canvas/UIPanelCavas"));
+        Assert.DoesNotContain("Loading(Clone)", GameRun.Printed(output, "Canvas/UIPanelCavas", 1));
         Assert.Contains("ShowGuide:1", output);
         // Every table the start reads (CarLvTabel and CarLvAttribute through the buy button) parsed.
         Assert.Single(output.Split('\n'), l => l.StartsWith("ERROR"));
@@ -67,11 +52,11 @@ public class MainScreenTests
     {
         string output = Saved("\"Gold\":700,\"UnlockCarLv\":4").Play(Up + "print " + BuyBtn
             + "\nclick " + BuyBtn + "\nwait 0.6\nprint " + Park + "1\nprint " + BuyBtn + "\nprint " + Gold);
-        Assert.Contains("num \"441\"\n    gold\n  lv \"3\"", Shown(output, BuyBtn));
-        Assert.Contains("Text \"3\"\n  Car(Clone)", Shown(output, Park + "1"));
-        Assert.Contains("num \"259\"", Shown(output, Gold));
+        Assert.Contains("num \"441\"\n    gold\n  lv \"3\"", GameRun.Printed(output, BuyBtn));
+        Assert.Contains("Text \"3\"\n  Car(Clone)", GameRun.Printed(output, Park + "1"));
+        Assert.Contains("num \"259\"", GameRun.Printed(output, Gold));
         // The second level 3 costs 485: more than is left, so level 2 is offered.
-        Assert.Contains("num \"210\"\n    gold\n  lv \"2\"", Shown(output, BuyBtn, 1));
+        Assert.Contains("num \"210\"\n    gold\n  lv \"2\"", GameRun.Printed(output, BuyBtn, 1));
         Assert.DoesNotContain("ShowGuide", output);
     }
 
@@ -81,8 +66,8 @@ public class MainScreenTests
         string[] cars = Enumerable.Range(1, 15).Select(i => i + ":1").ToArray();
         string output = Saved("\"Gold\":500,\"UnlockCarLv\":2", cars).Play(Up + "click " + BuyBtn
             + "\nprint SecPageCanvas\nprint " + Gold);
-        Assert.Contains("没有更多空间", Shown(output, "SecPageCanvas"));
-        Assert.Contains("num \"500\"", Shown(output, Gold));
+        Assert.Contains("没有更多空间", GameRun.Printed(output, "SecPageCanvas"));
+        Assert.Contains("num \"500\"", GameRun.Printed(output, Gold));
     }
 
     [Fact]
@@ -90,9 +75,9 @@ public class MainScreenTests
     {
         string output = Saved("\"Gold\":700,\"UnlockCarLv\":4").Play(Up + "click " + BuyBtn
             + "\nwait 9\nprint " + Gold + "\nwait 1.5\nprint " + Gold);
-        Assert.Contains("num \"259\"\n  secondGold \"2/秒\"", Shown(output, Gold));
+        Assert.Contains("num \"259\"\n  secondGold \"2/秒\"", GameRun.Printed(output, Gold));
         Assert.Contains("RoadCar 1 (lv 3) lap 1", output);
-        Assert.Contains("num \"279\"\n  secondGold \"2/秒\"", Shown(output, Gold, 1));
+        Assert.Contains("num \"279\"\n  secondGold \"2/秒\"", GameRun.Printed(output, Gold, 1));
     }
 
     [Fact]
@@ -101,10 +86,10 @@ public class MainScreenTests
         string output = Saved("\"Gold\":500,\"UnlockCarLv\":3", "1:1", "2:2").Play(Up + Drag(1, Park + "5")
             + "wait 0.6\nprint " + Park + "1\nprint " + Park + "5\n" + Drag(2, Park + "5")
             + "wait 0.6\nprint " + Park + "2\nprint " + Park + "5");
-        Assert.DoesNotContain("Car(Clone)", Shown(output, Park + "1"));
-        Assert.Contains("Text \"1\"", Shown(output, Park + "5"));
-        Assert.Contains("Text \"1\"", Shown(output, Park + "2"));
-        Assert.Contains("Text \"2\"", Shown(output, Park + "5", 1));
+        Assert.DoesNotContain("Car(Clone)", GameRun.Printed(output, Park + "1"));
+        Assert.Contains("Text \"1\"", GameRun.Printed(output, Park + "5"));
+        Assert.Contains("Text \"1\"", GameRun.Printed(output, Park + "2"));
+        Assert.Contains("Text \"2\"", GameRun.Printed(output, Park + "5", 1));
     }
 
     [Fact]
@@ -113,10 +98,10 @@ public class MainScreenTests
         string output = Saved("\"Gold\":500,\"UnlockCarLv\":2", "1:2", "2:2").Play(Up + Drag(1, Park + "2")
             + "wait 1\nprint " + Park + "1\nprint " + Park + "2\nclick Canvas/UIPanelCavas/ConvertCoinGetPanel(Clone)/Btn1\n"
             + "print SecPageCanvas\nwait 8");
-        Assert.DoesNotContain("Car(Clone)", Shown(output, Park + "1"));
-        Assert.Contains("Text \"3\"", Shown(output, Park + "2"));
+        Assert.DoesNotContain("Car(Clone)", GameRun.Printed(output, Park + "1"));
+        Assert.Contains("Text \"3\"", GameRun.Printed(output, Park + "2"));
         Assert.Contains("经验升级:23->40", output); // 3 for the merge, 20 for the unlock
-        Assert.Contains("奖励兑换币:130", Shown(output, "SecPageCanvas")); // CarLvAttribute UnlockReward of level 3
+        Assert.Contains("奖励兑换币:130", GameRun.Printed(output, "SecPageCanvas")); // CarLvAttribute UnlockReward of level 3
         Assert.Contains("RoadCar 2 (lv 3) lap 1", output);
         Assert.DoesNotContain("RoadCar 1 (", output);
     }
@@ -127,10 +112,10 @@ public class MainScreenTests
         string output = Saved("\"Gold\":500,\"UnlockCarLv\":90", "1:1", "2:1", "3:90", "4:90").Play(Up
             + Drag(1, Park + "2") + "wait 1\nprint " + Park + "2\n" + Drag(3, Park + "4")
             + "print SecPageCanvas\nprint " + Park + "3");
-        Assert.Contains("Text \"2\"", Shown(output, Park + "2"));
+        Assert.Contains("Text \"2\"", GameRun.Printed(output, Park + "2"));
         Assert.DoesNotContain("ConvertCoinGetPanel", output);
-        Assert.Contains("已达到最高级", Shown(output, "SecPageCanvas"));
-        Assert.Contains("Text \"90\"", Shown(output, Park + "3"));
+        Assert.Contains("已达到最高级", GameRun.Printed(output, "SecPageCanvas"));
+        Assert.Contains("Text \"90\"", GameRun.Printed(output, Park + "3"));
     }
 
     [Fact]
@@ -140,10 +125,10 @@ public class MainScreenTests
         string output = Saved("\"Gold\":500,\"UnlockCarLv\":2", "1:2").Play(Up + "click " + BuyBtn + "\n"
             + Drag(2, Recycle) + "wait 0.6\nprint " + Park + "2\nprint " + Gold + "\n"
             + Drag(1, Recycle) + "print SecPageCanvas\nwait 0.6\nprint " + Park + "1");
-        Assert.DoesNotContain("Car(Clone)", Shown(output, Park + "2"));
-        Assert.Contains("num \"401\"", Shown(output, Gold));
-        Assert.Contains("不能回收最高等级", Shown(output, "SecPageCanvas"));
-        Assert.Contains("Text \"2\"\n  Car(Clone)", Shown(output, Park + "1"));
+        Assert.DoesNotContain("Car(Clone)", GameRun.Printed(output, Park + "2"));
+        Assert.Contains("num \"401\"", GameRun.Printed(output, Gold));
+        Assert.Contains("不能回收最高等级", GameRun.Printed(output, "SecPageCanvas"));
+        Assert.Contains("Text \"2\"\n  Car(Clone)", GameRun.Printed(output, Park + "1"));
     }
 
     [Fact]
@@ -153,10 +138,10 @@ public class MainScreenTests
         run.Play(Up + "click " + BuyBtn + "\nclick " + BuyBtn + "\n" + Drag(1, Park + "2") + "wait 1\n"
             + Drag(2, Park + "3") + "wait 1");
         string output = run.Play("wait 9\nprint " + Gold + "\nprint " + BuyBtn + "\nprint Canvas/GameView/GameView/CarPark");
-        Assert.Contains("num \"790\"", Shown(output, Gold));
+        Assert.Contains("num \"790\"", GameRun.Printed(output, Gold));
         // Unlocked level 3 is kept: level 2 is offered.
-        Assert.Contains("num \"210\"\n    gold\n  lv \"2\"", Shown(output, BuyBtn));
-        string park = Shown(output, "Canvas/GameView/GameView/CarPark");
+        Assert.Contains("num \"210\"\n    gold\n  lv \"2\"", GameRun.Printed(output, BuyBtn));
+        string park = GameRun.Printed(output, "Canvas/GameView/GameView/CarPark");
         Assert.Equal(1, park.Split("Car(Clone)").Length - 1);
         Assert.Contains("ParkSpace3\n    Text \"3\"\n    Car(Clone)", park);
         Assert.DoesNotContain("ShowGuide", output);

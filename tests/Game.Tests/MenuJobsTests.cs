@@ -4,7 +4,6 @@
  * played through the start as a player would.
  */
 using System;
-using System.Globalization;
 using System.IO;
 using Xunit;
 
@@ -34,7 +33,7 @@ public class MenuJobsTests
     static GameRun AwaySevenHours(GameRun run)
     {
         return run.Player("\"Lv\":8,\"UnlockCarLv\":6").Save("GAME_CARINFO", Cars((1, 5, 1, true)))
-            .Save("GAME_OUTTIME", DateTime.Now.AddHours(-7).ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture));
+            .Save("GAME_OUTTIME", GameRun.Time(DateTime.Now.AddHours(-7)));
     }
 
     // CheckRun heard the launch's resume as it started; this is the player coming back.
@@ -209,7 +208,7 @@ public class MenuJobsTests
             + "click Canvas/GameView/UI/ShrinkView/background/vibration\nwait 10");
         string again = run.Start("");
         Assert.Contains("[Audio] music BGM (muted)", again);
-        Assert.Contains("\\\"VibrationState\\\":false", File.ReadAllText(Path.Combine(run.DataPath, "PlayerPrefs.json")));
+        Assert.Contains("\\\"VibrationState\\\":false", File.ReadAllText(run.PrefsFile));
     }
 
     [Fact]

@@ -5,7 +5,6 @@
  * the helper's work — with the coin and flower fly-in of Coins_Flower.
  */
 using System;
-using System.IO;
 using System.Text.Json.Nodes;
 using Xunit;
 
@@ -29,12 +28,6 @@ public class RewardPanelTests
         return new GameRun().Player(player).Save("GAME_GIFTINFO", gifts.ToJsonString());
     }
 
-    static string Saved(GameRun run, string key)
-    {
-        JsonNode prefs = JsonNode.Parse(File.ReadAllText(Path.Combine(run.DataPath, "PlayerPrefs.json")));
-        return prefs["string"][key]?.GetValue<string>() ?? "";
-    }
-
     // J21 via a merge that unlocks car level 4 (ButtonType.Four, close banned): the single claim pays
     // the level's UnlockReward (140), the balance and its yuan value show, the wallet lists the credit.
     [Fact]
@@ -54,7 +47,7 @@ public class RewardPanelTests
         Assert.Contains("num \"25140\"", output);
         Assert.Contains("Text \"合成奖励\"", output);
         Assert.Contains("Text2 \"+140红包币\"", output);
-        Assert.Contains("\"number\":140", Saved(run, "CONVERCOIN"));
+        Assert.Contains("\"number\":140", (string)run.Prefs()["CONVERCOIN"]);
     }
 
     // J21 via a gift's exchange coin (ButtonType.Four): the watched ad pays the amount drawn from the
@@ -97,7 +90,7 @@ public class RewardPanelTests
                                   "wait 4\nprint Canvas/GameView/UI/Anchor_Top/progress\nprint SecPageCanvas");
         Assert.Contains("num \"25000\"", output);
         Assert.DoesNotContain("奖励兑换币", output);
-        Assert.Equal("", Saved(run, "CONVERCOIN"));
+        Assert.Equal("", (string)run.Prefs()["CONVERCOIN"] ?? "");
     }
 
     // J22 via a gift's gold coin (times 2): the plain claim pays the amount after 1 s with the coin
@@ -175,7 +168,7 @@ public class RewardPanelTests
     [InlineData(true, "金币不足")]
     public void DontShowTodayLastsUntilTheNextDay(bool nextDay, string expected)
     {
-        string day = nextDay ? "2000/1/1" : DateTime.Now.Year + "/" + DateTime.Now.Month + "/" + DateTime.Now.Day;
+        string day = nextDay ? "2000/1/1" : GameRun.Day(DateTime.Now);
         string output = new GameRun().Player($"\"Lv\":2,\"UnlockCarLv\":2,\"Gold\":204,\"TodayAdCoinsIsShowPanel\":false,\"LastTaskTime\":\"{day}\"")
             .Start($"click {Buy}\nwait 0.2\nclick {Buy}\nwait 0.5\nprint Canvas/UIPanelCavas");
         Assert.Contains(expected, output);
@@ -188,7 +181,7 @@ public class RewardPanelTests
     [InlineData("Btn2", "x65")]
     public void HelperWorkFlowersAreAddedToTheProps(string button, string props)
     {
-        string started = DateTime.Now.AddMinutes(-30).ToString("yyyy/MM/dd HH:mm:ss");
+        string started = GameRun.Time(DateTime.Now.AddMinutes(-30));
         string helper = Panels + "HelperPanel(Clone)/BG/";
         string output = new GameRun().Player("\"Lv\":11,\"UnlockCarLv\":10,\"AddSecretaryProp\":5").Save("helper1", started)
             .Start($"click Canvas/GameView/UI/Anchor_Bottom/Helper\nwait 1\nclick {helper}RewardClickArea/WorkTab\nwait 1\n" +

@@ -3,7 +3,6 @@
  * targets (UIPanel/MergeTargetPanel), with their red dots TaskInfo and CheckCarUnlockLV.
  */
 using System;
-using System.IO;
 using System.Text.Json.Nodes;
 using Xunit;
 
@@ -17,16 +16,10 @@ public class TaskTests
     const string TakeCoins = "click " + CoinPanel + "/Btn1\nwait 2\n";
     const string Target = "Canvas/UIPanelCavas/MergeTargetPanel(Clone)";
 
-    static string Day(int days)
-    {
-        DateTime d = DateTime.Now.AddDays(days);
-        return d.Year + "/" + d.Month + "/" + d.Day;
-    }
-
     // A saved player whose daily counters belong to today (no daily reset at start).
     static GameRun Today(string fields)
     {
-        return new GameRun().Player(fields + ",\"LastTaskTime\":\"" + Day(0) + "\"");
+        return new GameRun().Player(fields + ",\"LastTaskTime\":\"" + GameRun.Day(DateTime.Now) + "\"");
     }
 
     // The printed row (title to the next row) of the task with this title.
@@ -50,10 +43,10 @@ public class TaskTests
         return output.Substring(at);
     }
 
+    // The saved UserInfo after a run.
     static JsonNode Saved(GameRun run)
     {
-        JsonNode prefs = JsonNode.Parse(File.ReadAllText(Path.Combine(run.DataPath, "PlayerPrefs.json")));
-        return JsonNode.Parse((string)prefs["string"]["GAME_USERINFO"]);
+        return JsonNode.Parse((string)run.Prefs()["GAME_USERINFO"]);
     }
 
     // J29: the merge task finished today pays its gold once, then shows as taken; the red dot goes.
@@ -143,8 +136,8 @@ public class TaskTests
     public void DailyCountsStartAgainTheNextDay()
     {
         string output = new GameRun()
-            .Player("\"Lv\":4,\"UnlockCarLv\":10,\"TodayMergeCar\":20,\"TodayWatchAd\":6,\"LastTaskTime\":\"" + Day(-1) + "\"")
-            .Save("TASK_" + Day(-1) + "_8", 1)
+            .Player("\"Lv\":4,\"UnlockCarLv\":10,\"TodayMergeCar\":20,\"TodayWatchAd\":6,\"LastTaskTime\":\"" + GameRun.Day(DateTime.Now.AddDays(-1)) + "\"")
+            .Save("TASK_" + GameRun.Day(DateTime.Now.AddDays(-1)) + "_8", 1)
             .Start(TaskBtn + List + "print Canvas/GameView/UI/Anchor_Bottom/taskBtn");
         Assert.Contains("\"0/20\"", Row(output, "合成汽车20次"));
         Assert.Contains("\"0/6\"", Row(output, "观看6次视频"));

@@ -3,9 +3,6 @@
  * error) and J34 timed investments, each opened from the game screen as a saved player.
  */
 using System;
-using System.Globalization;
-using System.IO;
-using System.Text.Json.Nodes;
 using Xunit;
 
 public class WalletTests
@@ -16,20 +13,7 @@ public class WalletTests
     const string OpenInvest = "click Canvas/GameView/UI/Anchor_Bottom/investBtn\nwait 1\n";
 
     // A start time saved as a player who comes back later would have it.
-    static string Ago(double minutes) => DateTime.Now.AddMinutes(-minutes).ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
-
-    // What the n-th (from 0) print of path showed, or null.
-    static string Printed(string output, string path, int n = 0)
-    {
-        string[] blocks = output.Split("\n> ");
-        foreach (string block in blocks)
-            if (block.StartsWith("print " + path + "\n") && n-- == 0)
-                return block;
-        return null; // not printed: every assertion on it fails
-    }
-
-    static JsonObject Prefs(GameRun run) =>
-        JsonNode.Parse(File.ReadAllText(Path.Combine(run.DataPath, "PlayerPrefs.json")))["string"].AsObject();
+    static string Ago(double minutes) => GameRun.Time(DateTime.Now.AddMinutes(-minutes));
 
     [Fact]
     public void WalletShowsBalanceItsYuanAndCreditsNewestFirst()
@@ -40,7 +24,7 @@ public class WalletTests
         string output = new GameRun().Player("\"Lv\":8,\"UnlockCarLv\":6,\"ConverCoin\":25000").Save("CONVERCOIN", log)
             .Start("click " + Top + "Image (1)\nwait 1\nprint Canvas/UIPanelCavas/WalletPanel(Clone)\n" +
                    "click Canvas/UIPanelCavas/WalletPanel(Clone)/BG/TiXianBtn\nwait 1\nprint " + Withdraw + "ChangeText");
-        string wallet = Printed(output, "Canvas/UIPanelCavas/WalletPanel(Clone)");
+        string wallet = GameRun.Printed(output, "Canvas/UIPanelCavas/WalletPanel(Clone)");
         Assert.Contains("Coins \"25000\"", wallet);
         int newer = wallet.IndexOf("Text \"投资奖励\"");
         int older = wallet.IndexOf("Text \"红包奖励\"");
@@ -59,13 +43,13 @@ public class WalletTests
                    "click " + Withdraw + "Area/3\nclick " + Withdraw + "Convort\nwait 1.5\nprint SecPage\n" +
                    "click " + Withdraw + "Area/2\nclick " + Withdraw + "Convort\nwait 0.5\nprint SecPage\nwait 0.6\nprint SecPage\n" +
                    "print " + Withdraw.TrimEnd('/') + "\nprint " + Top + "Image (1)");
-        Assert.DoesNotContain("Tips", Printed(output, "SecPage", 0)); // 80 元 > 50 元: convert disabled
-        Assert.DoesNotContain("Tips", Printed(output, "SecPage", 1)); // 50 元: nothing before 1 s
-        Assert.Contains("content \"服务器异常,请稍后再试\"", Printed(output, "SecPage", 2));
-        string panel = Printed(output, Withdraw.TrimEnd('/'));
+        Assert.DoesNotContain("Tips", GameRun.Printed(output, "SecPage", 0)); // 80 元 > 50 元: convert disabled
+        Assert.DoesNotContain("Tips", GameRun.Printed(output, "SecPage", 1)); // 50 元: nothing before 1 s
+        Assert.Contains("content \"服务器异常,请稍后再试\"", GameRun.Printed(output, "SecPage", 2));
+        string panel = GameRun.Printed(output, Withdraw.TrimEnd('/'));
         Assert.Contains("CoinShow \"500000\"", panel);
         Assert.Contains("ChangeText \"约50元\"", panel);
-        Assert.Contains("num \"500K\"", Printed(output, Top + "Image (1)"));
+        Assert.Contains("num \"500K\"", GameRun.Printed(output, Top + "Image (1)"));
     }
 
     [Fact]
@@ -84,11 +68,11 @@ public class WalletTests
             "click Canvas/UIPanelCavas/ContinueInverstPanel(Clone)/BG/Btn\nwait 1\nprint " + Rows + "Item\nprint " + Rows + "Item(Clone)");
         Assert.Contains("content \"投资成功,请稍后来领取收益\"", output);
         Assert.Contains("[AdNetwork] rewarded ad 'tz_video' watched", output);
-        Assert.Matches("CountTime \"(10:00|09:5\\d)\"", Printed(output, Rows + "Item"));
-        Assert.Matches("CountTime \"(30:00|29:5\\d)\"", Printed(output, Rows + "Item(Clone)"));
-        DateTime started = DateTime.Parse((string)Prefs(run)["MINVEST_1"]);
+        Assert.Matches("CountTime \"(10:00|09:5\\d)\"", GameRun.Printed(output, Rows + "Item"));
+        Assert.Matches("CountTime \"(30:00|29:5\\d)\"", GameRun.Printed(output, Rows + "Item(Clone)"));
+        DateTime started = DateTime.Parse((string)run.Prefs()["MINVEST_1"]);
         Assert.True(Math.Abs((DateTime.Now - started).TotalMinutes) < 2, output);
-        Assert.NotNull(Prefs(run)["MINVEST_2"]);
+        Assert.NotNull(run.Prefs()["MINVEST_2"]);
     }
 
     [Fact]
@@ -98,8 +82,8 @@ public class WalletTests
         string output = run.Start(OpenInvest + "click " + Rows + "Item(Clone)/Button\nwait 1\n" +
             "click Canvas/UIPanelCavas/ContinueInverstPanel(Clone)/BG/Btn\nprint SecPage\nprint " + Rows + "Item(Clone)");
         Assert.Contains("content \"广告未加载或跳过\"", output);
-        Assert.Contains("Text \"投资\"", Printed(output, Rows + "Item(Clone)"));
-        Assert.Null(Prefs(run)["MINVEST_2"]);
+        Assert.Contains("Text \"投资\"", GameRun.Printed(output, Rows + "Item(Clone)"));
+        Assert.Null(run.Prefs()["MINVEST_2"]);
     }
 
     [Fact]
@@ -110,12 +94,12 @@ public class WalletTests
             OpenInvest + "print " + Rows + "Item(Clone)\nclick " + Rows + "Item/GetButton\nwait 1\n" +
             "click Canvas/UIPanelCavas/AddCoinPanel(Clone)/Top/Button\nwait 2\nprint Canvas/GameView/UI/Anchor_Mid/totalGold\n" +
             "print " + Rows + "Item\nclick " + Rows + "Item/GetButton\nwait 1");
-        Assert.Contains("RedPoint", Printed(output, "Canvas/GameView/UI/Anchor_Bottom/investBtn"));
-        Assert.Contains("num \"100K\"", Printed(output, "Canvas/GameView/UI/Anchor_Mid/totalGold", 0));
-        Assert.Contains("CountTime \"01:", Printed(output, Rows + "Item(Clone)")); // 30-minute one: under two minutes left
-        Assert.Contains("num \"254K\"", Printed(output, "Canvas/GameView/UI/Anchor_Mid/totalGold", 1));
-        Assert.Contains("Text \"投资\"", Printed(output, Rows + "Item"));
+        Assert.Contains("RedPoint", GameRun.Printed(output, "Canvas/GameView/UI/Anchor_Bottom/investBtn"));
+        Assert.Contains("num \"100K\"", GameRun.Printed(output, "Canvas/GameView/UI/Anchor_Mid/totalGold", 0));
+        Assert.Contains("CountTime \"01:", GameRun.Printed(output, Rows + "Item(Clone)")); // 30-minute one: under two minutes left
+        Assert.Contains("num \"254K\"", GameRun.Printed(output, "Canvas/GameView/UI/Anchor_Mid/totalGold", 1));
+        Assert.Contains("Text \"投资\"", GameRun.Printed(output, Rows + "Item"));
         Assert.Equal(2, output.Split("进入面板:AddCoinPanel(Clone)").Length); // the second click pays nothing
-        Assert.Null(Prefs(run)["MINVEST_1"]);
+        Assert.Null(run.Prefs()["MINVEST_1"]);
     }
 }

@@ -4,7 +4,6 @@
  * played earlier would have left them.
  */
 using System;
-using System.Globalization;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -20,16 +19,6 @@ public class WelfareTests
     const string Wheel = "Canvas/UIPanelCavas/LuckyWheelView(Clone)/background";
     // The single claim on the exchange-coin panel, and its tip.
     const string Claim = "click " + Coin + "/Btn1\nprint SecPageCanvas\n";
-
-    static string At(DateTime time)
-    {
-        return time.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
-    }
-
-    static string Today(DateTime day)
-    {
-        return day.Year + "/" + day.Month + "/" + day.Day;
-    }
 
     // The amount in the last "奖励兑换币:<n>" tip.
     static int Paid(string output)
@@ -61,7 +50,7 @@ public class WelfareTests
     [Fact]
     public void SignInOffersTheNextDayOnALaterDayAndWrapsAfterSeven()
     {
-        string yesterday = At(DateTime.Now.AddDays(-1));
+        string yesterday = GameRun.Time(DateTime.Now.AddDays(-1));
         string show = WealBtn + "print " + Weal + "/BG/SignIn\n";
         string day2 = new GameRun().Player(Player).Save("SIGNIN_LASTDAY", 1).Save("SIGNIN_LASTTime", yesterday)
             .Start(show + "click " + Weal + "/BG/SignIn/GetBtn\nwait 1\n" + Claim);
@@ -85,8 +74,8 @@ public class WelfareTests
     {
         string player = Player + ",\"SignInDays\":1";
         string look = "wait 2\nprint Canvas/GameView/UI/Anchor_Bottom";
-        string later = new GameRun().Player(player).Save("GAME_SIGNINTIME", At(DateTime.Now.AddDays(-1))).Start(look);
-        string sameDay = new GameRun().Player(player).Save("GAME_SIGNINTIME", At(DateTime.Now)).Start(look);
+        string later = new GameRun().Player(player).Save("GAME_SIGNINTIME", GameRun.Time(DateTime.Now.AddDays(-1))).Start(look);
+        string sameDay = new GameRun().Player(player).Save("GAME_SIGNINTIME", GameRun.Time(DateTime.Now)).Start(look);
         Assert.DoesNotContain("wealBtn", later.Substring(later.IndexOf("> print")));
         Assert.Contains("wealBtn", sameDay.Substring(sameDay.IndexOf("> print")));
     }
@@ -95,7 +84,7 @@ public class WelfareTests
     [Fact]
     public void OnlineRewardsOpenWithTimePlayedTodayAndPayOncePerDay()
     {
-        GameRun run = new GameRun().Player(Player).Save(Today(DateTime.Now) + "ReckonTime_Seconds", 601);
+        GameRun run = new GameRun().Player(Player).Save(GameRun.Day(DateTime.Now) + "ReckonTime_Seconds", 601);
         string output = run.Start(WealBtn + "print " + Weal + "/BG/OnLine\n"
             + "click " + Weal + "/BG/OnLine/Button\nwait 1\n" + Claim + "wait 1\n"
             + "click " + Weal + "/BG/OnLine/Button\nwait 1\n" + Claim + "wait 1\nprint " + Weal + "/BG/OnLine");
@@ -117,12 +106,12 @@ public class WelfareTests
         string fresh = new GameRun().Player(Player).Start(WealBtn + "print " + Weal + "/BG/OnLine");
         Assert.Matches("time \"04:\\d\\d可领取\"", fresh);
 
-        string done = new GameRun().Player(Player).Save(Today(DateTime.Now) + "ONLINEREWARD", "1-1-1-1")
-            .Save(Today(DateTime.Now) + "ReckonTime_Seconds", 4000).Start(WealBtn + "print " + Weal + "/BG/OnLine");
+        string done = new GameRun().Player(Player).Save(GameRun.Day(DateTime.Now) + "ONLINEREWARD", "1-1-1-1")
+            .Save(GameRun.Day(DateTime.Now) + "ReckonTime_Seconds", 4000).Start(WealBtn + "print " + Weal + "/BG/OnLine");
         Assert.Contains("time \"已完成\"", done);
 
-        string newDay = new GameRun().Player(Player).Save(Today(DateTime.Now.AddDays(-1)) + "ONLINEREWARD", "1-1-1-1")
-            .Save(Today(DateTime.Now) + "ReckonTime_Seconds", 301).Start(WealBtn + "print " + Weal + "/BG/OnLine");
+        string newDay = new GameRun().Player(Player).Save(GameRun.Day(DateTime.Now.AddDays(-1)) + "ONLINEREWARD", "1-1-1-1")
+            .Save(GameRun.Day(DateTime.Now) + "ReckonTime_Seconds", 301).Start(WealBtn + "print " + Weal + "/BG/OnLine");
         Assert.Contains("Button\n    Text \"领取\"", newDay);
     }
 
@@ -130,8 +119,8 @@ public class WelfareTests
     [Fact]
     public void RedEnvelopeRainThenEnvelopePaysAndNextStageWaits()
     {
-        string output = new GameRun().Player(Player).Save("GAME_REDPACK_TIME", At(DateTime.Now))
-            .Save("TimeExtension.GAME_REDPACK_2", At(DateTime.Now.AddMinutes(-3)))
+        string output = new GameRun().Player(Player).Save("GAME_REDPACK_TIME", GameRun.Time(DateTime.Now))
+            .Save("TimeExtension.GAME_REDPACK_2", GameRun.Time(DateTime.Now.AddMinutes(-3)))
             .Start("click " + RedPack + "\nwait 1\nclick " + Rain + "/Redpack(Clone)\nwait 0.7\nclick " + Rain + "/Redpack(Clone)\n"
                 + "print " + Rain + "\nwait 4.5\nclick Canvas/UIPanelCavas/RedPackPanel(Clone)/BG/Open\nwait 0.5\n"
                 + Claim + "wait 1\nprint " + RedPack + "\nclick " + RedPack + "\nprint SecPageCanvas");
@@ -146,7 +135,7 @@ public class WelfareTests
     [Fact]
     public void RedEnvelopeChainStartsOverOnANewDay()
     {
-        string output = new GameRun().Player(Player).Save("GAME_REDPACK_TIME", At(DateTime.Now.AddDays(-1)))
+        string output = new GameRun().Player(Player).Save("GAME_REDPACK_TIME", GameRun.Time(DateTime.Now.AddDays(-1)))
             .Save("GAME_REDPACK_2", 1).Save("GAME_REDPACK_3", 1).Save("GAME_REDPACK_5", 1)
             .Start("print " + RedPack + "\nclick " + RedPack + "\nprint SecPageCanvas");
         Assert.Matches("RedPack\n  Text \"01:\\d\\d\"", output);
@@ -156,8 +145,8 @@ public class WelfareTests
     [Fact]
     public void RedEnvelopeRainWithNothingTappedMovesOnWithoutPaying()
     {
-        string output = new GameRun().Player(Player).Save("GAME_REDPACK_TIME", At(DateTime.Now)).Save("GAME_REDPACK_2", 1)
-            .Save("TimeExtension.GAME_REDPACK_3", At(DateTime.Now.AddMinutes(-4)))
+        string output = new GameRun().Player(Player).Save("GAME_REDPACK_TIME", GameRun.Time(DateTime.Now)).Save("GAME_REDPACK_2", 1)
+            .Save("TimeExtension.GAME_REDPACK_3", GameRun.Time(DateTime.Now.AddMinutes(-4)))
             .Start("click " + RedPack + "\nwait 6.5\nprint Canvas/UIPanelCavas\nprint " + RedPack);
         Assert.DoesNotContain("RedPackPanel(Clone)", output);
         Assert.DoesNotContain("奖励兑换币", output);
@@ -170,8 +159,8 @@ public class WelfareTests
     {
         string play = "click " + RedPack + "\nwait 1\nclick " + Rain + "/Redpack(Clone)\nwait 5\n"
             + "click Canvas/UIPanelCavas/RedPackPanel(Clone)/BG/Open\nwait 0.5\nprint " + Coin + "\nclick " + Coin + "/Btn3\nwait 0.1\nprint SecPageCanvas\nwait 1\nprint " + RedPack;
-        Func<GameRun, GameRun> stage5 = run => run.Player(Player).Save("GAME_REDPACK_TIME", At(DateTime.Now))
-            .Save("GAME_REDPACK_2", 1).Save("GAME_REDPACK_3", 1).Save("TimeExtension.GAME_REDPACK_5", At(DateTime.Now.AddMinutes(-6)));
+        Func<GameRun, GameRun> stage5 = run => run.Player(Player).Save("GAME_REDPACK_TIME", GameRun.Time(DateTime.Now))
+            .Save("GAME_REDPACK_2", 1).Save("GAME_REDPACK_3", 1).Save("TimeExtension.GAME_REDPACK_5", GameRun.Time(DateTime.Now.AddMinutes(-6)));
         string watched = stage5(new GameRun()).Start(play);
         Assert.DoesNotContain("单倍领取", watched);
         Assert.Contains("rewarded ad", watched);
@@ -202,14 +191,14 @@ public class WelfareTests
     [Fact]
     public void WheelSpinAfterThreeSixOrNineFreeSpinsNeedsAWatchedAd()
     {
-        string player = Player + ",\"TodayFreeLottery\":3,\"LastTaskTime\":\"" + Today(DateTime.Now) + "\"";
+        string player = Player + ",\"TodayFreeLottery\":3,\"LastTaskTime\":\"" + GameRun.Day(DateTime.Now) + "\"";
         string play = WheelBtn + "print " + Wheel + "/FreeBtn\nclick " + Wheel + "/FreeBtn\nwait 1\nprint " + Wheel + "/schedule\nprint SecPageCanvas";
-        string watched = new GameRun().Player(player).Save("LOTTERY_TIME", At(DateTime.Now)).Start(play);
+        string watched = new GameRun().Player(player).Save("LOTTERY_TIME", GameRun.Time(DateTime.Now)).Start(play);
         Assert.Contains("FreeBtn\n  Image\n    Text \"看视频\"", watched);
         Assert.Contains("rewarded ad 'cj_video' watched", watched);
         Assert.Contains("schedule \"6\"", watched);
 
-        string skipped = new GameRun { WatchAds = false }.Player(player).Save("LOTTERY_TIME", At(DateTime.Now)).Start(play);
+        string skipped = new GameRun { WatchAds = false }.Player(player).Save("LOTTERY_TIME", GameRun.Time(DateTime.Now)).Start(play);
         Assert.Contains("content \"广告未展示或跳过\"", skipped);
         Assert.Contains("schedule \"7\"", skipped);
     }
@@ -217,8 +206,8 @@ public class WelfareTests
     [Fact]
     public void WheelSlotUsedUpRefusesFreeSpinsButTakesDiamondsAndRefillsNextSlot()
     {
-        string player = Player + ",\"TodayFreeLottery\":10,\"LastTaskTime\":\"" + Today(DateTime.Now) + "\"";
-        string used = new GameRun().Player(player).Save("LOTTERY_TIME", At(DateTime.Now)).Start(WheelBtn
+        string player = Player + ",\"TodayFreeLottery\":10,\"LastTaskTime\":\"" + GameRun.Day(DateTime.Now) + "\"";
+        string used = new GameRun().Player(player).Save("LOTTERY_TIME", GameRun.Time(DateTime.Now)).Start(WheelBtn
             + "click " + Wheel + "/FreeBtn\nprint SecPageCanvas\nclick " + Wheel + "/DiamondBtn\nwait 6\nprint Canvas/GameView/UI/Anchor_Top/diamond\n"
             + "print Canvas/GameView/UI/Anchor_Bottom/wheelBtn");
         Assert.Contains("content \"该时段免费次数已用尽\"", used);
@@ -229,7 +218,7 @@ public class WelfareTests
         // The latest spin in the slot before this one (0-12, 12-18, 18-24), or yesterday's last slot.
         DateTime now = DateTime.Now;
         DateTime earlier = now.Hour >= 18 ? now.Date.AddHours(17) : now.Hour >= 12 ? now.Date.AddHours(11) : now.Date.AddHours(-1);
-        string refilled = new GameRun().Player(player).Save("LOTTERY_TIME", At(earlier)).Start(WheelBtn + "print " + Wheel + "/schedule\nwait 3\nprint Canvas/GameView/UI/Anchor_Bottom/wheelBtn");
+        string refilled = new GameRun().Player(player).Save("LOTTERY_TIME", GameRun.Time(earlier)).Start(WheelBtn + "print " + Wheel + "/schedule\nwait 3\nprint Canvas/GameView/UI/Anchor_Bottom/wheelBtn");
         Assert.Contains("schedule \"10\"", refilled);
         Assert.Contains("wheelBtn\n  RedPoint", refilled);
     }
