@@ -43,6 +43,17 @@ public class MainScreenJobsTests
         Assert.Contains("num \"7,680\"", output);
     }
 
+    // The truck leaves the road when its alive time (11-17 s) is over, and the next one comes 4 minutes later.
+    [Fact]
+    public void CashTruckLeavesAfterItsAliveTimeAndTheNextComes()
+    {
+        string road = "print Canvas/GameView/GameView/CarRoad\n";
+        string output = new GameRun().Player("\"Lv\":4,\"UnlockCarLv\":6").Start(road + "wait 20\n" + road + "wait 240");
+        Assert.Contains("Pig(Clone)", GameRun.Printed(output, "Canvas/GameView/GameView/CarRoad", 0));
+        Assert.DoesNotContain("Pig(Clone)", GameRun.Printed(output, "Canvas/GameView/GameView/CarRoad", 1));
+        Assert.Contains("创建运钞车", output.Substring(output.IndexOf("> wait 240")));
+    }
+
     [Fact]
     public void CashTruckComesWhenThePlayerReachesLevelFour()
     {
