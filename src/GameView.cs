@@ -704,6 +704,8 @@ public class GameView : ViewBase<GameView>
 
                 double price = 0;
                 price = CarPrice.Instacen.GetCarPrice(lv);
+                if (isFree)
+                    price = 0;
                 // The buy time for this level is recorded before the currency check, so it is
                 // updated even when the purchase then fails.
                 CarPrice.Instacen.UpdateBuyCarTime(lv);
@@ -717,7 +719,7 @@ public class GameView : ViewBase<GameView>
                     {
                         // addDiamond with a negative amount is the charge. A false result means
                         // the player can't pay, and the loop stops without placing a car.
-                        if (!ControlsBase<UserBaseInfoControl>.Instance.addDiamond(-lv))
+                        if (!ControlsBase<UserBaseInfoControl>.Instance.addDiamond(isFree ? 0 : -lv))
                         {
                             break;
                         }
@@ -924,7 +926,7 @@ public class GameView : ViewBase<GameView>
                 {
                     if (lv + 1 >= ControlsBase<UserBaseInfoControl>.Instance.getBeachUnlockCarLv() - 2 && ControlsBase<UserBaseInfoControl>.Instance.getBeachUnlockCarLv() >= 6)
                     {
-                        if (!ControlsBase<UserBaseInfoControl>.Instance.addDiamond(-lv))
+                        if (!ControlsBase<UserBaseInfoControl>.Instance.addDiamond(isFree ? 0 : -lv))
                         {
                             break;
                         }

@@ -25,6 +25,38 @@ public class ShopView : ViewBase<ShopView>
         {
             ViewBase<GameView>.Instance.m_OpenShopCount = 0;
         }
+        CarView();
+    }
+    public void CarView()
+    {
+        RefreshView();
+        foreach (RectTransform i in m_Layout.GetComponentsInChildren<RectTransform>())
+        {
+            if (i.name != "Content")
+                Destroy(i.gameObject);
+        }
+        m_ShopItem.Clear();
+        int unlockLv = ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0 ? ControlsBase<UserBaseInfoControl>.Instance.getUnlockCarLv() : ControlsBase<UserBaseInfoControl>.Instance.getBeachUnlockCarLv();
+        // One row per level, so m_ShopItem[lv - 1] is the row of level lv.
+        for (int i = 0; i < unlockLv; i++)
+        {
+            int ind = i;
+            GameObject go1 = Instantiate(ResourcesLoad.Load<GameObject>("Prefab/Shop/car_item"));
+            go1.transform.SetParent(m_Layout.transform, false);
+            if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                go1.transform.Find("car").GetComponent<Image>().sprite = ParkSpace.GetParkIcon(ind + 1);
+            else
+                go1.transform.Find("car").GetComponent<Image>().sprite = ResourcesLoad.Load<Sprite>("Texture/UI/Car_Parking_Beach/Car_Parking_Beach_" + (ind + 1));
+            // BuyCar's rule: the levels from unlock level minus 3 up cost lv diamonds, the others gold.
+            if (ind + 2 >= unlockLv - 2)
+                go1.transform.Find("num").GetComponent<Text>().text = (ind + 1).ToString();
+            else
+                go1.transform.Find("num").GetComponent<Text>().text = ViewBase<GameView>.Instance.GoldConversion(CarPrice.Instacen.GetCarPrice(ind + 1));
+            go1.transform.Find("buy").GetComponent<Button>().onClick.AddListener(() => ClickBuyCar(ind));
+            go1.transform.Find("free").GetComponent<Button>().onClick.AddListener(() => ClickFreeCar(ind));
+            go1.transform.Find("discount").GetComponent<Button>().onClick.AddListener(() => ClickDiscountCar(ind));
+            m_ShopItem.Add(go1);
+        }
     }
     public void EquipView()
     {
@@ -240,6 +272,7 @@ public class ShopView : ViewBase<ShopView>
                 m_CarBtn.transform.Find("car").gameObject.SetActive(true);
                 m_EquipBtn.GetComponent<Image>().sprite = ResourcesLoad.Load<Sprite>("Texture/UI/new/button_mall_tab_2");
                 m_EquipBtn.transform.Find("equip").gameObject.SetActive(false);
+                CarView();
             }
             else
             {

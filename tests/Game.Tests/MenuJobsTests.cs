@@ -84,6 +84,25 @@ public class MenuJobsTests
     }
 
     [Fact]
+    public void ShopCarTabBuysLevelsForGoldAndOneFreeByTheAd()
+    {
+        string row = "SecPage/Shop(Clone)/background/Scroll/Content/car_item(Clone)";
+        string gold = "print SecPage/Shop(Clone)/background/gold\n";
+        string output = new GameRun().Player("\"Lv\":8,\"UnlockCarLv\":8,\"Gold\":1000")
+            .Start("click " + Mid + "shopBtn\nwait 1\n" + gold + "click SecPage/Shop(Clone)/background/equipBtn\n"
+                + "click SecPage/Shop(Clone)/background/carBtn\nwait 1\nclick " + row + "/buy\nwait 1\nclick " + row + "#2/buy\nwait 1\n"
+                + "click " + row + "#3/free\nwait 1\n" + gold + "click " + row + "#4/buy\nwait 1\n" + gold
+                + "print " + Park + "ParkSpace3\nprint " + Park + "ParkSpace4").Replace("\r", "");
+        // Levels 1 and 2 cost 100 and 210 gold, level 3 comes free after the ad, level 4 (926) is short.
+        Assert.Contains("gold\n  num \"1,000\"\n> click", output);
+        Assert.Contains("gold\n  num \"690\"\n> click", output);
+        Assert.Contains("进入面板:AddCoinsAdPanel(Clone)", output);
+        Assert.Contains("gold\n  num \"690\"\n> print", output);
+        Assert.Contains("ParkSpace3\n  Text \"3\"\n  Car(Clone)", output);
+        Assert.Contains("ParkSpace4\n  Text \"\"\n>", output);
+    }
+
+    [Fact]
     public void ExchangeGainLevelLowersTheGoldPerCarCoin()
     {
         string output = new GameRun().Player("\"Lv\":8,\"UnlockCarLv\":10,\"GainLv\":[0,0,2]")
