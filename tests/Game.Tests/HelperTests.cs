@@ -59,6 +59,23 @@ public class HelperTests
         Assert.Contains("content \"广告未展示或跳过\"", output);
     }
 
+    // J24: the key P opens the flower panel in its ad mode: a watched ad pays 30 flowers and counts
+    // the day's use; a skipped one pays nothing.
+    [Fact]
+    public void FlowerPanelAdPaysThirtyFlowersAndCountsTheDay()
+    {
+        string flower = "Canvas/UIPanelCavas/AddFlowerPanel(Clone)";
+        string play = "key P\nwait 1\nclick " + flower + "/BG/Button\nprint SecPage\nwait 1\nkey P\nwait 1\nprint " + flower;
+        GameRun run = new GameRun().Player("\"Lv\":8,\"UnlockCarLv\":6,\"AddSecretaryProp\":1");
+        Assert.Contains("Text \"今日可使用1/3次\"", run.Start(play));
+        Assert.Contains("\"AddSecretaryProp\":31,", (string)run.Prefs()["GAME_USERINFO"]);
+        GameRun skipped = new GameRun { WatchAds = false }.Player("\"Lv\":8,\"UnlockCarLv\":6,\"AddSecretaryProp\":1");
+        string output = skipped.Start(play);
+        Assert.Contains("Text \"今日可使用0/3次\"", output);
+        Assert.Contains("content \"广告未展示或跳过\"", output);
+        Assert.Contains("\"AddSecretaryProp\":1,", (string)skipped.Prefs()["GAME_USERINFO"]);
+    }
+
     // J35: a helper is chosen only once the player level has unlocked her; the choice is kept.
     [Fact]
     public void SwitchingHelperNeedsHerUnlockLevelAndIsKept()

@@ -211,8 +211,8 @@ public class MenuJobsTests
                 + "key C\nwait 1\nprint Canvas/GameView/GameView/CarRoad\nprint " + Panels.TrimEnd('/'));
         int firstEscape = output.IndexOf("> key Escape");
         int secondEscape = output.IndexOf("> key Escape", firstEscape + 1);
-        Assert.Contains("进入面板:SettingPanel(Clone)", output.Substring(0, firstEscape));
-        Assert.Contains("退出面板:SettingPanel(Clone)", output.Substring(firstEscape, secondEscape - firstEscape));
+        Assert.Contains("进入面板:AddFlowerPanel(Clone)", output.Substring(0, firstEscape));
+        Assert.Contains("退出面板:AddFlowerPanel(Clone)", output.Substring(firstEscape, secondEscape - firstEscape));
         Assert.DoesNotContain("QuitPanel", output.Substring(firstEscape, secondEscape - firstEscape));
         Assert.Contains("退出面板:QuitPanel(Clone)", output);
         Assert.Contains("RoadCar(Clone)", output.Substring(output.IndexOf("> print Canvas/GameView/GameView/CarRoad")));

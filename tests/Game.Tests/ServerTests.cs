@@ -2,7 +2,7 @@
  * J41: the game's calls for its server (nothing on screen calls them) against the server stand-in
  * on loopback, in this process: login connects the socket, a sent message's reply reaches the parser
  * registered for its action id, an HTTP reply is dispatched through NetManager, and a refused login
- * shows its tip.
+ * shows its tip and fires GAME_LOGIN with the login state false.
  */
 using System;
 using System.Collections.Generic;
@@ -24,6 +24,7 @@ public class ServerTests
         AppConst.SocketPort = GameServer.Start();
         new GameObject("NetworkMsgManager").AddComponent<NetworkMsgManager>();
         new GameObject("SecPage");
+        ControlsBase<LoginControl>.Instance.Init();
         NetworkMsgManager.Instance.RegParseFun(Received, 1002);
         NetworkMsgManager.Instance.RegParseFun(Received, 1003);
         Util.Singleton<LoginManager>.Instance.startLogin();
@@ -58,15 +59,19 @@ public class ServerTests
     }
 
     [Fact]
-    public void HttpReplyIsDispatchedAndRefusedLoginShowsItsTip()
+    public void HttpReplyIsDispatchedAndRefusedLoginShowsItsTipAndFiresLogin()
     {
         new HttpClient().Init(GameServer.Url, "{\"n\":2}", 1003);
         RunUntil(() => s_Replies.Any(r => r.getActionId() == 1003));
         Assert.Equal("{\"n\":2}", s_Replies.Single(r => r.getActionId() == 1003).getData());
 
+        bool fired = false;
+        ControlsBase<LoginControl>.Instance.setLoginState(true);
+        ControlsBase<LoginControl>.Instance.LoginCallback = () => fired = true;
         new HttpClient().Init(GameServer.Url, "{}", 1001);
         Func<bool> tip = () => GameObject.Find("SecPage").GetComponentsInChildren<Text>().Any(t => t.text == "当前无法登录该帐号");
-        RunUntil(tip);
+        RunUntil(() => fired);
         Assert.True(tip());
+        Assert.False(ControlsBase<LoginControl>.Instance.getLoginState());
     }
 }
