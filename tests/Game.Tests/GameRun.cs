@@ -14,6 +14,14 @@ public class GameRun
     // False: the player skips every rewarded ad (the ad network reports it not watched).
     public bool WatchAds = true;
 
+    // The game screen's paths that the tests click and print.
+    public const string Park = "Canvas/GameView/GameView/CarPark/";
+    public const string Panels = "Canvas/UIPanelCavas/";
+    public const string Mid = "Canvas/GameView/UI/Anchor_Mid/";
+    public const string Top = "Canvas/GameView/UI/Anchor_Top/";
+    public const string Bottom = "Canvas/GameView/UI/Anchor_Bottom/";
+    public const string Gold = "print " + Mid + "totalGold\n";
+
     public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
     // The save the start reads and writes (int, float and string buckets).

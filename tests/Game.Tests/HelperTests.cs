@@ -6,6 +6,7 @@
 using System;
 using System.Text.RegularExpressions;
 using Xunit;
+using static GameRun;
 
 public class HelperTests
 {
@@ -15,7 +16,6 @@ public class HelperTests
     const string Rewards = Panel + "/SercetaryView/Viewport/Content";
     const string Outfits = Panel + "/SkipView/Viewport/Content";
     const string Work = Panel + "/WorkView/Viewport/Content";
-    const string Gold = "print Canvas/GameView/UI/Anchor_Mid/totalGold\n";
     const string MapList = "Canvas/UIPanelCavas/MapPanel(Clone)/Scroll View/Viewport/Content";
     const string CarList = "Canvas/UIPanelCavas/CarShopPanel(Clone)/BG/Scroll View/Viewport/Content";
 

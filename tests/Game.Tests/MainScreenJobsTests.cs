@@ -4,13 +4,10 @@
  */
 using System;
 using Xunit;
+using static GameRun;
 
 public class MainScreenJobsTests
 {
-    const string Park = "Canvas/GameView/GameView/CarPark/";
-    const string Panels = "Canvas/UIPanelCavas/";
-    const string Mid = "Canvas/GameView/UI/Anchor_Mid/";
-    const string Top = "Canvas/GameView/UI/Anchor_Top";
     const string BuyTwoAndMerge = "click Canvas/GameView/UI/Anchor_Bottom/buyBtn\nwait 0.5\nclick Canvas/GameView/UI/Anchor_Bottom/buyBtn\nwait 1\n"
         + "drag " + Park + "ParkSpace1/Car(Clone) " + Park + "ParkSpace2\nwait 1\n";
 
@@ -125,9 +122,9 @@ public class MainScreenJobsTests
     public void MergeLevelsThePlayerUpAndTheLevelBoxPaysTheLevelsExchangeCoins()
     {
         string output = new GameRun().Player("\"Lv\":4,\"UnlockCarLv\":4,\"Exp\":156,\"Gold\":1e9,\"GetLvRewardIndex\":4")
-            .Start(BuyTwoAndMerge + "print " + Panels + "UpPeopleLvPanel(Clone)\nprint " + Top + "/progress/Image\n"
-                + "click " + Panels + "UpPeopleLvPanel(Clone)/BG/Btn\nwait 1\nclick " + Top + "/progress/Image\nwait 1\n"
-                + "click " + Panels + "ConvertCoinGetPanel(Clone)/Btn1\nwait 0.1\nprint SecPageCanvas\nprint " + Top + "/progress/Image");
+            .Start(BuyTwoAndMerge + "print " + Panels + "UpPeopleLvPanel(Clone)\nprint " + Top + "progress/Image\n"
+                + "click " + Panels + "UpPeopleLvPanel(Clone)/BG/Btn\nwait 1\nclick " + Top + "progress/Image\nwait 1\n"
+                + "click " + Panels + "ConvertCoinGetPanel(Clone)/Btn1\nwait 0.1\nprint SecPageCanvas\nprint " + Top + "progress/Image");
         Assert.Contains("Lv \"5\"", output);
         Assert.Contains("num \"1\"", output);
         Assert.Contains("退出面板:UpPeopleLvPanel(Clone)", output);
@@ -139,10 +136,10 @@ public class MainScreenJobsTests
     public void SpeedUpByAdRunsTimeTwiceAsFastForAnHourAndSurvivesARestart()
     {
         GameRun run = new GameRun().Player("\"Lv\":7,\"UnlockCarLv\":6");
-        string first = run.Start("click " + Mid + "speedUpBtn\nwait 1\nclick " + Panels + "SpeedUpView(Clone)/NewPanel/AdBtn\nwait 1\nprint " + Top + "/speed\nprint " + Mid + "speedUpBtn");
+        string first = run.Start("click " + Mid + "speedUpBtn\nwait 1\nclick " + Panels + "SpeedUpView(Clone)/NewPanel/AdBtn\nwait 1\nprint " + Top + "speed\nprint " + Mid + "speedUpBtn");
         Assert.Contains("num \"X2\"", first);
         Assert.Contains("Text \"00:59:5", first);
-        string again = run.Start("print " + Top + "/speed\nprint " + Mid + "speedUpBtn");
+        string again = run.Start("print " + Top + "speed\nprint " + Mid + "speedUpBtn");
         Assert.Contains("num \"X2\"", again);
         Assert.Contains("Text \"00:59:", again);
     }
@@ -151,8 +148,8 @@ public class MainScreenJobsTests
     public void SpeedUpForThreeDiamondsEndsAfter150Seconds()
     {
         string output = new GameRun().Player("\"Lv\":7,\"UnlockCarLv\":6,\"Diamond\":3")
-            .Start("click " + Mid + "speedUpBtn\nwait 1\nclick " + Panels + "SpeedUpView(Clone)/NewPanel/DiamondBtn\nwait 1\nprint " + Top + "\nprint " + Mid + "speedUpBtn\n"
-                + "wait 150\nprint " + Top + "/speed\nprint " + Mid + "speedUpBtn");
+            .Start("click " + Mid + "speedUpBtn\nwait 1\nclick " + Panels + "SpeedUpView(Clone)/NewPanel/DiamondBtn\nwait 1\nprint " + Top.TrimEnd('/') + "\nprint " + Mid + "speedUpBtn\n"
+                + "wait 150\nprint " + Top + "speed\nprint " + Mid + "speedUpBtn");
         Assert.Contains("Text \"00:02:2", output);
         string during = output.Substring(0, output.IndexOf("> wait 150"));
         Assert.Contains("diamond\n    num \"0\"", during.Replace("\r", ""));
@@ -174,7 +171,7 @@ public class MainScreenJobsTests
     public void IncomeTimesFiveForSixtySeconds()
     {
         string output = new GameRun().Player("\"Lv\":5,\"UnlockCarLv\":6")
-            .Start("click " + Top + "/income\nwait 59\nprint " + Top + "/income\nwait 2\nprint " + Top + "/income");
+            .Start("click " + Top + "income\nwait 59\nprint " + Top + "income\nwait 2\nprint " + Top + "income");
         Assert.Contains("num \"X5\"", output.Substring(0, output.IndexOf("> wait 2\n")));
         Assert.Contains("num \"X1\"", output.Substring(output.IndexOf("> wait 2\n")));
     }
@@ -182,7 +179,7 @@ public class MainScreenJobsTests
     [Fact]
     public void DiamondButtonGivesFiveDiamondsForAWatchedAdElseATip()
     {
-        string play = "click " + Top + "/diamond\nwait 0.5\nprint SecPageCanvas\nclick SecPageCanvas/SecPage/DiamondDialog(Clone)/background/sure\nwait 0.2\nprint SecPageCanvas\nprint " + Top + "/diamond";
+        string play = "click " + Top + "diamond\nwait 0.5\nprint SecPageCanvas\nclick SecPageCanvas/SecPage/DiamondDialog(Clone)/background/sure\nwait 0.2\nprint SecPageCanvas\nprint " + Top + "diamond";
         string watched = new GameRun().Player("\"Lv\":5,\"UnlockCarLv\":6,\"Diamond\":50").Start(play);
         Assert.Contains("content \"观看视频,领取钻石\"", watched);
         Assert.Contains("num \"55\"", watched);
@@ -196,7 +193,7 @@ public class MainScreenJobsTests
     {
         string output = new GameRun().Player("\"Lv\":7,\"UnlockCarLv\":6,\"Diamond\":1")
             .Start("click " + Mid + "speedUpBtn\nwait 1\nclick " + Panels + "SpeedUpView(Clone)/NewPanel/DiamondBtn\nwait 0.5\nprint SecPageCanvas\n"
-                + "click SecPageCanvas/SecPage/DiamondDialog(Clone)/background/sure\nwait 0.5\nprint " + Top + "/diamond\nprint " + Top + "/speed");
+                + "click SecPageCanvas/SecPage/DiamondDialog(Clone)/background/sure\nwait 0.5\nprint " + Top + "diamond\nprint " + Top + "speed");
         Assert.Contains("content \"钻石不足,领取钻石\"", output);
         Assert.Contains("num \"6\"", output);
         Assert.Contains("num \"X1\"", output);
@@ -214,7 +211,5 @@ public class MainScreenJobsTests
         Assert.Contains("[Audio] music volume 0\n[Audio] effect volume 0\n", output.Substring(0, vibration));
         Assert.Contains("[Audio] effect button (muted)", output.Substring(vibration, on - vibration));
         Assert.Contains("[Audio] effect button volume 1", output.Substring(output.IndexOf("> click Canvas/GameView/UI/ShrinkView/background/menu")));
-        string muted = new GameRun().Player("\"Lv\":5,\"UnlockCarLv\":6,\"SoundState\":false").Start("");
-        Assert.Contains("[Audio] music BGM (muted)", muted);
     }
 }

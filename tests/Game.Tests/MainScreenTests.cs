@@ -13,10 +13,10 @@ using Xunit;
 public class MainScreenTests
 {
     const string Up = "wait 8\n";
-    const string Park = "Canvas/GameView/GameView/CarPark/ParkSpace";
-    const string BuyBtn = "Canvas/GameView/UI/Anchor_Bottom/buyBtn";
-    const string Recycle = "Canvas/GameView/UI/Anchor_Bottom/recycle";
-    const string Gold = "Canvas/GameView/UI/Anchor_Mid/totalGold";
+    const string Park = GameRun.Park + "ParkSpace";
+    const string BuyBtn = GameRun.Bottom + "buyBtn";
+    const string Recycle = GameRun.Bottom + "recycle";
+    const string Gold = GameRun.Mid + "totalGold";
 
     // A saved player with cars parked as "space:level" (car ids 1, 2, ...).
     static GameRun Saved(string fields, params string[] cars)
@@ -104,6 +104,15 @@ public class MainScreenTests
         Assert.Contains("奖励兑换币:130", GameRun.Printed(output, "SecPageCanvas")); // CarLvAttribute UnlockReward of level 3
         Assert.Contains("RoadCar 2 (lv 3) lap 1", output);
         Assert.DoesNotContain("RoadCar 1 (", output);
+    }
+
+    // The level table's last record is read to its last field: level 90's unlock reward.
+    [Fact]
+    public void MergeUnlockingTheLastLevelPaysItsReward()
+    {
+        string output = Saved("\"Gold\":500,\"UnlockCarLv\":89", "1:89", "2:89").Play(Up + Drag(1, Park + "2")
+            + "wait 1\nclick Canvas/UIPanelCavas/ConvertCoinGetPanel(Clone)/Btn1\nprint SecPageCanvas");
+        Assert.Contains("奖励兑换币:1000", GameRun.Printed(output, "SecPageCanvas"));
     }
 
     [Fact]

@@ -6,15 +6,10 @@
 using System;
 using System.IO;
 using Xunit;
+using static GameRun;
 
 public class MenuJobsTests
 {
-    const string Park = "Canvas/GameView/GameView/CarPark/";
-    const string Panels = "Canvas/UIPanelCavas/";
-    const string Mid = "Canvas/GameView/UI/Anchor_Mid/";
-    const string Top = "Canvas/GameView/UI/Anchor_Top/";
-    const string Bottom = "Canvas/GameView/UI/Anchor_Bottom/";
-    const string Gold = "print " + Mid + "totalGold\n";
 
     // Saved cars of a theme: (id, level, park space, running).
     static string Cars(params (int id, int lv, int park, bool run)[] cars)

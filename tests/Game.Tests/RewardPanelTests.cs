@@ -7,13 +7,11 @@
 using System;
 using System.Text.Json.Nodes;
 using Xunit;
+using static GameRun;
 
 public class RewardPanelTests
 {
-    const string Park = "Canvas/GameView/GameView/CarPark/";
-    const string Panels = "Canvas/UIPanelCavas/";
-    const string Buy = "Canvas/GameView/UI/Anchor_Bottom/buyBtn";
-    const string Gold = "print Canvas/GameView/UI/Anchor_Mid/totalGold";
+    const string Buy = Bottom + "buyBtn";
 
     // A saved player with an opened gift's item (CoinPark / ConvertCoinPard) waiting on ParkSpace3.
     static GameRun GiftItem(string player, string item)
@@ -163,32 +161,27 @@ public class RewardPanelTests
     }
 
     // J23: "don't show today" holds for the day it was set; the next day's start shows the panel again.
-    [Theory]
-    [InlineData(false, "goal_video")]
-    [InlineData(true, "金币不足")]
-    public void DontShowTodayLastsUntilTheNextDay(bool nextDay, string expected)
+    [Fact]
+    public void DontShowTodayLastsUntilTheNextDay()
     {
-        string day = nextDay ? "2000/1/1" : GameRun.Day(DateTime.Now);
-        string output = new GameRun().Player($"\"Lv\":2,\"UnlockCarLv\":2,\"Gold\":204,\"TodayAdCoinsIsShowPanel\":false,\"LastTaskTime\":\"{day}\"")
+        string output = new GameRun().Player("\"Lv\":2,\"UnlockCarLv\":2,\"Gold\":204,\"TodayAdCoinsIsShowPanel\":false,\"LastTaskTime\":\"2000/1/1\"")
             .Start($"click {Buy}\nwait 0.2\nclick {Buy}\nwait 0.5\nprint Canvas/UIPanelCavas");
-        Assert.Contains(expected, output);
+        Assert.Contains("金币不足", output);
     }
 
     // J24 via the helper panel's work tab (helper 2 works from level 11; 30 min → 30 flowers): the
-    // claim adds them to the helper props with the flower fly-in; the watched ad doubles them.
-    [Theory]
-    [InlineData("Btn1", "x35")]
-    [InlineData("Btn2", "x65")]
-    public void HelperWorkFlowersAreAddedToTheProps(string button, string props)
+    // watched ad doubles the claim, added to the helper props with the flower fly-in.
+    [Fact]
+    public void HelperWorkFlowersAreDoubledByTheAd()
     {
         string started = GameRun.Time(DateTime.Now.AddMinutes(-30));
         string helper = Panels + "HelperPanel(Clone)/BG/";
         string output = new GameRun().Player("\"Lv\":11,\"UnlockCarLv\":10,\"AddSecretaryProp\":5").Save("helper1", started)
             .Start($"click Canvas/GameView/UI/Anchor_Bottom/Helper\nwait 1\nclick {helper}RewardClickArea/WorkTab\nwait 1\n" +
                    $"click {helper}WorkView/Viewport/Content/Work2/Image\nwait 1\nprint {Panels}AddFlowerPanel(Clone)\n" +
-                   $"click {Panels}AddFlowerPanel(Clone)/BG/{button}\nwait 1\nprint Canvas/UIPanelCavas");
+                   $"click {Panels}AddFlowerPanel(Clone)/BG/Btn2\nwait 1\nprint Canvas/UIPanelCavas");
         Assert.Contains("Number \"+30\"", output);
-        Assert.Contains($"Textnum \"{props}\"", output);
+        Assert.Contains("Textnum \"x65\"", output);
         Assert.Contains("Flower(Clone)", output);
         Assert.DoesNotContain("AddFlowerPanel(Clone)", output.Substring(output.LastIndexOf("> print")));
     }

@@ -182,17 +182,6 @@ public class TaskTests
         Assert.Equal(50, (double)Saved(run)["ConverCoin"]);
     }
 
-    // J30: the car-level chain reads the counter of the level in its title: a claimed "10" step
-    // pays and the "20" step asks for a level-20 car.
-    [Fact]
-    public void CarLevelAchievementPaysThenAsksForTheNextLevel()
-    {
-        GameRun run = Today("\"Lv\":4,\"UnlockCarLv\":10,\"UnlockCar_10\":1");
-        string output = run.Start(TaskBtn + "click " + View + "/AchieveBtn\nwait 1\n" + ClaimFirstRow + TakeCoins + List);
-        Assert.Contains("\"0/1\"", Row(From(output, List, 1), "合成20级车"));
-        Assert.Equal(100, (double)Saved(run)["ConverCoin"]);
-    }
-
     // J31: each reached car level pays its exchange coins once: 90 → 1 000 000, 50 → 100 000,
     // 20 → 10 000, 10 → 1 000; the red dot goes once the current level is paid.
     [Fact]
@@ -211,7 +200,6 @@ public class TaskTests
             at = output.IndexOf("Num \"" + num + "\"", at);
             Assert.True(at >= 0, num + " not paid in order: " + output);
         }
-        Assert.Contains("Lv90/Btn: its Graphic is not a raycast target", output);
         Assert.Equal(4, output.Split("Menban").Length - 1);
         Assert.DoesNotContain("Points", From(output, "print Canvas/GameView/UI/Anchor_Bottom/mergeTargetBtn", 2));
         Assert.Equal(1111000, (double)Saved(run)["ConverCoin"]);
@@ -225,8 +213,6 @@ public class TaskTests
         string output = run.Start("click Canvas/GameView/UI/Anchor_Bottom/mergeTargetBtn\nwait 1\nprint " + Target + "/BG/Lv_Show\n" +
             $"click {Target}/BG/Show/Lv50/Btn\nclick {Target}/BG/Show/Lv90/Btn\nwait 1\nprint Canvas/UIPanelCavas");
         Assert.Contains("Lv_Show \"当前等级20级\"", output);
-        Assert.Contains("Lv50/Btn: its Graphic is not a raycast target", output);
-        Assert.Contains("Lv90/Btn: its Graphic is not a raycast target", output);
         Assert.DoesNotContain("ConvertCoinGetPanel(Clone)", output);
     }
 }

@@ -7,7 +7,7 @@ using Xunit;
 
 public class WalletTests
 {
-    const string Top = "Canvas/GameView/UI/Anchor_Top/progress/";
+    const string Top = GameRun.Top + "progress/";
     const string Withdraw = "Canvas/UIPanelCavas/WithdrawPanel(Clone)/BG/";
     const string Rows = "Canvas/UIPanelCavas/InvestPanel(Clone)/BG/Scroll View/Viewport/Content/";
     const string OpenInvest = "click Canvas/GameView/UI/Anchor_Bottom/investBtn\nwait 1\n";

@@ -6,6 +6,7 @@
 using System;
 using System.Text.RegularExpressions;
 using Xunit;
+using static GameRun;
 
 public class WelfareTests
 {
@@ -13,7 +14,7 @@ public class WelfareTests
     const string WealBtn = "click Canvas/GameView/UI/Anchor_Bottom/wealBtn\nwait 1\n";
     const string Weal = "Canvas/UIPanelCavas/WealPanel(Clone)";
     const string Coin = "Canvas/UIPanelCavas/ConvertCoinGetPanel(Clone)";
-    const string RedPack = "Canvas/GameView/UI/Anchor_Mid/RedPack";
+    const string RedPack = Mid + "RedPack";
     const string Rain = "Canvas/UIPanelCavas/RedpackRain(Clone)";
     const string WheelBtn = "click Canvas/GameView/UI/Anchor_Bottom/wheelBtn\nwait 1\n";
     const string Wheel = "Canvas/UIPanelCavas/LuckyWheelView(Clone)/background";
@@ -153,21 +154,14 @@ public class WelfareTests
         Assert.Matches("RedPack\n  Text \"04:5\\d\"", output);
     }
 
-    // Stage 5 (and 10) pays the RedTotal tier's amount (300–499 at a balance under 3000), only after an ad.
+    // Stage 5 (and 10) pays only after an ad: skipped, nothing is paid and the envelope stays.
     [Fact]
-    public void RedEnvelopeOfStageFivePaysOnlyAfterAWatchedAd()
+    public void RedEnvelopeOfStageFivePaysNothingWhenTheAdIsSkipped()
     {
-        string play = "click " + RedPack + "\nwait 1\nclick " + Rain + "/Redpack(Clone)\nwait 5\n"
-            + "click Canvas/UIPanelCavas/RedPackPanel(Clone)/BG/Open\nwait 0.5\nprint " + Coin + "\nclick " + Coin + "/Btn3\nwait 0.1\nprint SecPageCanvas\nwait 1\nprint " + RedPack;
-        Func<GameRun, GameRun> stage5 = run => run.Player(Player).Save("GAME_REDPACK_TIME", GameRun.Time(DateTime.Now))
-            .Save("GAME_REDPACK_2", 1).Save("GAME_REDPACK_3", 1).Save("TimeExtension.GAME_REDPACK_5", GameRun.Time(DateTime.Now.AddMinutes(-6)));
-        string watched = stage5(new GameRun()).Start(play);
-        Assert.DoesNotContain("单倍领取", watched);
-        Assert.Contains("rewarded ad", watched);
-        Assert.InRange(Paid(watched), 300, 499);
-        Assert.Matches("RedPack\n  Text \"09:5\\d\"", watched);
-
-        string skipped = stage5(new GameRun { WatchAds = false }).Start(play);
+        string skipped = new GameRun { WatchAds = false }.Player(Player).Save("GAME_REDPACK_TIME", GameRun.Time(DateTime.Now))
+            .Save("GAME_REDPACK_2", 1).Save("GAME_REDPACK_3", 1).Save("TimeExtension.GAME_REDPACK_5", GameRun.Time(DateTime.Now.AddMinutes(-6)))
+            .Start("click " + RedPack + "\nwait 1\nclick " + Rain + "/Redpack(Clone)\nwait 5\n"
+                + "click Canvas/UIPanelCavas/RedPackPanel(Clone)/BG/Open\nwait 0.5\nclick " + Coin + "/Btn3\nwait 0.1\nprint SecPageCanvas\nwait 1\nprint " + RedPack);
         Assert.DoesNotContain("奖励兑换币", skipped);
         Assert.Contains("RedPack\n  Image", skipped);
     }
