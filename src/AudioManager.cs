@@ -19,11 +19,6 @@ public static class AudioManager
     private static AudioSource m_BGMSource;
     private static AudioSource m_EffectSource;
     private static AudioSource m_HelperSource;
-    /// <summary>
-    /// Looping effects, one source each, with the volume asked for.
-    /// </summary>
-    private static List<AudioSource> m_LoopSources = new List<AudioSource>();
-    private static Dictionary<AudioSource, float> m_LoopVolumes = new Dictionary<AudioSource, float>();
     private static Dictionary<string, AudioClip> m_Clips = new Dictionary<string, AudioClip>();
 
     private static float m_BGMVolume = 1f;
@@ -34,19 +29,7 @@ public static class AudioManager
     /// </summary>
     public static void PlayBGM(string name)
     {
-        Ensure();
-        AudioClip clip = GetClip(BGM_PATH + name);
-        if (clip == null)
-        {
-            Debug.LogWarning("[Audio] no music clip " + BGM_PATH + name);
-            return;
-        }
-        m_BGMSource.Stop();
-        m_BGMSource.clip = clip;
-        m_BGMSource.loop = true;
-        m_BGMSource.volume = BGMVolume();
-        m_BGMSource.Play();
-        Debug.Log("[Audio] music " + name + Describe(m_BGMSource.volume));
+        Play(true, BGM_PATH, name, "music");
     }
 
     public static void SetBGMVolume(float volume)
@@ -66,19 +49,13 @@ public static class AudioManager
         {
             m_EffectSource.volume = EffectVolume(1f);
             m_HelperSource.volume = EffectVolume(1f);
-            foreach (AudioSource source in m_LoopSources)
-            {
-                source.volume = EffectVolume(m_LoopVolumes[source]);
-            }
         }
         Debug.Log("[Audio] effect volume " + m_EffectVolume);
     }
 
     /// <summary>
-    /// 音效
+    /// 音效: played once over the others; every caller passes loop and exclusive false.
     /// </summary>
-    /// <param name="loop">keep playing it over and over</param>
-    /// <param name="exclusive">stop the other effects first</param>
     public static void PlayEffectAudio(string name, bool loop = false, bool exclusive = false)
     {
         PlayEffectAudio(name, loop, 1f, exclusive);
@@ -94,28 +71,10 @@ public static class AudioManager
             Debug.LogWarning("[Audio] no effect clip " + EFFECT_PATH + name);
             return;
         }
-        if (exclusive)
-        {
-            StopEffects();
-        }
         volume = Mathf.Clamp01(volume);
-        if (loop)
-        {
-            AudioSource source = m_Root.AddComponent<AudioSource>();
-            source.clip = clip;
-            source.loop = true;
-            source.volume = EffectVolume(volume);
-            m_LoopSources.Add(source);
-            m_LoopVolumes[source] = volume;
-            source.Play();
-            Debug.Log("[Audio] effect " + name + " (loop)" + Describe(source.volume));
-        }
-        else
-        {
-            m_EffectSource.volume = EffectVolume(1f);
-            m_EffectSource.PlayOneShot(clip, volume);
-            Debug.Log("[Audio] effect " + name + Describe(EffectVolume(volume)));
-        }
+        m_EffectSource.volume = EffectVolume(1f);
+        m_EffectSource.PlayOneShot(clip, volume);
+        Debug.Log("[Audio] effect " + name + Describe(EffectVolume(volume)));
     }
 
     /// <summary>
@@ -123,31 +82,29 @@ public static class AudioManager
     /// </summary>
     public static void PlayHelperAudio(string name)
     {
-        Ensure();
-        AudioClip clip = GetClip(HELPER_PATH + name);
-        if (clip == null)
-        {
-            Debug.LogWarning("[Audio] no helper clip " + HELPER_PATH + name);
-            return;
-        }
-        m_HelperSource.Stop();
-        m_HelperSource.clip = clip;
-        m_HelperSource.loop = false;
-        m_HelperSource.volume = EffectVolume(1f);
-        m_HelperSource.Play();
-        Debug.Log("[Audio] helper voice " + name + Describe(m_HelperSource.volume));
+        Play(false, HELPER_PATH, name, "helper voice");
     }
 
-    private static void StopEffects()
+    /// <summary>
+    /// Music (looped, at the music volume) or the helper's voice (once, at the effect volume) on
+    /// its own source, cutting off what that source plays.
+    /// </summary>
+    private static void Play(bool music, string path, string name, string what)
     {
-        m_EffectSource.Stop();
-        foreach (AudioSource source in m_LoopSources)
+        Ensure();
+        AudioClip clip = GetClip(path + name);
+        if (clip == null)
         {
-            source.Stop();
-            Object.Destroy(source);
+            Debug.LogWarning("[Audio] no " + what + " clip " + path + name);
+            return;
         }
-        m_LoopSources.Clear();
-        m_LoopVolumes.Clear();
+        AudioSource source = music ? m_BGMSource : m_HelperSource;
+        source.Stop();
+        source.clip = clip;
+        source.loop = music;
+        source.volume = music ? BGMVolume() : EffectVolume(1f);
+        source.Play();
+        Debug.Log("[Audio] " + what + " " + name + Describe(source.volume));
     }
 
     private static void Ensure()
@@ -161,8 +118,6 @@ public static class AudioManager
         m_BGMSource = m_Root.AddComponent<AudioSource>();
         m_EffectSource = m_Root.AddComponent<AudioSource>();
         m_HelperSource = m_Root.AddComponent<AudioSource>();
-        m_LoopSources.Clear();
-        m_LoopVolumes.Clear();
     }
 
     private static AudioClip GetClip(string path)

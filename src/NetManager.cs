@@ -1,7 +1,7 @@
 /*
  * Client of the game server. Socket requests (type != 0) go over one TCP connection to
  * AppConst.SocketAddress:AppConst.SocketPort (read at Init); HTTP requests (type 0) are posted by
- * HttpClient to HttpUrl (default http://<SocketAddress>:<SocketPort>/). A background thread reads
+ * HttpClient to http://<SocketAddress>:<SocketPort>/. A background thread reads
  * the socket; OnUpdate, called from NetworkMsgManager.Update, hands every reply received (socket,
  * or HTTP through DispatchHttpProto) on the main thread to NetworkMsgManager, which runs the parser
  * registered for its action id, as a NetResponseMsg.
@@ -36,16 +36,6 @@ namespace Net
                 return s_Instance;
             }
         }
-
-        /// <summary>
-        /// Where HTTP requests (type 0) are posted; null = http://SocketAddress:SocketPort/.
-        /// </summary>
-        public static string HttpUrl;
-
-        /// <summary>
-        /// Seconds a connect may take before it is given up.
-        /// </summary>
-        public static int ConnectTimeout = 5;
 
         /// <summary>
         /// Largest frame accepted, bytes.
@@ -227,7 +217,7 @@ namespace Net
         {
             lock (m_Lock)
             {
-                m_RecQueue.Enqueue(new NetResponseMsg(actionId, 0, 0, json));
+                m_RecQueue.Enqueue(new NetResponseMsg(actionId, 0, json));
             }
         }
 
@@ -237,11 +227,7 @@ namespace Net
             {
                 Init();
             }
-            string url = HttpUrl;
-            if (string.IsNullOrEmpty(url))
-            {
-                url = "http://" + m_Address + ":" + m_Port + "/";
-            }
+            string url = "http://" + m_Address + ":" + m_Port + "/";
             Debug.Log("NetManager: post " + msg.getActionId() + " to " + url);
             new HttpClient().Init(url, PayloadText(msg), msg.getActionId());
         }
@@ -272,9 +258,9 @@ namespace Net
             TcpClient client = new TcpClient();
             try
             {
-                if (!client.ConnectAsync(address, port).Wait(TimeSpan.FromSeconds(ConnectTimeout)))
+                if (!client.ConnectAsync(address, port).Wait(TimeSpan.FromSeconds(5)))
                 {
-                    throw new TimeoutException("no answer in " + ConnectTimeout + " s");
+                    throw new TimeoutException("no answer in 5 s");
                 }
                 NetworkStream stream = client.GetStream();
                 lock (m_Lock)
@@ -445,7 +431,7 @@ namespace Net
                     string errMsg = fields.Contains("errMsg") && reply["errMsg"] != null ? reply["errMsg"].ToString() : "";
                     Debug.LogWarning("NetManager: reply " + actionId + " result " + result + " " + errMsg);
                 }
-                return new NetResponseMsg(actionId, 1, result, data);
+                return new NetResponseMsg(actionId, 1, data);
             }
             catch (Exception)
             {

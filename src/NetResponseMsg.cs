@@ -1,7 +1,7 @@
 /*
  * A reply from the game server as the parsers registered in NetworkMsgManager get it: the action
- * id it answers, the type it came by (0 HTTP, 1 socket), the server's result code (0 = ok) and
- * the reply's data, the JSON text the server sent.
+ * id it answers, the type it came by (0 HTTP, 1 socket) and the reply's data, the JSON text the
+ * server sent.
  */
 
 namespace Net
@@ -9,19 +9,12 @@ namespace Net
     public class NetResponseMsg : ResponseMsgBase
     {
         protected string m_Data;
-        protected int m_Result;
 
-        public NetResponseMsg(int actionId, int type, int result, string data)
+        public NetResponseMsg(int actionId, int type, string data)
         {
             m_ActionId = actionId;
             m_Type = type;
-            m_Result = result;
             m_Data = data;
-        }
-
-        public int getResult()
-        {
-            return m_Result;
         }
 
         public override void setData(object obj)

@@ -1,7 +1,7 @@
 /*
  * The copy of a parked car that drives the road (Prefab/RoadCar/RoadCar_<lv>, made by
  * Car.WayCreatCar and GameView.InitGame). It goes round a closed path of local points under
- * CarRoad; one lap takes m_LapTime / Speed seconds of game time (Speed from the CarLvAttribute
+ * CarRoad; one lap takes 10 / Speed seconds of game time (Speed from the CarLvAttribute
  * row of its level, 1 if missing), so a speed-up (Time.timeScale) makes laps faster. Each lap
  * pays GameView.CarGoal(m_CarLv). Its children "trail" and "trailSpeedUp" are switched by
  * GameView during a speed-up; a car that starts during one starts with the speed-up trail.
@@ -26,17 +26,9 @@ public class RoadCar : MonoBehaviour
     public int m_ParkSpaceId;
 
     /// <summary>
-    /// Seconds one lap takes at Speed 1 and timeScale 1.
-    /// </summary>
-    public float m_LapTime = 10f;
-
-    /// <summary>
     /// The track, in CarRoad's local space; the lap ends back at the first point (the goal side).
-    /// Fewer than 2 points: the default track below.
     /// </summary>
-    public Vector3[] m_Path;
-
-    private static readonly Vector3[] DefaultPath = new Vector3[]
+    private static readonly Vector3[] Track = new Vector3[]
     {
         new Vector3(-270, -200),
         new Vector3(270, -200),
@@ -73,7 +65,7 @@ public class RoadCar : MonoBehaviour
             m_Progress -= 1f;
             Goal();
         }
-        transform.localPosition = PointOnPath(m_Path != null && m_Path.Length > 1 ? m_Path : DefaultPath, m_Progress);
+        transform.localPosition = PointOnPath(Track, m_Progress);
     }
 
     /// <summary>
@@ -111,8 +103,8 @@ public class RoadCar : MonoBehaviour
                 m_Speed = 1;
             }
         }
-        float lapTime = m_LapTime > 0f ? m_LapTime : 10f;
-        return Mathf.Max(0.1f, (float)(lapTime / m_Speed));
+        // One lap takes 10 seconds at Speed 1 and timeScale 1.
+        return Mathf.Max(0.1f, (float)(10f / m_Speed));
     }
 
     private static Vector3 PointOnPath(Vector3[] path, float t)

@@ -1,7 +1,7 @@
 /*
  * Date and time helpers over the real clock (DateTime.Now).
  * Dates are written as "yyyy/MM/dd HH:mm:ss" (invariant culture); StringToDateTime reads that back
- * and also what DateTime.ToString() writes, which the code stores under many keys.
+ * and also what DateTime.ToString() writes on this machine, which the code stores under many keys.
  * Timers: SetTime(key) stores the start time under "TimeExtension." + key, a key of its own, so a
  * timer never overwrites an int flag kept under the same key (RedPack keeps both). GetTime(key,
  * seconds) is 0 once the wait has passed, or when no timer was set, and minus the seconds left
@@ -17,12 +17,6 @@ public static class TimeExtension
     /// Format of DateTimeToString.
     /// </summary>
     private const string m_dateFormat = "yyyy/MM/dd HH:mm:ss";
-
-    /// <summary>
-    /// Exact forms tried first (the own format and the zh-CN ToString form; M, d and H take one or
-    /// two digits).
-    /// </summary>
-    private static readonly string[] m_readFormats = new string[] { "yyyy/M/d H:mm:ss", "yyyy/M/d" };
 
     /// <summary>
     /// Timer keys are kept apart from the caller's own keys.
@@ -120,8 +114,7 @@ public static class TimeExtension
 
     /// <summary>
     /// Reads a stored date: DateTimeToString's form, then what DateTime.ToString() writes (this
-    /// machine's culture, then the invariant one and the usual device cultures). A missing or
-    /// unreadable date counts as now, so no time has passed.
+    /// machine's culture). A missing or unreadable date counts as now, so no time has passed.
     /// </summary>
     public static DateTime StringToDateTime(this string str)
     {
@@ -129,26 +122,13 @@ public static class TimeExtension
         if (!str.IsNullOrEmpty())
         {
             string text = str.Trim();
-            if (DateTime.TryParseExact(text, m_readFormats, CultureInfo.InvariantCulture, DateTimeStyles.None, out time))
+            if (DateTime.TryParseExact(text, m_dateFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out time))
             {
                 return time;
             }
             if (DateTime.TryParse(text, CultureInfo.CurrentCulture, DateTimeStyles.None, out time))
             {
                 return time;
-            }
-            if (DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out time))
-            {
-                return time;
-            }
-            string[] cultures = new string[] { "zh-CN", "en-US" };
-            for (int i = 0; i < cultures.Length; i++)
-            {
-                CultureInfo culture = GetCulture(cultures[i]);
-                if (culture != null && DateTime.TryParse(text, culture, DateTimeStyles.None, out time))
-                {
-                    return time;
-                }
             }
         }
         Debug.LogWarning("TimeExtension: unreadable date \"" + str + "\", taken as now");
@@ -201,17 +181,5 @@ public static class TimeExtension
             return string.Format("{0:D2}:{1:D2}:{2:D2}", hour, minute, second);
         }
         return string.Format("{0:D2}:{1:D2}", minute, second);
-    }
-
-    private static CultureInfo GetCulture(string name)
-    {
-        try
-        {
-            return CultureInfo.GetCultureInfo(name);
-        }
-        catch (CultureNotFoundException)
-        {
-            return null;
-        }
     }
 }
