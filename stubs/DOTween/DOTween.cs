@@ -34,16 +34,6 @@ namespace DG.Tweening
             return s;
         }
 
-        /// <summary>Adds the tween at the start time of the last appended one.</summary>
-        public static Sequence Join(this Sequence s, Tween t)
-        {
-            if (s != null && s.CanAdd(t))
-            {
-                s.AddJoin(t);
-            }
-            return s;
-        }
-
         public static Sequence AppendInterval(this Sequence s, float interval)
         {
             if (s != null && s.m_Active && !s.m_StartupDone)

@@ -234,7 +234,6 @@ namespace DG.Tweening
 
         private readonly List<Item> m_Items = new List<Item>();
         private double m_Duration;
-        private double m_LastAppendTime;
 
         internal Sequence()
             : base(Ease.Linear)
@@ -260,18 +259,12 @@ namespace DG.Tweening
             double at = time + tween.m_Delay;
             tween.m_Delay = 0f;
             m_Items.Add(new Item { Time = at, Tween = tween });
-            m_LastAppendTime = time;
             m_Duration = Math.Max(m_Duration, at + tween.NestedFullDuration);
         }
 
         internal void AddAppend(Tween tween)
         {
             Insert(m_Duration, tween);
-        }
-
-        internal void AddJoin(Tween tween)
-        {
-            Insert(m_LastAppendTime, tween);
         }
 
         internal void AddInterval(float interval)

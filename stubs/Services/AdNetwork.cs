@@ -27,12 +27,6 @@ namespace Services
         /// <summary>Stand-in setting: a rewarded ad is loaded and can be shown (default true).</summary>
         public static bool RewardedAvailable = true;
 
-        /// <summary>Rewarded ads shown whose result is not reported yet.</summary>
-        public static int PendingRewarded
-        {
-            get { lock (s_Lock) { return s_Pending.Count; } }
-        }
-
         /// <summary>Placement of the feed ad on screen, null when none is shown.</summary>
         public static string FeedShowing { get; private set; }
 

@@ -24,24 +24,16 @@ namespace Services
         /// <summary>Stand-in hook: reply data for (actionId, request data), null to refuse. Default: echo.</summary>
         public static Func<int, string, string> Handler;
 
-        public static bool Running { get { return s_Listener != null; } }
-
-        /// <summary>The port listened on (0 when stopped).</summary>
-        public static int Port { get; private set; }
-
         public static string Address { get { return "127.0.0.1"; } }
 
         /// <summary>http://127.0.0.1:&lt;port&gt;/</summary>
-        public static string Url { get { return "http://127.0.0.1:" + Port + "/"; } }
-
-        /// <summary>Requests answered so far (both ways).</summary>
-        public static int RequestCount { get { return s_RequestCount; } }
+        public static string Url { get { return "http://127.0.0.1:" + s_Port + "/"; } }
 
         private const int MaxFrame = 16 * 1024 * 1024;
         private static readonly object s_Lock = new object();
         private static TcpListener s_Listener;
-        private static readonly List<TcpClient> s_Clients = new List<TcpClient>();
-        private static int s_RequestCount;
+        /// <summary>The port listened on.</summary>
+        private static int s_Port;
 
         /// <summary>Listens on 127.0.0.1:port (0 = any free port); returns the port.</summary>
         public static int Start(int port = 0)
@@ -50,38 +42,19 @@ namespace Services
             {
                 if (s_Listener != null)
                 {
-                    return Port;
+                    return s_Port;
                 }
                 TcpListener listener = new TcpListener(IPAddress.Loopback, port);
                 listener.Start();
                 s_Listener = listener;
-                Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                s_Port = ((IPEndPoint)listener.LocalEndpoint).Port;
                 Thread thread = new Thread(() => AcceptLoop(listener));
                 thread.IsBackground = true;
                 thread.Name = "GameServer";
                 thread.Start();
             }
             UnityEngine.Debug.Log("[GameServer] listening on " + Url);
-            return Port;
-        }
-
-        public static void Stop()
-        {
-            lock (s_Lock)
-            {
-                if (s_Listener == null)
-                {
-                    return;
-                }
-                s_Listener.Stop();
-                s_Listener = null;
-                Port = 0;
-                foreach (TcpClient client in s_Clients)
-                {
-                    try { client.Close(); } catch (Exception) { }
-                }
-                s_Clients.Clear();
-            }
+            return s_Port;
         }
 
         private static void AcceptLoop(TcpListener listener)
@@ -95,11 +68,7 @@ namespace Services
                 }
                 catch (Exception)
                 {
-                    return; // stopped
-                }
-                lock (s_Lock)
-                {
-                    s_Clients.Add(client);
+                    return;
                 }
                 Thread thread = new Thread(() => Serve(client));
                 thread.IsBackground = true;
@@ -152,10 +121,6 @@ namespace Services
             }
             finally
             {
-                lock (s_Lock)
-                {
-                    s_Clients.Remove(client);
-                }
                 client.Close();
             }
         }
@@ -208,9 +173,7 @@ namespace Services
                 headBytes.Add(one[0]);
             }
             string[] lines = Encoding.ASCII.GetString(headBytes.ToArray()).Split(new[] { "\r\n" }, StringSplitOptions.None);
-            string method = lines[0].Split(' ')[0];
             int contentLength = 0;
-            bool chunked = false;
             for (int i = 1; i < lines.Length; i++)
             {
                 int colon = lines[i].IndexOf(':');
@@ -224,88 +187,64 @@ namespace Services
                 {
                     int.TryParse(value, out contentLength);
                 }
-                else if (name == "transfer-encoding" && value.ToLowerInvariant().Contains("chunked"))
-                {
-                    chunked = true;
-                }
-                else if (name == "expect" && value.ToLowerInvariant() == "100-continue")
-                {
-                    byte[] cont = Encoding.ASCII.GetBytes("HTTP/1.1 100 Continue\r\n\r\n");
-                    stream.Write(cont, 0, cont.Length);
-                }
             }
-            byte[] body = chunked ? ReadChunked(stream) : new byte[Math.Max(0, Math.Min(contentLength, MaxFrame))];
-            if (!chunked)
-            {
-                ReadFully(stream, body, false);
-            }
+            byte[] body = new byte[Math.Max(0, Math.Min(contentLength, MaxFrame))];
+            ReadFully(stream, body, false);
 
             int status = 200;
             string replyJson;
-            if (method != "POST")
+            int actionId = 0;
+            int msgId = 0;
+            string data = null;
+            bool ok = true;
+            try
             {
-                status = 405;
+                using (JsonDocument doc = JsonDocument.Parse(Encoding.UTF8.GetString(body)))
+                {
+                    JsonElement root = doc.RootElement;
+                    actionId = root.GetProperty("actionId").GetInt32();
+                    JsonElement m;
+                    if (root.TryGetProperty("msgId", out m) && m.ValueKind == JsonValueKind.Number)
+                    {
+                        msgId = m.GetInt32();
+                    }
+                    data = Text(root, "data");
+                }
+            }
+            catch (Exception e)
+            {
+                UnityEngine.Debug.Log("[GameServer] unreadable HTTP request: " + e.Message);
+                ok = false;
+            }
+            if (ok)
+            {
+                string answer = Answer(actionId, data, "HTTP");
                 replyJson = Reply(w =>
                 {
-                    w.WriteNumber("result", 1);
-                    w.WriteString("errMsg", "POST only");
+                    w.WriteNumber("result", answer == null ? 1 : 0);
+                    w.WriteNumber("msgId", msgId);
+                    w.WriteString("errMsg", answer == null ? "refused" : "");
+                    w.WriteNumber("actionId", actionId);
+                    w.WriteString("data", answer ?? "");
+                    w.WriteString("sign", "");
                 });
             }
             else
             {
-                int actionId = 0;
-                int msgId = 0;
-                string data = null;
-                bool ok = true;
-                try
+                status = 400;
+                int id = actionId;
+                replyJson = Reply(w =>
                 {
-                    using (JsonDocument doc = JsonDocument.Parse(Encoding.UTF8.GetString(body)))
-                    {
-                        JsonElement root = doc.RootElement;
-                        actionId = root.GetProperty("actionId").GetInt32();
-                        JsonElement m;
-                        if (root.TryGetProperty("msgId", out m) && m.ValueKind == JsonValueKind.Number)
-                        {
-                            msgId = m.GetInt32();
-                        }
-                        data = Text(root, "data");
-                    }
-                }
-                catch (Exception e)
-                {
-                    UnityEngine.Debug.Log("[GameServer] unreadable HTTP request: " + e.Message);
-                    ok = false;
-                }
-                if (ok)
-                {
-                    string answer = Answer(actionId, data, "HTTP");
-                    replyJson = Reply(w =>
-                    {
-                        w.WriteNumber("result", answer == null ? 1 : 0);
-                        w.WriteNumber("msgId", msgId);
-                        w.WriteString("errMsg", answer == null ? "refused" : "");
-                        w.WriteNumber("actionId", actionId);
-                        w.WriteString("data", answer ?? "");
-                        w.WriteString("sign", "");
-                    });
-                }
-                else
-                {
-                    status = 400;
-                    int id = actionId;
-                    replyJson = Reply(w =>
-                    {
-                        w.WriteNumber("result", 1);
-                        w.WriteNumber("msgId", 0);
-                        w.WriteString("errMsg", "bad request");
-                        w.WriteNumber("actionId", id);
-                        w.WriteString("data", "");
-                        w.WriteString("sign", "");
-                    });
-                }
+                    w.WriteNumber("result", 1);
+                    w.WriteNumber("msgId", 0);
+                    w.WriteString("errMsg", "bad request");
+                    w.WriteNumber("actionId", id);
+                    w.WriteString("data", "");
+                    w.WriteString("sign", "");
+                });
             }
             byte[] replyBody = Encoding.UTF8.GetBytes(replyJson);
-            string reason = status == 200 ? "OK" : (status == 400 ? "Bad Request" : "Method Not Allowed");
+            string reason = status == 200 ? "OK" : "Bad Request";
             byte[] replyHead = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + " " + reason + "\r\n"
                 + "Content-Type: application/json; charset=utf-8\r\n"
                 + "Content-Length: " + replyBody.Length + "\r\n"
@@ -317,7 +256,6 @@ namespace Services
 
         private static string Answer(int actionId, string data, string way)
         {
-            Interlocked.Increment(ref s_RequestCount);
             UnityEngine.Debug.Log("[GameServer] " + way + " request " + actionId);
             Func<int, string, string> handler = Handler;
             if (handler == null)
@@ -354,63 +292,13 @@ namespace Services
 
         private static bool IsHttpMethod(byte[] head)
         {
-            string s = Encoding.ASCII.GetString(head);
-            return s == "POST" || s == "GET " || s == "PUT " || s == "HEAD" || s == "DELE" || s == "OPTI" || s == "PATC";
+            return Encoding.ASCII.GetString(head) == "POST";
         }
 
         private static bool EndsWithBlankLine(List<byte> bytes)
         {
             int n = bytes.Count;
             return n >= 4 && bytes[n - 4] == '\r' && bytes[n - 3] == '\n' && bytes[n - 2] == '\r' && bytes[n - 1] == '\n';
-        }
-
-        private static byte[] ReadChunked(Stream stream)
-        {
-            MemoryStream body = new MemoryStream();
-            while (true)
-            {
-                string sizeLine = ReadLine(stream);
-                int semi = sizeLine.IndexOf(';');
-                if (semi >= 0)
-                {
-                    sizeLine = sizeLine.Substring(0, semi);
-                }
-                int size = Convert.ToInt32(sizeLine.Trim(), 16);
-                if (size == 0)
-                {
-                    // trailers up to the blank line
-                    while (ReadLine(stream).Length > 0)
-                    {
-                    }
-                    return body.ToArray();
-                }
-                if (body.Length + size > MaxFrame)
-                {
-                    throw new InvalidDataException("body too large");
-                }
-                byte[] chunk = new byte[size];
-                ReadFully(stream, chunk, false);
-                body.Write(chunk, 0, size);
-                ReadLine(stream);
-            }
-        }
-
-        private static string ReadLine(Stream stream)
-        {
-            StringBuilder line = new StringBuilder();
-            while (true)
-            {
-                int b = stream.ReadByte();
-                if (b < 0)
-                {
-                    throw new EndOfStreamException();
-                }
-                if (b == '\n')
-                {
-                    return line.ToString().TrimEnd('\r');
-                }
-                line.Append((char)b);
-            }
         }
 
         private static bool ReadFully(Stream stream, byte[] buffer, bool endOk)

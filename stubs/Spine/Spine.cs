@@ -8,9 +8,7 @@ namespace Spine
 {
     public enum TextureWrap
     {
-        MirroredRepeat,
-        ClampToEdge,
-        Repeat
+        ClampToEdge
     }
 
     public class AtlasPage
@@ -72,7 +70,6 @@ namespace Spine
         public float Height { get { return height; } set { height = value; } }
         public string Path { get; set; }
         public object RendererObject { get; set; }
-        public float[] UVs { get { return uvs; } }
 
         /// <summary>Stores the texture coordinates of the four corners (u,v = one corner, u2,v2 = the other).</summary>
         public void SetUVs(float u, float v, float u2, float v2, bool rotate)

@@ -24,14 +24,6 @@ namespace UnityEngine.UI
             get { return m_Vertices.Count; }
         }
 
-        /// <summary>Adds a quad as four corners and two triangles (0,1,2 and 2,3,0), as a Text adds each character.</summary>
-        public void AddUIVertexQuad(UIVertex[] verts)
-        {
-            int start = m_Vertices.Count;
-            m_Vertices.AddRange(verts);
-            m_Indices.AddRange(new[] { start, start + 1, start + 2, start + 2, start + 3, start });
-        }
-
         public void PopulateUIVertex(ref UIVertex vertex, int i)
         {
             vertex = m_Vertices[i];

@@ -91,11 +91,6 @@ namespace UnityEngine.Events
             (m_Listeners ?? (m_Listeners = new List<Delegate>())).Add(d);
         }
 
-        protected void RemoveDelegate(Delegate d)
-        {
-            if (m_Listeners != null) m_Listeners.Remove(d);
-        }
-
         /// <summary>Removes the listeners added in code; the persistent calls stay, as in Unity.</summary>
         public void RemoveAllListeners()
         {
@@ -114,7 +109,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { AddDelegate(call); }
-        public void RemoveListener(UnityAction call) { RemoveDelegate(call); }
 
         public void Invoke()
         {
@@ -126,7 +120,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { AddDelegate(call); }
-        public void RemoveListener(UnityAction<T0> call) { RemoveDelegate(call); }
 
         public void Invoke(T0 arg0)
         {

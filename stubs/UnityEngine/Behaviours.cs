@@ -22,9 +22,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return m_GameObject != null ? m_GameObject.GetComponent<T>() : default(T); }
-        public Component GetComponent(Type type) { return m_GameObject != null ? m_GameObject.GetComponent(type) : null; }
         public T[] GetComponents<T>() { return m_GameObject != null ? m_GameObject.GetComponents<T>() : new T[0]; }
-        public Component[] GetComponents(Type type) { return m_GameObject != null ? m_GameObject.GetComponents(type) : new Component[0]; }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
@@ -34,11 +32,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return m_GameObject != null ? m_GameObject.GetComponentsInChildren<T>(includeInactive) : new T[0];
-        }
-
-        public T GetComponentInParent<T>(bool includeInactive = false)
-        {
-            return m_GameObject != null ? m_GameObject.GetComponentInParent<T>(includeInactive) : default(T);
         }
     }
 
@@ -89,16 +82,6 @@ namespace UnityEngine
             SceneState.AddInvoke(this, methodName, time, repeatRate <= 0f ? -1f : repeatRate);
         }
 
-        public void CancelInvoke()
-        {
-            SceneState.CancelInvokes(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            SceneState.CancelInvokes(this, methodName);
-        }
-
     }
 
     public sealed class Camera : Behaviour
@@ -128,63 +111,35 @@ namespace UnityEngine
         public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
     }
 
-    /// <summary>Keeps clip, volume and play state; no sound device. A clip plays for its length (unscaled time).</summary>
+    /// <summary>Keeps clip, volume and loop; no sound device, and nothing reads whether it plays.</summary>
     public sealed class AudioSource : Behaviour
     {
         [SerializeField] AudioClip m_Clip;
         [SerializeField] float m_Volume = 1f;
         [SerializeField] bool m_Loop;
-        [SerializeField] bool m_Mute;
-        [NonSerialized] bool m_Playing;
-        [NonSerialized] double m_PlayStart;
-        [NonSerialized] double m_OneShotEnd;
 
         public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
         public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
         public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-        public bool mute { get { return m_Mute; } set { m_Mute = value; } }
-
-        public bool isPlaying
-        {
-            get
-            {
-                if (!isActiveAndEnabled) return false;
-                double now = Time.s_UnscaledTime;
-                if (now < m_OneShotEnd) return true;
-                return m_Playing && m_Clip != null && (m_Loop || now - m_PlayStart < m_Clip.length);
-            }
-        }
 
         public void Play()
         {
             if (!isActiveAndEnabled)
             {
                 Debug.LogWarning("Can not play a disabled audio source");
-                return;
             }
-            m_Playing = true;
-            m_PlayStart = Time.s_UnscaledTime;
         }
 
         public void Stop()
         {
-            m_Playing = false;
-            m_OneShotEnd = 0;
-        }
-
-        public void PlayOneShot(AudioClip clip)
-        {
-            PlayOneShot(clip, 1f);
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
-            if (clip == null || !isActiveAndEnabled) return;
-            m_OneShotEnd = Math.Max(m_OneShotEnd, Time.s_UnscaledTime + clip.length);
         }
     }
 
-    /// <summary>Play state only; a looping system (Unity's default) plays until stopped, else for its duration.</summary>
+    /// <summary>Play state only; a looping system (Unity's default) keeps playing, else plays for its duration.</summary>
     public sealed class ParticleSystem : Component
     {
         [SerializeField] bool m_Looping = true;
@@ -215,16 +170,6 @@ namespace UnityEngine
             }
         }
 
-        public void Stop()
-        {
-            Stop(true);
-        }
-
-        public void Stop(bool withChildren)
-        {
-            foreach (ParticleSystem p in Systems(withChildren)) p.m_Playing = false;
-        }
-
         IEnumerable<ParticleSystem> Systems(bool withChildren)
         {
             if (!withChildren || m_GameObject == null) return new[] { this };
@@ -234,10 +179,8 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        [SerializeField] bool m_Enabled = true;
         [SerializeField] int m_SortingOrder;
 
-        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
     }
 
@@ -251,7 +194,6 @@ namespace UnityEngine
         None = 0,
         FreezePositionX = 1,
         FreezePositionY = 2,
-        FreezePosition = 3,
         FreezeRotation = 4,
         FreezeAll = 7,
     }

@@ -8,14 +8,8 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
         Android = 11,
         LinuxPlayer = 13,
-        LinuxEditor = 16,
     }
 
     public static class Application
@@ -70,11 +64,6 @@ namespace UnityEngine
             Console.WriteLine("ERROR: " + Text(message));
         }
 
-        public static void LogException(Exception exception)
-        {
-            LogError(exception);
-        }
-
         static string Text(object message)
         {
             return message == null ? "Null" : message.ToString();
@@ -83,7 +72,6 @@ namespace UnityEngine
 
     public class UnityException : Exception
     {
-        public UnityException() { }
         public UnityException(string message) : base(message) { }
     }
 
@@ -104,23 +92,13 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class TooltipAttribute : Attribute
-    {
-        public readonly string tooltip;
-        public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
+        public HeaderAttribute(string header) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class RangeAttribute : Attribute
     {
-        public readonly float min;
-        public readonly float max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+        public RangeAttribute(float min, float max) { }
     }
 
     /// <summary>AddComponent adds the required components first when the object lacks them.</summary>
@@ -128,11 +106,8 @@ namespace UnityEngine
     public sealed class RequireComponent : Attribute
     {
         public Type m_Type0;
-        public Type m_Type1;
-        public Type m_Type2;
 
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -145,11 +120,6 @@ namespace UnityEngine
     public class AndroidJavaObject : IDisposable
     {
         readonly string m_ClassName;
-
-        public AndroidJavaObject(string className, params object[] args) : this(className)
-        {
-            Debug.Log("AndroidJava: new " + className + Args(args) + " (no device)");
-        }
 
         internal AndroidJavaObject(string className)
         {
@@ -165,11 +135,6 @@ namespace UnityEngine
         {
             Call(methodName, args);
             return default(T);
-        }
-
-        public void CallStatic(string methodName, params object[] args)
-        {
-            Call(methodName, args);
         }
 
         public T CallStatic<T>(string methodName, params object[] args)

@@ -1,7 +1,7 @@
 // Stand-in for Unity's player loop and scene bookkeeping (no engine here): Time, Input, KeyCode,
 // SceneManager/Scene/LoadSceneMode/AsyncOperation, the life cycle messages (by reflection), Invoke, and
 // the end-of-frame destroys. Stand-in-only: PlayerLoop.RunFrame/AfterUpdate/SendApplicationPause, and
-// Input.SetKeyDown/SetMousePosition (the host's input).
+// Input.SetKeyDown (the host's input).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -192,8 +192,6 @@ namespace UnityEngine
 
         internal static GameObject[] Roots() { return s_Roots.FindAll(go => !go.m_Destroyed).ToArray(); }
 
-        internal static int RootIndex(GameObject go) { return Math.Max(0, s_Roots.IndexOf(go)); }
-
         internal static void MoveRoot(GameObject go, int index)
         {
             if (!s_Roots.Remove(go)) return;
@@ -303,14 +301,6 @@ namespace UnityEngine
             s_Invokes.Add(new InvokeCall { Target = b, Method = method, Due = Time.s_Time + Math.Max(0f, delay), Rate = rate });
         }
 
-        internal static void CancelInvokes(MonoBehaviour b, string method)
-        {
-            foreach (InvokeCall call in s_Invokes)
-            {
-                if (call.Target == (object)b && (method == null || call.Method == method)) call.Cancelled = true;
-            }
-        }
-
         /// <summary>The invokes due by now, earliest first; a repeating one at most once a frame.</summary>
         internal static void RunInvokes()
         {
@@ -319,7 +309,6 @@ namespace UnityEngine
             due.Sort((a, b) => a.Due.CompareTo(b.Due));
             foreach (InvokeCall call in due)
             {
-                if (call.Cancelled) continue;
                 if (call.Target.m_Destroyed)
                 {
                     call.Cancelled = true;
@@ -436,14 +425,10 @@ namespace UnityEngine
     public static class Time
     {
         internal static double s_Time;
-        internal static double s_UnscaledTime;
         static float s_TimeScale = 1f;
 
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get { return (float)s_Time; } }
-        public static float unscaledTime { get { return (float)s_UnscaledTime; } }
-        public static float realtimeSinceStartup { get { return (float)s_UnscaledTime; } }
         public static int frameCount { get; private set; }
 
         public static float timeScale
@@ -462,10 +447,8 @@ namespace UnityEngine
 
         internal static void Advance(float seconds)
         {
-            unscaledDeltaTime = seconds;
             deltaTime = seconds * s_TimeScale;
             s_Time += deltaTime;
-            s_UnscaledTime += seconds;
             frameCount++;
         }
     }
@@ -476,7 +459,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> s_Pending = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
 
-        public static Vector3 mousePosition { get; private set; }
+        public static Vector3 mousePosition { get; }
 
         /// <summary>Stand-in-only: the key goes down (and up) during the next frame.</summary>
         public static void SetKeyDown(KeyCode key)
@@ -484,17 +467,8 @@ namespace UnityEngine
             lock (s_Pending) s_Pending.Add(key);
         }
 
-        /// <summary>Stand-in-only: where the pointer is.</summary>
-        public static void SetMousePosition(Vector3 position)
-        {
-            mousePosition = position;
-        }
-
-        public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return s_Down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_Down.Contains(key); }
         public static bool anyKeyDown { get { return s_Down.Count > 0; } }
-        public static bool anyKey { get { return s_Down.Count > 0; } }
 
         internal static void BeginFrame()
         {
@@ -534,31 +508,9 @@ namespace UnityEngine
         Mouse2 = 325,
     }
 
+    /// <summary>What LoadSceneAsync returns; nothing reads it.</summary>
     public class AsyncOperation
     {
-        Action<AsyncOperation> m_Completed;
-
-        public bool isDone { get; private set; }
-        public float progress { get { return isDone ? 1f : 0.9f; } }
-        public bool allowSceneActivation { get; set; } = true;
-
-        public event Action<AsyncOperation> completed
-        {
-            add
-            {
-                if (isDone) SceneState.Guard(() => value(this));
-                else m_Completed += value;
-            }
-            remove { m_Completed -= value; }
-        }
-
-        internal void Complete()
-        {
-            isDone = true;
-            Action<AsyncOperation> c = m_Completed;
-            m_Completed = null;
-            if (c != null) SceneState.Guard(() => c(this));
-        }
     }
 }
 
@@ -567,7 +519,6 @@ namespace UnityEngine.SceneManagement
     public enum LoadSceneMode
     {
         Single = 0,
-        Additive = 1,
     }
 
     public struct Scene
@@ -578,7 +529,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(string name, int handle) { m_Name = name; m_Handle = handle; }
 
         public string name { get { return m_Name; } }
-        public bool IsValid() { return m_Name != null; }
 
         /// <summary>The scene's root objects in order (those kept by DontDestroyOnLoad belong to no loaded scene).</summary>
         public GameObject[] GetRootGameObjects()
@@ -590,7 +540,7 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        static readonly List<KeyValuePair<string, AsyncOperation>> s_Pending = new List<KeyValuePair<string, AsyncOperation>>();
+        static readonly List<string> s_Pending = new List<string>();
         // The first scene (the one the program starts in) has no name here.
         static Scene s_Active = new Scene("", 1);
         static int s_Handles = 1;
@@ -606,20 +556,19 @@ namespace UnityEngine.SceneManagement
         /// <summary>At the end of this frame: destroys every root object not kept by DontDestroyOnLoad, then sceneLoaded.</summary>
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
-            var op = new AsyncOperation();
             Debug.Log("SceneManager: loading scene \"" + sceneName + "\"");
-            s_Pending.Add(new KeyValuePair<string, AsyncOperation>(sceneName, op));
-            return op;
+            s_Pending.Add(sceneName);
+            return new AsyncOperation();
         }
 
         internal static void RunPendingLoad()
         {
             while (s_Pending.Count > 0)
             {
-                KeyValuePair<string, AsyncOperation> load = s_Pending[0];
+                string load = s_Pending[0];
                 s_Pending.RemoveAt(0);
                 SceneState.UnloadScene();
-                var scene = new Scene(load.Key, ++s_Handles);
+                var scene = new Scene(load, ++s_Handles);
                 s_Active = scene;
                 Action<Scene, LoadSceneMode> loaded = sceneLoaded;
                 if (loaded != null)
@@ -629,8 +578,7 @@ namespace UnityEngine.SceneManagement
                         SceneState.Guard(() => a(scene, LoadSceneMode.Single));
                     }
                 }
-                load.Value.Complete();
-                Debug.Log("SceneManager: scene \"" + load.Key + "\" loaded");
+                Debug.Log("SceneManager: scene \"" + load + "\" loaded");
             }
         }
     }

@@ -135,8 +135,6 @@ namespace UnityEngine
             }
         }
 
-        public byte[] bytes { get { return (byte[])m_Bytes.Clone(); } }
-
         public override string ToString() { return text; }
     }
 
@@ -164,9 +162,7 @@ namespace UnityEngine
 
     public sealed class Sprite : Object
     {
-        [SerializeField] Texture2D m_Texture;
         [SerializeField] Rect m_Rect;
-        [SerializeField] Vector2 m_Pivot;
 
         Sprite()
         {
@@ -174,12 +170,10 @@ namespace UnityEngine
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { m_Texture = texture, m_Rect = rect, m_Pivot = pivot };
+            return new Sprite { m_Rect = rect };
         }
 
-        public Texture2D texture { get { return m_Texture; } }
         public Rect rect { get { return m_Rect; } }
-        public Vector2 pivot { get { return m_Pivot; } }
     }
 
     public sealed class Shader : Object
@@ -207,43 +201,28 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Keeps its shader, main texture and the float/vector properties set on it.</summary>
+    /// <summary>Keeps its main texture and the float/vector properties set on it.</summary>
     public class Material : Object
     {
-        [SerializeField] Shader m_Shader;
         [SerializeField] Texture m_MainTexture;
         [NonSerialized] readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
         [NonSerialized] readonly Dictionary<string, Vector4> m_Vectors = new Dictionary<string, Vector4>();
 
         public Material(Shader shader)
         {
-            m_Shader = shader;
             m_Name = shader != null ? shader.name : "";
         }
 
-        public Material(Material source) : this(source.m_Shader)
-        {
-            m_MainTexture = source.m_MainTexture;
-            foreach (var p in source.m_Floats) m_Floats[p.Key] = p.Value;
-            foreach (var p in source.m_Vectors) m_Vectors[p.Key] = p.Value;
-        }
-
-        public Shader shader { get { return m_Shader; } set { m_Shader = value; } }
         public Texture mainTexture { get { return m_MainTexture; } set { m_MainTexture = value; } }
 
         public void SetFloat(string name, float value) { m_Floats[name] = value; }
         public float GetFloat(string name) { float v; return m_Floats.TryGetValue(name, out v) ? v : 0f; }
         public void SetVector(string name, Vector4 value) { m_Vectors[name] = value; }
         public Vector4 GetVector(string name) { Vector4 v; return m_Vectors.TryGetValue(name, out v) ? v : Vector4.zero; }
-        public void SetColor(string name, Color value) { m_Vectors[name] = value; }
-        public Color GetColor(string name) { return GetVector(name); }
     }
 
-    /// <summary>A clip's name and length; no samples (a missing clip's placeholder lasts 0 seconds).</summary>
+    /// <summary>A clip's name; no samples.</summary>
     public sealed class AudioClip : Object
     {
-        [SerializeField] float m_Length;
-
-        public float length { get { return m_Length; } }
     }
 }
