@@ -16,10 +16,6 @@ public static class PlayerPrefsExtension
     /// </summary>
     public static string GetPlayerPrefsString(string key, string defaultValue)
     {
-        if (!PlayerPrefs.HasKey(key))
-        {
-            return defaultValue;
-        }
         return PlayerPrefs.GetString(key, defaultValue);
     }
 
@@ -38,10 +34,6 @@ public static class PlayerPrefsExtension
     /// </summary>
     public static int GetPlayerPrefsInt(string key, int defaultValue)
     {
-        if (!PlayerPrefs.HasKey(key))
-        {
-            return defaultValue;
-        }
         return PlayerPrefs.GetInt(key, defaultValue);
     }
 
