@@ -84,7 +84,7 @@ public class Car : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandl
                 Observable.Timer(TimeSpan.FromSeconds(UnityEngine.Random.Range(0f, 3f))).Subscribe(_ =>
                 {
                     WayCreatCar();
-                });
+                }).AddTo(this);
             }
         }
     }

@@ -106,6 +106,16 @@ public class MainScreenTests
         Assert.DoesNotContain("RoadCar 1 (", output);
     }
 
+    // Saved cars wait up to 3 s before they drive (from about 2 s); one merged away in that wait never drives.
+    [Fact]
+    public void CarMergedBeforeItsFirstDriveNeverDrives()
+    {
+        string output = Saved("\"Gold\":500,\"UnlockCarLv\":3", "1:2", "2:2").Play("wait 2.1\n" + Drag(1, Park + "2")
+            + "wait 16");
+        Assert.Contains("RoadCar 2 (lv 3) lap 1", output);
+        Assert.DoesNotContain("RoadCar 1 (", output);
+    }
+
     // The level table's last record is read to its last field: level 90's unlock reward.
     [Fact]
     public void MergeUnlockingTheLastLevelPaysItsReward()
