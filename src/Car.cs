@@ -206,9 +206,10 @@ public class Car : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandl
         int lv = m_CarLv;
         // Needs a prefab "RoadCar_<lv>" for every level a car can reach.
         GameObject go = GameObject.Instantiate(ResourcesLoad.Load<GameObject>("Prefab/RoadCar/RoadCar_" + lv));
-        // With no road the instance made above is left unparented and WayCar stays null.
+        // With no road the instance made above is destroyed again and WayCar stays null.
         if (ViewBase<GameView>.Instance.m_CarRoad == null)
         {
+            Destroy(go);
             return;
         }
 
