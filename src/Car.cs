@@ -281,6 +281,12 @@ public class Car : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandl
 
         DOTween.Sequence().AppendInterval(0.7f * Time.timeScale).AppendCallback(() =>
         {
+            // A car removed within the delay has taken its road car with it.
+            if (WayCar == null)
+            {
+                return;
+            }
+
             // From level 55 up the road sprite is a plane, fixed at 130 x 130 below.
             var cName = (m_CarLv >= 55 ? "C-plane_" : "Car_Running_") + m_CarLv;
             var sName = ResourcesLoad.Load<Sprite>("Texture/UI/Car_Running/" + cName);
