@@ -240,7 +240,7 @@ public class ShopView : ViewBase<ShopView>
                     }
                     else
                     {
-                        m_ShopItem[item].transform.Find("num").GetComponent<Text>().text = ViewBase<GameView>.Instance.GoldConversion(ControlsBase<CarControl>.Instance.m_SecondPrice[item]);
+                        m_ShopItem[item].transform.Find("num").GetComponent<Text>().text = ViewBase<GameView>.Instance.GoldConversion(price);
                     }
                 }
                 else
@@ -251,7 +251,7 @@ public class ShopView : ViewBase<ShopView>
                     }
                     else
                     {
-                        m_ShopItem[item].transform.Find("num").GetComponent<Text>().text = ViewBase<GameView>.Instance.GoldConversion(ControlsBase<CarControl>.Instance.m_SecondPrice[item]);
+                        m_ShopItem[item].transform.Find("num").GetComponent<Text>().text = ViewBase<GameView>.Instance.GoldConversion(price);
                     }
                 }
             }

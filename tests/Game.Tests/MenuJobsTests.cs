@@ -97,6 +97,16 @@ public class MenuJobsTests
         Assert.Contains("ParkSpace4\n  Text \"\"\n>", output);
     }
 
+    // After one buy a row shows the level's second price, less the discount card's share (107 - 20% at Lv.10).
+    [Fact]
+    public void ShopCarRowShowsTheSecondPriceLessTheDiscountCard()
+    {
+        string row = "SecPage/Shop(Clone)/background/Scroll/Content/car_item(Clone)";
+        string output = new GameRun().Player("\"Lv\":8,\"UnlockCarLv\":8,\"Gold\":1000,\"DiscountLv\":10")
+            .Start("click " + Mid + "shopBtn\nwait 1\nclick " + row + "/buy\nwait 1\nprint " + row);
+        Assert.Contains("num \"86\"", Printed(output, row));
+    }
+
     [Fact]
     public void ExchangeGainLevelLowersTheGoldPerCarCoin()
     {
