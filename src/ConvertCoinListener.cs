@@ -28,14 +28,13 @@ public class ConvertCoinListener : MonoBehaviour
 
     private void Start()
     {
-        // Binds the text after one second. The subscription has no AddTo, so it is not tied to
-        // this object's lifetime.
+        // Binds the text after one second. Both subscriptions end when this object is destroyed.
         Observable.Timer(TimeSpan.FromSeconds(1)).Subscribe(_ =>
         {
             UnityEngine.UI.Text mtext = transform.GetText();
             Sender.ConverCoin.Subscribe((double value) => {
                 mtext.text = GetConverCoinStr(value);
-            });
-        });
+            }).AddTo(this);
+        }).AddTo(this);
     }
 }
