@@ -62,8 +62,8 @@ public class BuyCar : MonoBehaviour
 				Sender.Gold.Subscribe(value => 
 				{
 					RefreshView(value);
-				});
-			});
+				}).AddTo(this);
+			}).AddTo(this);
 		mBtn.onClick.AddListener(() =>
 		{
 			if (GuidePanel.Instance!=null&& GuidePanel.Instance.GetGuideIndex>=3&&GuidePanel.Instance.GetGuideIndex<=7)
