@@ -18,7 +18,7 @@ public class CheckCarUnlockLV : MonoBehaviour
         Observable.Timer(TimeSpan.FromSeconds(1.0f)).Subscribe(_ =>
         {
             InitUnLockCarLv();
-        });
+        }).AddTo(this);
     }
 
     void InitUnLockCarLv()
@@ -41,12 +41,12 @@ public class CheckCarUnlockLV : MonoBehaviour
             {
                 Points.ShowCanvasGroup();
             }
-        });
+        }).AddTo(this);
 
         Sender.UnlockCarLvGetReward.Subscribe(_1 =>
         {
             CheckBtnClick();
-        });
+        }).AddTo(this);
     }
 
     void CheckBtnClick()
