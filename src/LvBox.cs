@@ -19,8 +19,8 @@ public class LvBox : MonoBehaviour
                Sender.PlayerLv.Subscribe(lv =>
                {
                    RefreshView();
-               });
-           });
+               }).AddTo(this);
+           }).AddTo(this);
 
         transform.GetButton().onClick.AddListener(() =>
         {
