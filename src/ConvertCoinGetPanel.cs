@@ -51,6 +51,8 @@ public class ConvertCoinGetPanel : BasePanel
 
     bool isShowThis;
 
+    IDisposable mCoinSubscribe;
+
     static double mAddCoins = 0;
     static string mTitle = "";
 
@@ -187,8 +189,12 @@ public class ConvertCoinGetPanel : BasePanel
 
         RewardShow.text = mAddCoins.ToString();
         // AddTo(this) ties the subscription to this panel's lifetime, so it ends when the panel is
-        // destroyed.
-        Sender.ConverCoin.Subscribe((double value) => {
+        // destroyed; the one from an earlier entry of the cached panel ends here.
+        if (mCoinSubscribe != null)
+        {
+            mCoinSubscribe.Dispose();
+        }
+        mCoinSubscribe = Sender.ConverCoin.Subscribe((double value) => {
             CountCoins1.text = ConvertCoinListener.GetConverCoinStr(value);
             CountCoins2.text = string.Format("={0}元", ConverCoin.Instace.GetCoin_true);
         }).AddTo(this);
