@@ -156,7 +156,7 @@ public class CurrencyExchangeView : ViewBase<CurrencyExchangeView>
     {
         m_CarGold--;
         // The amount never drops below one, so the cost shown is at least one unit's rate.
-        if (m_CarGold <= 0)
+        if (m_CarGold < 1)
         {
             m_CarGold = 1;
         }
