@@ -38,8 +38,11 @@ public class SecPagePop : MonoBehaviour
                 .Append(SecPage.transform.DOScale(new Vector3(1f, 1f, 1f), 0.1f * Time.timeScale));
 
 
-            DOTween.Sequence()
-            .Append(SecPage.transform.parent.GetComponent<Image>().DOFade(0.7f, 0.23f * Time.timeScale));
+            if (SecPage.transform.parent.GetComponent<Image>() != null)
+            {
+                DOTween.Sequence()
+                .Append(SecPage.transform.parent.GetComponent<Image>().DOFade(0.7f, 0.23f * Time.timeScale));
+            }
         }
 
     }
