@@ -42,7 +42,7 @@ public class CraftDataDefine {
     public override string ToString()
     {
         // Formats all eighteen fields in declaration order, with placeholder {17} holding Zoom.
-        return string.Format("ID: {0},Item_ID: {1} Item: {2}, Materials: {3},PlayerLevel: {4},Limit: {5},Placable: {6},Eatable: {7},HasTabletop: {8},CanPlace: {9},WallDecor: {10},IsRug: {11},Description: {12},Effect: {13},HorizontalSize: {14},TableSize: {15},Offsets: {16},Offsets: {17}", ID, Item_ID,Item,Materials,PlayerLevel,Limit,Placable,Eatable, HasTabletop, CanPlace, WallDecor, IsRug, Description, Effect, HorizontalSize, TableSize, Offsets, Zoom);
+        return string.Format("ID: {0},Item_ID: {1} Item: {2}, Materials: {3},PlayerLevel: {4},Limit: {5},Placable: {6},Eatable: {7},HasTabletop: {8},CanPlace: {9},WallDecor: {10},IsRug: {11},Description: {12},Effect: {13},HorizontalSize: {14},TableSize: {15},Offsets: {16},Zoom: {17}", ID, Item_ID,Item,Materials,PlayerLevel,Limit,Placable,Eatable, HasTabletop, CanPlace, WallDecor, IsRug, Description, Effect, HorizontalSize, TableSize, Offsets, Zoom);
     }
 }        
 
