@@ -1319,7 +1319,14 @@ public class GameView : ViewBase<GameView>
                         }
                         Destroy(itemCar);
                     });
-                    ControlsBase<CarControl>.Instance.AddCar(carId, go.GetComponent<Car>());
+                    if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                    {
+                        ControlsBase<CarControl>.Instance.AddCar(carId, go.GetComponent<Car>());
+                    }
+                    else
+                    {
+                        ControlsBase<CarControl>.Instance.AddBeachCar(carId, go.GetComponent<Car>());
+                    }
                     item.Value.m_CarId = carId;
                     if (isFree)
                     {
