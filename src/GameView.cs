@@ -1345,7 +1345,14 @@ public class GameView : ViewBase<GameView>
                 {
                     ShopView.Instance.RefreshView(lv - 1);
                 }
-                ControlsBase<UserBaseInfoControl>.Instance.setBuyCarCount(buyCarCount);
+                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                {
+                    ControlsBase<UserBaseInfoControl>.Instance.setBuyCarCount(buyCarCount);
+                }
+                else
+                {
+                    ControlsBase<UserBaseInfoControl>.Instance.setBeachBuyCarCount(buyCarCount);
+                }
                 break;
             }
         }

@@ -160,6 +160,19 @@ public class MenuJobsTests
     }
 
     [Fact]
+    public void BeachBuyKeepsTheCarAndItsCountInTheBeachTheme()
+    {
+        GameRun run = new GameRun().Player("\"Lv\":8,\"UnlockCarLv\":20,\"ThemeId\":1,\"Gold\":5000000,\"BeachGold\":5000000")
+            .Save("GAME_BEACHCARINFO", Cars((1, 3, 2, false)));
+        string output = run.Start("click " + Bottom + "buyBtn\nwait 1\ndrag " + Park + "ParkSpace2/Car(Clone) " + Park + "ParkSpace3\nwait 1");
+        Assert.DoesNotContain("Exception", output);
+        Assert.Contains("{\"Id\":2,", (string)run.Prefs()["GAME_BEACHCARINFO"]);
+        var info = System.Text.Json.Nodes.JsonNode.Parse((string)run.Prefs()["GAME_USERINFO"]);
+        Assert.DoesNotContain("1", info["BuyCarCount"].ToJsonString());
+        Assert.Contains("1", info["BeachBuyCarCount"].ToJsonString());
+    }
+
+    [Fact]
     public void BeachIsLockedBelowCarLevelTwenty()
     {
         string output = new GameRun().Player("\"Lv\":8,\"UnlockCarLv\":19").Start("click " + Mid + "beachBtn\nwait 1\nprint SecPage");
