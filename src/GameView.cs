@@ -2226,8 +2226,8 @@ public class GameView : ViewBase<GameView>
     {
         m_Recycl.transform.ShowCanvasGroup();
         m_BuyCarBtn.HideCanvasGroup();
-        // Looks up only the normal-theme car table. m_PickCarId must be set before this is called.
-        int carLv = ControlsBase<CarControl>.Instance.m_dictCarObj[m_PickCarId].m_CarLv;
+        // Looks up the active theme's car table. m_PickCarId must be set before this is called.
+        int carLv = ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0 ? ControlsBase<CarControl>.Instance.m_dictCarObj[m_PickCarId].m_CarLv : ControlsBase<CarControl>.Instance.m_dictBeachCarObj[m_PickCarId].m_CarLv;
         double priceLv = CarPrice.Instacen.GetCarPrice(carLv)/100;
         m_Recycl.transform.Find("Text").GetText().text = string.Format("可获得:{0}",ViewBase<GameView>.Instance.GoldConversion(priceLv));
     }
