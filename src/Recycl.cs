@@ -30,7 +30,7 @@ public class Recycl : MonoBehaviour,IDropHandler
         }
         // Cars at or above the unlock level are refused with a tip, so the highest car cannot be
         // sold.
-        if(CarControl.Instance.m_dictCarObj[GameView.Instance.m_PickCarId].m_CarLv>= UserBaseInfoControl.Instance.getUnlockCarLv())
+        if((UserBaseInfoControl.Instance.getThemeId() == 0 ? CarControl.Instance.m_dictCarObj : CarControl.Instance.m_dictBeachCarObj)[GameView.Instance.m_PickCarId].m_CarLv>= UserBaseInfoControl.Instance.getUnlockCarLv())
         {
             PopDialogControl.Instance.popTipsView("不能回收最高等级");
             return;
@@ -60,7 +60,7 @@ public class Recycl : MonoBehaviour,IDropHandler
         {
             CarParkControl.Instance.m_dictParkSpaceObj[CarControl.Instance.m_dictBeachCarObj[GameView.Instance.m_PickCarId].m_ParkSpaceId].m_CarId = 0;
 
-            int carLv = CarControl.Instance.m_dictCarObj[GameView.Instance.m_PickCarId].m_CarLv;
+            int carLv = CarControl.Instance.m_dictBeachCarObj[GameView.Instance.m_PickCarId].m_CarLv;
             double carPrice = CarPrice.Instacen.GetCarPrice(carLv);
 
             UserBaseInfoControl.Instance.addGold(carPrice / 100);

@@ -173,6 +173,18 @@ public class MenuJobsTests
     }
 
     [Fact]
+    public void BeachCarSellsOnTheRecycleBar()
+    {
+        string output = new GameRun().Player("\"Lv\":8,\"UnlockCarLv\":20,\"ThemeId\":1,\"BeachGold\":1000")
+            .Save("GAME_BEACHCARINFO", Cars((1, 3, 2, false)))
+            .Start("drag " + Park + "ParkSpace2/Car(Clone) " + Bottom + "recycle\nwait 1\nprint " + Park + "ParkSpace2\n" + Gold);
+        Assert.DoesNotContain("Exception", output);
+        Assert.Contains("ParkSpace2\n  Text \"\"\n>", output);
+        // A level-3 car is priced 441: the sale pays 4.41.
+        Assert.Contains("num \"1,004\"", output);
+    }
+
+    [Fact]
     public void BeachIsLockedBelowCarLevelTwenty()
     {
         string output = new GameRun().Player("\"Lv\":8,\"UnlockCarLv\":19").Start("click " + Mid + "beachBtn\nwait 1\nprint SecPage");
