@@ -297,6 +297,7 @@ public class ParkSpace : MonoBehaviour, IDropHandler
                 ControlsBase<CarControl>.Instance.m_dictBeachCarObj[ViewBase<GameView>.Instance.m_PickCarId].transform.SetParent(this.transform, true);
                 ControlsBase<CarControl>.Instance.m_dictBeachCarObj[ViewBase<GameView>.Instance.m_PickCarId].transform.localPosition = new Vector3(0, 20);
 
+                UIExtension.GetImage(ControlsBase<CarControl>.Instance.m_dictBeachCarObj[ViewBase<GameView>.Instance.m_PickCarId].transform).DOFade(1f, 0f);
                 oldParkSpaceId = ControlsBase<CarControl>.Instance.m_dictBeachCarObj[ViewBase<GameView>.Instance.m_PickCarId].m_ParkSpaceId;
                 ControlsBase<CarControl>.Instance.m_dictBeachCarObj[ViewBase<GameView>.Instance.m_PickCarId].m_ParkSpaceId = this.m_ParkSpaceId;
             }
