@@ -736,6 +736,8 @@ public class ParkSpace : MonoBehaviour, IDropHandler
                             {
                                 Destroy(effect);
                             });
+
+                            ResetPick();
                         })
                         .Append(ControlsBase<CarControl>.Instance.m_dictBeachCarObj[this.m_CarId].transform.DOScale(new Vector3(0.45f, 0.45f), 0.15f * Time.timeScale))
                         .Append(ControlsBase<CarControl>.Instance.m_dictBeachCarObj[this.m_CarId].transform.DOScale(new Vector3(0.35f, 0.35f), 0.15f * Time.timeScale));
@@ -835,6 +837,8 @@ public class ParkSpace : MonoBehaviour, IDropHandler
                         DOTween.Sequence().AppendInterval(0.2f * Time.timeScale).AppendCallback(() =>
                         {
                             car2.GetComponent<Image>().DOFade(1f, 0f);
+
+                            ResetPick();
 
                             DOTween.Sequence().AppendInterval(0.1f * Time.timeScale).AppendCallback(() =>
                             {
