@@ -338,7 +338,7 @@ public class ParkSpace : MonoBehaviour, IDropHandler
                         return;
                     }
 
-                    ViewBase<GameView>.Instance.m_IsChange = true;
+                    ViewBase<GameView>.Instance.m_IsChange = false;
 
                     ViewBase<GameView>.Instance.Vibration();
 
@@ -631,7 +631,7 @@ public class ParkSpace : MonoBehaviour, IDropHandler
                         return;
                     }
 
-                    ViewBase<GameView>.Instance.m_IsChange = true;
+                    ViewBase<GameView>.Instance.m_IsChange = false;
 
                     ViewBase<GameView>.Instance.Vibration();
 

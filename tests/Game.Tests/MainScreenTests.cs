@@ -104,6 +104,7 @@ public class MainScreenTests
         Assert.Contains("奖励兑换币:130", GameRun.Printed(output, "SecPageCanvas")); // CarLvAttribute UnlockReward of level 3
         Assert.Contains("RoadCar 2 (lv 3) lap 1", output);
         Assert.DoesNotContain("RoadCar 1 (", output);
+        Assert.DoesNotContain("Exception", output); // the merged-away car flies no icon back
     }
 
     // Saved cars wait up to 3 s before they drive (from about 2 s); one merged away in that wait never drives.
