@@ -99,9 +99,7 @@ public class LuckyWheelView : BasePanel
         {
             if (!m_IsRotate)
             {
-                // The check reads TodayFreeLottery only, while the beach theme increments
-                // BeachTodayFreeLottery.
-                if (UserBaseInfoControl.Instance.m_UserInfo.TodayFreeLottery >= 10)
+                if (FreeLottery >= 10)
                 {
                     PopDialogControl.Instance.popTipsView("该时段免费次数已用尽");
                     return;
@@ -153,9 +151,19 @@ public class LuckyWheelView : BasePanel
             }
         }
     }
+    /// <summary>
+    /// Free spins used in this slot by the active theme.
+    /// </summary>
+    int FreeLottery
+    {
+        get
+        {
+            return UserBaseInfoControl.Instance.getThemeId() == 0 ? UserBaseInfoControl.Instance.m_UserInfo.TodayFreeLottery : UserBaseInfoControl.Instance.m_UserInfo.BeachTodayFreeLottery;
+        }
+    }
     void RefreshFreeBtn()
     {
-        var times = UserBaseInfoControl.Instance.m_UserInfo.TodayFreeLottery;
+        var times = FreeLottery;
         // After the 3rd, 6th and 9th counted spins the next spin needs a video, and the button's
         // ad badge is shown.
         isSkipAd = times == 3 || times == 6 || times == 9 ? false : true;

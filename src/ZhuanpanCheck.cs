@@ -4,7 +4,7 @@ using UniRx;
 using UnityEngine;
 
 /// <summary>
-/// Shows the wheel's red dot from level 5 while fewer than 10 free draws have been used today.
+/// Shows the wheel's red dot from level 5 while the active theme has used fewer than 10 free draws today.
 /// </summary>
 public class ZhuanpanCheck : MonoBehaviour
 {
@@ -27,7 +27,7 @@ public class ZhuanpanCheck : MonoBehaviour
                     isShow = false;
 
                     if (Sender.PlayerLv.Value >= 5
-                    && ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.TodayFreeLottery < 10)
+                    && (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0 ? ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.TodayFreeLottery : ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.BeachTodayFreeLottery) < 10)
                     {
                         isShow = true;
                     }

@@ -197,6 +197,20 @@ public class WelfareTests
         Assert.Contains("schedule \"7\"", skipped);
     }
 
+    // The beach theme counts its own free spins: its limit, its ad cadence and the wheel button's red dot.
+    [Fact]
+    public void WheelOnTheBeachCountsTheBeachsOwnFreeSpins()
+    {
+        string player = "\"Lv\":8,\"UnlockCarLv\":20,\"LastTaskTime\":\"" + GameRun.Day(DateTime.Now) + "\",\"BeachLastTaskTime\":\"" + GameRun.Day(DateTime.Now) + "\"";
+        string play = "click " + Mid + "beachBtn\nwait 7\n" + WheelBtn + "click " + Wheel + "/FreeBtn\nprint SecPageCanvas\nwait 6\nprint Canvas/GameView/UI/Anchor_Bottom/wheelBtn";
+        string used = new GameRun().Player(player + ",\"BeachTodayFreeLottery\":10").Save("LOTTERY_TIME", GameRun.Time(DateTime.Now)).Start(play);
+        Assert.Contains("content \"该时段免费次数已用尽\"", used);
+        Assert.DoesNotContain("wheelBtn\n  RedPoint", used.Substring(used.LastIndexOf("> print")));
+
+        string third = new GameRun().Player(player + ",\"BeachTodayFreeLottery\":3").Save("LOTTERY_TIME", GameRun.Time(DateTime.Now)).Start(play);
+        Assert.Contains("rewarded ad 'cj_video' watched", third);
+    }
+
     [Fact]
     public void WheelSlotUsedUpRefusesFreeSpinsButTakesDiamondsAndRefillsNextSlot()
     {
