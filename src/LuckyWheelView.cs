@@ -19,7 +19,7 @@ public class LuckyWheelView : BasePanel
     int m_RewardInd = 1;
     private bool m_IsRotate;
     /// <summary>
-    /// Preference key whose stored time decides AddOnce; AddOnce lets a spin skip the slot limit,
+    /// Preference key whose stored time decides AddOnce; AddOnce lets one spin skip the slot limit,
     /// the ad and the counters.
     /// </summary>
     private string AddOnce_key="LAST_10KEY";
@@ -87,8 +87,9 @@ public class LuckyWheelView : BasePanel
 
     public void ClickFree()
     {
-        if (AddOnce)
+        if (AddOnce && !m_IsRotate)
         {
+            AddOnce = false;
             m_IsRotate = true;
             StartLottery();
             LotterySaveTime();

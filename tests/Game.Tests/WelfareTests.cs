@@ -197,6 +197,19 @@ public class WelfareTests
         Assert.Contains("schedule \"7\"", skipped);
     }
 
+    // Over three hours after LAST_10KEY's time, one free spin skips the used-up slot, but not while another spin turns.
+    [Fact]
+    public void WheelBonusSpinIsGivenOnceAndNotDuringASpin()
+    {
+        string player = Player + ",\"TodayFreeLottery\":10,\"LastTaskTime\":\"" + GameRun.Day(DateTime.Now) + "\"";
+        string free = "click " + Wheel + "/FreeBtn\n", close = "wait 6\nkey Escape\nwait 1\n";
+        string output = new GameRun().Player(player).Save("LOTTERY_TIME", GameRun.Time(DateTime.Now)).Save("LAST_10KEY", GameRun.Time(DateTime.Now.AddHours(-4)))
+            .Start(WheelBtn + "click " + Wheel + "/DiamondBtn\nwait 1\n" + free + close + free + close + free + "print SecPageCanvas");
+        Assert.Single(Regex.Matches(output.Substring(0, output.IndexOf("> key Escape")), "effect lvup"));
+        Assert.Equal(2, Regex.Matches(output, "effect lvup").Count);
+        Assert.Contains("content \"该时段免费次数已用尽\"", output);
+    }
+
     // The beach theme counts its own free spins: its limit, its ad cadence and the wheel button's red dot.
     [Fact]
     public void WheelOnTheBeachCountsTheBeachsOwnFreeSpins()
