@@ -429,13 +429,14 @@ public class WealPanel : BasePanel
     void UpateCountTime()
     {
         // An empty list means every online reward has been claimed. The countdown shows a finished
-        // state and the claim button is hidden.
+        // state, the claim button is hidden and the bar is full.
         if (mTimePointList != null && mTimePointList.Count == 0)
         {
             //全部领取完成
             mCountTimeText.transform.parent.ShowCanvasGroup();
             mAchieveBtn.HideCanvasGroup();
             mCountTimeText.text = "已完成";
+            UpdateSlider();
 
             return;
         }
@@ -655,7 +656,7 @@ public class WealPanel : BasePanel
 
         int timeindex = ReckonTime.GetRunTime;
 
-        float mfillAmount = 0;
+        float mfillAmount = 1;
 
         // Each gap between targets fills an equal share of the bar. With 4 targets of 300, 600,
         // 1800 and 3600 seconds and 1200 seconds online, the fill is 1/3 + 600/1200 × 1/3 = 0.5.
@@ -682,7 +683,7 @@ public class WealPanel : BasePanel
 
         }
 
-        // If the time is at or past the last target, no segment matches and the fill stays 0.
+        // If the time is at or past the last target, no segment matches and the bar stays full.
         mSpliderImage.fillAmount = mfillAmount;
 
 

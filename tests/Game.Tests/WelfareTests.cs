@@ -110,6 +110,7 @@ public class WelfareTests
         string done = new GameRun().Player(Player).Save(GameRun.Day(DateTime.Now) + "ONLINEREWARD", "1-1-1-1")
             .Save(GameRun.Day(DateTime.Now) + "ReckonTime_Seconds", 4000).Start(WealBtn + "print " + Weal + "/BG/OnLine");
         Assert.Contains("time \"已完成\"", done);
+        Assert.Contains("Points2\n      Light1\n      Light2\n      Light3\n      Light4", done);
 
         string newDay = new GameRun().Player(Player).Save(GameRun.Day(DateTime.Now.AddDays(-1)) + "ONLINEREWARD", "1-1-1-1")
             .Save(GameRun.Day(DateTime.Now) + "ReckonTime_Seconds", 301).Start(WealBtn + "print " + Weal + "/BG/OnLine");
