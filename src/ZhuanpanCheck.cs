@@ -17,8 +17,7 @@ public class ZhuanpanCheck : MonoBehaviour
 
         RedPoint.HideCanvasGroup();
         bool isShow = false;
-        // Polled every 3 seconds with no AddTo, so it keeps running after this object is
-        // destroyed.
+        // Polled every 3 seconds until this object is destroyed.
         Observable
                 .Interval(TimeSpan.FromSeconds(3))
                 .Subscribe(_ =>
@@ -40,7 +39,7 @@ public class ZhuanpanCheck : MonoBehaviour
                     {
                         RedPoint.HideCanvasGroup();
                     }
-                });
+                }).AddTo(this);
     }
 
 }
