@@ -58,15 +58,14 @@ public class LuckyWheelView : BasePanel
 
         });
         CheckIsRefresh();
-        // Shows the spins left out of 10, counted from TodayFreeLottery even when the beach theme
-        // is active.
-        schedule.text = (10 - UserBaseInfoControl.Instance.m_UserInfo.TodayFreeLottery).ToString();
+        // Shows the active theme's spins left out of 10.
+        schedule.text = (10 - FreeLottery).ToString();
         RefreshFreeBtn();
     }
 
     public void StartLottery()
     {
-        schedule.text = (10 - UserBaseInfoControl.Instance.m_UserInfo.TodayFreeLottery).ToString();
+        schedule.text = (10 - FreeLottery).ToString();
         // Unity's integer Random.Range excludes the top value, so the result is 1 to 6, one for
         // each 60-degree wheel segment.
         m_RewardInd = Random.Range(1, 7);
