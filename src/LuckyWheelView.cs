@@ -348,6 +348,8 @@ public class LuckyWheelView : BasePanel
             Observable.Timer(TimeSpan.FromSeconds(timerStemp)).Subscribe(_ =>
             {
                 RefreshLottery(); //时间到了刷新
+                schedule.text = (10 - FreeLottery).ToString();
+                RefreshFreeBtn();
             }).AddTo(this);
         }
 
