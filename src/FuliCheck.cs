@@ -31,14 +31,12 @@ public class FuliCheck : MonoBehaviour
 
         Observable.Timer(TimeSpan.FromSeconds(1.0f)).Subscribe(_ =>
         {
-            // With one sign-in day and a stored time from a different day of the month, this
-            // object destroys itself one second after Start.
+            // With one sign-in day and a stored time from another day, this object destroys
+            // itself one second after Start.
             if (ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.SignInDays == 1 && !string.IsNullOrEmpty(SignInTime_7))
             {
                 DateTime startTime = DateTime.Now;
-                // Only the day of the month is compared, so the same day number in another month
-                // counts as the same day.
-                if (startTime.Day != SignInTime_7.StringToDateTime().Day)
+                if (startTime.Date != SignInTime_7.StringToDateTime().Date)
                 {
                     Destroy(gameObject);
                 }
