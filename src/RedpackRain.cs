@@ -43,9 +43,8 @@ public class RedpackRain : BasePanel
     {
         UpdateText();
 
-        // The shown countdown starts at 10 and is independent of RedpackRainTime (5 by default),
-        // so the panel may close before it reaches zero.
-        int mTime = 10;
+        // The shown countdown starts at RedpackRainTime and reaches zero as the panel closes.
+        int mTime = (int)RedpackRainTime;
         Observable
             .Interval(TimeSpan.FromSeconds(1))
             .Subscribe(_ =>
