@@ -291,10 +291,10 @@ public class ConverCoin
             coin = coins;
         }
 
-        int value = 0;
+        int value = mList_RedTotal.Count - 1;
         // Picks the first tier whose threshold is above coin, so list order matters. Example: with
         // thresholds 1000, 5000 and 20000, a coin of 3000 gives index 1. If no threshold is above
-        // coin, value stays 0 and the first tier is used, so the list must hold at least one tier.
+        // coin, the last tier is used, so the list must hold at least one tier.
         for (int i = 0; i < mList_RedTotal.Count; i++)
         {
             if (coin < mList_RedTotal[i].redTotal)
