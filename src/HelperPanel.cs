@@ -682,9 +682,11 @@ public class HelperPanel : BasePanel
 
             int id = i + 1;
             PeopleSkip dicValue = mDic_Skip[id];
-            // This adds another SecretaryListener to the item each time SkipInit runs, such as on
-            // every helper switch.
-            SecretaryListener listener = mSkipItem1.gameObject.AddComponent<SecretaryListener>();
+            // The item's listener is reused on every helper switch, and its action is replaced so
+            // the previous helper's outfit is no longer touched.
+            SecretaryListener listener = mSkipItem1.GetComponent<SecretaryListener>();
+            if (listener == null)
+                listener = mSkipItem1.gameObject.AddComponent<SecretaryListener>();
             listener.IsSecrary = true;
             listener.SettingAction(() =>
             {
@@ -709,7 +711,7 @@ public class HelperPanel : BasePanel
                     }
                     RefreshSkipRoom();
                 }
-            }, false);
+            }, true);
             Image mImage = mSkipItem1.Find("Image").GetImage();
             if (dicValue.IsUnlock == true)
             {

@@ -143,6 +143,16 @@ public class HelperTests
     }
 
     [Fact]
+    public void OtherHelpersAffectionUnlocksNoOutfitAfterSwitching()
+    {
+        string output = new GameRun().Player("\"Lv\":11,\"UnlockCarLv\":6,\"AddSecretaryProp\":1").Save("HELPER_JINGJING_SECRETARY", 99)
+            .Start(HelperBtn + "click " + Panel + "/PeopleChange/Helper2\nwait 1\n" + Tap + "wait 1\nclick " + Panel + "/PeopleChange/Helper1\nwait 1\n"
+            + "click " + Panel + "/RewardClickArea/SkipTab\nclick " + Outfits + "/Skip(Clone)\nwait 1");
+        Assert.Contains("亲密度只有到达100才能解锁该衣服哟", output);
+        Assert.DoesNotContain("使用衣服", output);
+    }
+
+    [Fact]
     public void OtherHelpersSecondOutfitIsComingSoon()
     {
         string output = new GameRun().Player("\"Lv\":11,\"UnlockCarLv\":6,\"UsingHelperID\":2").Save("HELPER_JINGJING_SECRETARY", 100)
