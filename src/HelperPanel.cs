@@ -397,9 +397,15 @@ public class HelperPanel : BasePanel
     /// <param name="mdata">数据</param>
     private void SecretaryItemInfo(Transform mtran, Secretary mdata)
     {
+        // Items are reused when the helper switches, so the previous helper's affection action and
+        // click handler are dropped first.
+        SecretaryListener listener = mtran.GetComponent<SecretaryListener>();
+        if (listener == null)
+            listener = mtran.gameObject.AddComponent<SecretaryListener>();
+        listener.SettingAction(null, true);
+        mtran.Find("Button").GetButton().onClick.RemoveAllListeners();
         if (mdata.IsGetReward == false)
         {
-            SecretaryListener listener = mtran.gameObject.AddComponent<SecretaryListener>();
             listener.IsSecrary = true;
             mtran.transform.Find("Button").GetButton().enabled = true;
             Image image = mtran.transform.Find("Button").Find("Image").GetImage();
@@ -422,8 +428,6 @@ public class HelperPanel : BasePanel
                     mtran.transform.Find("Button").GetImage().sprite = ButtonBGIcons[1];
                 }
             }, false);
-            // Handlers are added without clearing old ones, so rebuilding the list for another
-            // helper stacks extra click handlers on reused items.
             mtran.Find("Button").GetButton().onClick.AddListener(() =>
             {
                 AudioManager.PlayHelperAudio("open_reward");

@@ -120,6 +120,15 @@ public class HelperTests
     }
 
     [Fact]
+    public void RowOfSwitchedHelperPaysOnce()
+    {
+        GameRun run = new GameRun().Player("\"Lv\":11,\"UnlockCarLv\":6").Save("HELPER_MIER_SECRETARY", 100).Save("HELPER_JINGJING_SECRETARY", 100);
+        string output = run.Start(HelperBtn + "click " + Panel + "/PeopleChange/Helper2\nwait 1\nclick " + Rewards + "/Reward(Clone)#2/Button\nwait 1");
+        Assert.Single(Regex.Matches(output, "领取3奖励5"));
+        Assert.Equal(5, (int)run.Prefs("int")["GAME_GAIN_COIN"]);
+    }
+
+    [Fact]
     public void RowAboveAffectionPaysNothing()
     {
         string output = new GameRun().Player("\"Lv\":8,\"UnlockCarLv\":6").Save("HELPER_MIER_SECRETARY", 20)
