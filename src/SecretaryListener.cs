@@ -34,7 +34,7 @@ public class SecretaryListener : MonoBehaviour
     void Secretary()
     {
         // ReactiveProperty replays its current value on subscribe, so mAction can fire immediately
-        // in Start. No AddTo is attached.
+        // in Start. The subscription ends when this object is destroyed.
         Sender.mSecretaryValue
             .Where(_ => IsSecrary)
             .Subscribe(value =>
@@ -43,7 +43,7 @@ public class SecretaryListener : MonoBehaviour
                 {
                     mAction();
                 }
-            });
+            }).AddTo(this);
 
     }
 
@@ -55,7 +55,7 @@ public class SecretaryListener : MonoBehaviour
             int mapId = MapContral.Intance.UsingMapID;
             int lv = MapContral.Intance.HourseLv;
 
-        });
+        }).AddTo(this);
     }
 }
 
