@@ -161,6 +161,10 @@ public class MapContral : IMap
             if (lv >= item.Value.MapUnlockLv)
             {
                 item.Value.IsUnlock = true;
+                // A map not in use keeps the house level a restart gives it; the map in use grows
+                // in HourseUpdate.
+                if (!item.Value.Using)
+                    item.Value.HourseLv = lv - item.Value.MapUnlockLv;
             }
         }
     }
@@ -180,12 +184,15 @@ public class MapContral : IMap
 
                 //是否更新场景
                 Sender.IsUpdateScense.Value = true;
-                // This changes only the cached fields. The Using flags on the map entries are
-                // never cleared or set here.
                 HourseLv = item.Value.HourseLv;
                 UsingMapID = item.Value.ID;
                 Debug.Log(string.Format("地图切换{0},房屋等级{1}", UsingMapID, HourseLv));
             }
+        }
+        // Only the map now in use is marked so.
+        foreach (var item in mDic_map)
+        {
+            item.Value.Using = item.Value.ID == UsingMapID;
         }
     }
 }

@@ -216,6 +216,26 @@ public class HelperTests
     }
 
     [Fact]
+    public void FirstMapCanBeChosenAgain()
+    {
+        string output = new GameRun().Player("\"Lv\":10,\"UnlockCarLv\":6").Start("click Canvas/GameView/UI/Anchor_Bottom/mapBtn\nwait 1\n"
+            + "click " + MapList + "/Map(Clone)\nwait 1\nclick " + MapList + "/Map\nwait 1");
+        Assert.Contains("地图切换1,房屋等级10", output);
+    }
+
+    // A map not in use has the house level a restart gives it: the levels gained since it unlocked.
+    [Fact]
+    public void UnusedMapsHouseFollowsThePlayerLevel()
+    {
+        string map = "click Canvas/GameView/UI/Anchor_Bottom/mapBtn\nwait 1\n";
+        string output = new GameRun().Player("\"Lv\":10,\"UnlockCarLv\":6,\"Exp\":399,\"Gold\":1e12").Start(map
+            + "click Canvas/UIPanelCavas/MapPanel(Clone)/Close\nwait 1\n" + "click " + Bottom + "buyBtn\nwait 0.5\nclick " + Bottom + "buyBtn\nwait 1\n"
+            + "drag " + Park + "ParkSpace1/Car(Clone) " + Park + "ParkSpace2\nwait 1\n" + map + "click " + MapList + "/Map(Clone)\nwait 1");
+        Assert.Contains("[Analytics] event 'level_up'", output);
+        Assert.Contains("地图切换2,房屋等级1", output);
+    }
+
+    [Fact]
     public void LockedMapCannotBeChosen()
     {
         string output = new GameRun().Player("\"Lv\":9,\"UnlockCarLv\":6").Start(
