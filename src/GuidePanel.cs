@@ -55,8 +55,8 @@ public class GuidePanel : MonoBehaviour
             }
             else
             {
-                // Wipes every PlayerPrefs key, not only the guide's.
-                PlayerPrefs.DeleteAll();
+                // Clears only the guide's saved step; the rest of the save stays.
+                PlayerPrefs.DeleteKey("GAME_GUIDESTEP");
                 bool isStart = false;
                 // Polls once a second until Car.IsLoaded, then starts step 1 exactly once.
                 Observable.Interval(TimeSpan.FromSeconds(1)).Subscribe(_1 =>

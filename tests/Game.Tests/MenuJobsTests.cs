@@ -283,4 +283,15 @@ public class MenuJobsTests
         Assert.DoesNotContain("MergeTargetPanel(Clone)", output.Substring(0, end));
         Assert.Contains("进入面板:MergeTargetPanel(Clone)", output.Substring(end));
     }
+
+    // A new player who bought cars and left before the first merge starts the tutorial again, and
+    // keeps what was saved (here the purchase counts that price the next car).
+    [Fact]
+    public void TutorialStartedAgainKeepsTheSave()
+    {
+        GameRun run = new GameRun();
+        run.Play("wait 14\nclick " + Bottom + "buyBtn\nwait 1\nclick " + Bottom + "buyBtn\nwait 1");
+        Assert.Contains("ShowGuide:1", run.Play("wait 14"));
+        Assert.True(run.Prefs().ContainsKey("GAME_BUYCARTIME"));
+    }
 }
