@@ -11,6 +11,8 @@ using static UnityEngine.UI.CanvasScaler;
 public class GuideFollwo : MonoBehaviour
 {
     Transform mTarget;
+    // The target last asked for; a timer stores its own target only if it is still this one.
+    Transform mEAMP;
     public Transform Target
     {
         get { return mTarget; }
@@ -18,13 +20,13 @@ public class GuideFollwo : MonoBehaviour
         {
             // Null clears the target at once; a non-null target is stored by a one-second UniRx
             // timer, so the marker keeps its old state during that second.
+            mEAMP = value;
             if (value == null)
             {
                 mTarget = null;
             }
             else
             {
-                var mEAMP = value;
                 Observable.Timer(TimeSpan.FromSeconds(1)).Subscribe(_ =>
                 {
                     if (mEAMP == value)

@@ -284,6 +284,17 @@ public class MenuJobsTests
         Assert.Contains("进入面板:MergeTargetPanel(Clone)", output.Substring(end));
     }
 
+    // Step 5 points at nothing: the hand that followed the exchange button stays hidden.
+    [Fact]
+    public void TutorialStepFiveShowsNoHand()
+    {
+        string buy = "click " + Bottom + "buyBtn\nwait 1\n";
+        string output = new GameRun().Play("wait 14\n" + buy + buy + "drag " + Park + "ParkSpace1/Car(Clone) " + Park + "ParkSpace2\nwait 2\n"
+            + "click " + Panels + "ConvertCoinGetPanel(Clone)/Btn1\nwait 2\nprint Canvas/GameView/GuidePanel");
+        Assert.Contains("ShowGuide:5", output);
+        Assert.DoesNotContain("Hander", GameRun.Printed(output, "Canvas/GameView/GuidePanel"));
+    }
+
     // A new player who bought cars and left before the first merge starts the tutorial again, and
     // keeps what was saved (here the purchase counts that price the next car).
     [Fact]
