@@ -16,9 +16,7 @@ public class Balloon : MonoBehaviour
 		AutoMove();
 		transform.GetButton().onClick.AddListener(() => 
 		{
-			Debug.Log(GuidePanel.Instance.GetGuideIndex);
-			// GetGuideIndex is read in the log before the null check, so a null GuidePanel throws
-			// there.
+			Debug.Log(GuidePanel.Instance?.GetGuideIndex);
 			if (GuidePanel.Instance != null && GuidePanel.Instance.GetGuideIndex<=7)
 			{
 				ControlsBase<PopDialogControl>.Instance.popTipsView("请先完成引导");
@@ -51,7 +49,7 @@ public class Balloon : MonoBehaviour
 		{
 			PosReset();
 			transform.DOLocalMoveX(-600, mMoveTime).SetEase(Ease.Linear);
-		});
+		}).AddTo(this);
 	}
 	Vector3 DefaultPos = new Vector3(600, 0, 0);
 	private void PosReset()
@@ -131,6 +129,6 @@ public class Balloon : MonoBehaviour
 				mIsShow = true;
 				transform.ShowCanvasGroup();
 				CheckShowTip();
-			});
+			}).AddTo(this);
 	}
 }
