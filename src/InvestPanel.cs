@@ -230,15 +230,17 @@ public class InvestPanel : BasePanel
                 Text mtext = mInvest.Find("CountTime").GetText();
                 mtext.text = suplusTime.Second_TransFrom_Math();
 
-                // Each call starts a new one-second ticker tied to this component's lifetime.
-                // Repeated calls on the same row add further tickers that run side by side.
-                Observable.Interval(TimeSpan.FromSeconds(1/ SpeedUpInvest))
+                // Each call starts a one-second ticker tied to this component's lifetime; it ends
+                // once the count has run out.
+                IDisposable mTicker = null;
+                mTicker = Observable.Interval(TimeSpan.FromSeconds(1/ SpeedUpInvest))
                     .Subscribe(_ =>
                     {
                         // Remaining time is checked before it is recomputed. The row switches to
-                        // its collect state on the tick after the count reaches exactly zero.
-                        if (suplusTime == 0)
+                        // its collect state on the tick after the count reaches zero or below.
+                        if (suplusTime <= 0)
                         {
+                            mTicker.Dispose();
                             CheckInvest(mtrans, id);
                             return;
                         }
