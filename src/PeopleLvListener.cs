@@ -52,14 +52,13 @@ public class PeopleLvListener : MonoBehaviour
         }
         mBool = isLv;
         var image = transform.GetImage();
-        // Both branches assign UnlockSprite.
         if (UnlockLv <= Sender.PlayerLv.Value)
         {
             image.sprite = UnlockSprite;
         }
         else
         {
-            image.sprite = UnlockSprite;
+            image.sprite = LockSprite;
 
         }
         image.SetNativeSize();
