@@ -54,7 +54,7 @@ public class InverstCheck : MonoBehaviour
         {
             RedPoint.HideCanvasGroup();
         }
-        });
+        }).AddTo(this);
     }
 
     void GetData()
