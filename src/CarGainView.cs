@@ -220,7 +220,7 @@ public class CarGainView : MonoBehaviour
                         return;
                     }
 
-                    for (int Index = 0; Index < DeleteCarId.Count; Index++)
+                    for (int Index = 0; Index < GainData.Value.carNum; Index++)
                     {
                         // A running car has a second object on the road, stored under the same id
                         // in RoadControl. That object must be destroyed and unregistered as well
@@ -315,7 +315,7 @@ public class CarGainView : MonoBehaviour
                         return;
                     }
 
-                    for (int Index = 0; Index < DeleteCarId.Count; Index++)
+                    for (int Index = 0; Index < GainData.Value.carNum; Index++)
                     {
                         // Beach cars are looked up in m_dictBeachCarObj, but their road objects
                         // are kept in the shared m_dictRoadCarObj.
@@ -405,7 +405,7 @@ public class CarGainView : MonoBehaviour
                         return;
                     }
 
-                    for (int Index = 0; Index < DeleteCarId.Count; Index++)
+                    for (int Index = 0; Index < GainData.Value.carNum; Index++)
                     {
                         if (ControlsBase<CarControl>.Instance.m_dictCarObj[DeleteCarId[Index]].m_IsRun)
                         {
@@ -478,7 +478,7 @@ public class CarGainView : MonoBehaviour
                         return;
                     }
 
-                    for (int Index = 0; Index < DeleteCarId.Count; Index++)
+                    for (int Index = 0; Index < GainData.Value.carNum; Index++)
                     {
                         if (ControlsBase<CarControl>.Instance.m_dictBeachCarObj[DeleteCarId[Index]].m_IsRun)
                         {
@@ -564,7 +564,7 @@ public class CarGainView : MonoBehaviour
                         return;
                     }
 
-                    for (int Index = 0; Index < DeleteCarId.Count; Index++)
+                    for (int Index = 0; Index < GainData.Value.carNum; Index++)
                     {
                         if (ControlsBase<CarControl>.Instance.m_dictCarObj[DeleteCarId[Index]].m_IsRun)
                         {
@@ -637,7 +637,7 @@ public class CarGainView : MonoBehaviour
                         return;
                     }
 
-                    for (int Index = 0; Index < DeleteCarId.Count; Index++)
+                    for (int Index = 0; Index < GainData.Value.carNum; Index++)
                     {
                         if (ControlsBase<CarControl>.Instance.m_dictBeachCarObj[DeleteCarId[Index]].m_IsRun)
                         {

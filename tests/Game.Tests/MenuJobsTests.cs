@@ -131,6 +131,19 @@ public class MenuJobsTests
         Assert.Contains("ParkSpace3\n  Text \"4\"\n  Car(Clone)", after);
     }
 
+    [Theory]
+    [InlineData(0, "offline"), InlineData(0, "speed"), InlineData(0, "exchange")]
+    [InlineData(1, "offline"), InlineData(1, "speed"), InlineData(1, "exchange")]
+    public void GainUpgradeKeepsTheCarsBeyondTheTableCount(int theme, string gain)
+    {
+        string output = new GameRun().Player("\"Lv\":8,\"UnlockCarLv\":20,\"BeachUnlockCarLv\":10,\"ThemeId\":" + theme)
+            .Save(theme == 0 ? "GAME_CARINFO" : "GAME_BEACHCARINFO", Cars((1, 5, 1, true), (2, 5, 2, false), (3, 5, 3, false)))
+            .Start("click " + Mid + "gainBtn\nwait 1\nclick SecPage/CarGainView(Clone)/background/" + gain + "/lvUpBtn\nwait 1\n"
+                + "print SecPage\nprint " + Park + "ParkSpace3").Replace("\r", "");
+        Assert.Contains("ShowReward(Clone)", output);
+        Assert.Contains("ParkSpace3\n  Text \"5\"\n  Car(Clone)", output);
+    }
+
     [Fact]
     public void GainUpgradeWithTooFewCarsStaysDisabled()
     {
