@@ -109,6 +109,10 @@ public class CarGainView : MonoBehaviour
                             {
                                 LvUpBtn[Index].interactable = false;
                             }
+                            else
+                            {
+                                LvUpBtn[Index].interactable = true;
+                            }
                         }
                     }
                 }
@@ -172,6 +176,10 @@ public class CarGainView : MonoBehaviour
                             if (CarNum < GainData.Value.carNum)
                             {
                                 LvUpBtn[Index].interactable = false;
+                            }
+                            else
+                            {
+                                LvUpBtn[Index].interactable = true;
                             }
                         }
                     }
