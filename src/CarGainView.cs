@@ -89,6 +89,10 @@ public class CarGainView : MonoBehaviour
                             {
                                 Car[Index].GetComponent<Image>().color = new Color(0.0f, 0.0f, 0.0f, 0.5f);
                             }
+                            else
+                            {
+                                Car[Index].GetComponent<Image>().color = Color.white;
+                            }
 
                             // This counts the cars of the required level that the player currently
                             // owns, whether parked or running.
@@ -160,6 +164,10 @@ public class CarGainView : MonoBehaviour
                             if (ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.BeachUnlockCarLv < GainData.Value.carLv)
                             {
                                 Car[Index].GetComponent<Image>().color = new Color(0.0f, 0.0f, 0.0f, 0.5f);
+                            }
+                            else
+                            {
+                                Car[Index].GetComponent<Image>().color = Color.white;
                             }
 
                             int CarNum = 0;
