@@ -498,7 +498,7 @@ public class TaskView : BasePanel
             else
             {
                 mAchieveTaskInfoInfo = AchieveTask.Instance.AchieveLv_GetTargetLv();
-                Debug.Log(mAchieveTaskInfoInfo.TaskNumber);
+                Debug.Log(mAchieveTaskInfoInfo?.TaskNumber);
             }
 
             // A null entry means the category has nothing left to show, so the row is hidden

@@ -182,6 +182,17 @@ public class TaskTests
         Assert.Equal(50, (double)Saved(run)["ConverCoin"]);
     }
 
+    // J30: once every level step is claimed, the level row is hidden and the other rows still show.
+    [Fact]
+    public void FinishedLevelChainLeavesTheTabWorking()
+    {
+        string output = Today("\"Lv\":5,\"UnlockCarLv\":10,\"CountMergeCar\":10").Save("ACHIEVETASK_GETREWARDDATA", "{\"LvInfo_index\":11}")
+            .Start(TaskBtn + "click " + View + "/AchieveBtn\nwait 1\n" + List);
+        Assert.DoesNotContain("NullReferenceException", output);
+        Assert.Contains("\"10/10\"", Row(output, "累计合成10次"));
+        Assert.DoesNotContain("Title \"\"", output);
+    }
+
     // J31: each reached car level pays its exchange coins once: 90 → 1 000 000, 50 → 100 000,
     // 20 → 10 000, 10 → 1 000; the red dot goes once the current level is paid.
     [Fact]
