@@ -47,9 +47,8 @@ public class AchieveTask : IAchieveTask
         List<TaskData.TaskInfo> tmpList = mAchievedata.mList_LvInfo;
         int tmpIndex = mAchievedata.GetIndex_Lv();
 
-        // The last entry in each list is never returned, and null is returned as soon as the index
-        // reaches Count-1, for example index 4 in a list of 5.
-        if (tmpIndex >= tmpList.Count - 1)
+        // Null once every entry has been claimed, for example index 5 in a list of 5.
+        if (tmpIndex >= tmpList.Count)
         {
             return null;
         }
@@ -61,7 +60,7 @@ public class AchieveTask : IAchieveTask
         List<TaskData.TaskInfo> tmpList = mAchievedata.mList_ads;
         int tmpIndex = mAchievedata.GetIndex_Ads();
 
-        if (tmpIndex >= tmpList.Count - 1)
+        if (tmpIndex >= tmpList.Count)
         {
             return null;
         }
@@ -72,7 +71,7 @@ public class AchieveTask : IAchieveTask
         List<TaskData.TaskInfo> tmpList = mAchievedata.mList_MergeCarInfo;
         int tmpIndex = mAchievedata.GetIndex_MergeCar();
 
-        if (tmpIndex >= tmpList.Count - 1)
+        if (tmpIndex >= tmpList.Count)
         {
             return null;
         }
@@ -83,7 +82,7 @@ public class AchieveTask : IAchieveTask
         List<TaskData.TaskInfo> tmpList = mAchievedata.mList_UnlockCarInfo;
         int tmpIndex = mAchievedata.GetIndex_unlockCar();
 
-        if (tmpIndex >= tmpList.Count - 1)
+        if (tmpIndex >= tmpList.Count)
         {
             return null;
         }

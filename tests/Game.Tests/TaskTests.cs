@@ -182,6 +182,16 @@ public class TaskTests
         Assert.Equal(50, (double)Saved(run)["ConverCoin"]);
     }
 
+    // J30: the last step of a chain shows and pays like the others.
+    [Fact]
+    public void LastAchievementStepCanBeClaimed()
+    {
+        GameRun run = Today("\"Lv\":4,\"UnlockCarLv\":10,\"CountAds\":500").Save("ACHIEVETASK_GETREWARDDATA", "{\"ADS_index\":6}");
+        string output = run.Start(TaskBtn + "click " + View + "/AchieveBtn\nwait 1\n" + List + ClaimFirstRow + TakeCoins);
+        Assert.Contains("\"500/500\"", Row(output, "累计观看500次视频"));
+        Assert.Equal(300, (double)Saved(run)["ConverCoin"]);
+    }
+
     // J30: once every level step is claimed, the level row is hidden and the other rows still show.
     [Fact]
     public void FinishedLevelChainLeavesTheTabWorking()
