@@ -670,6 +670,10 @@ public class TaskView : BasePanel
                                             break;
                                     }
                                 }
+                                else
+                                {
+                                    dele(callback);
+                                }
                             }), false);
                             break;
                         case 2:
@@ -713,6 +717,10 @@ public class TaskView : BasePanel
                                             dele(true);
                                             break;
                                     }
+                                }
+                                else
+                                {
+                                    dele(false);
                                 }
                             }), false);
                             break;

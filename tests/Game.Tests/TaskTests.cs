@@ -182,6 +182,16 @@ public class TaskTests
         Assert.Equal(50, (double)Saved(run)["ConverCoin"]);
     }
 
+    // J30: closing the reward panel without taking it leaves the achievement to claim again.
+    [Fact]
+    public void ClosedAchievementRewardCanBeClaimedAgain()
+    {
+        GameRun run = Today("\"Lv\":5,\"UnlockCarLv\":10");
+        run.Start(TaskBtn + "click " + View + "/AchieveBtn\nwait 1\n" + ClaimFirstRow + "click " + CoinPanel + "/Close\nwait 2\n" +
+            ClaimFirstRow + TakeCoins);
+        Assert.Equal(50, (double)Saved(run)["ConverCoin"]);
+    }
+
     // J30: the last step of a chain shows and pays like the others.
     [Fact]
     public void LastAchievementStepCanBeClaimed()
