@@ -590,7 +590,9 @@ public class TaskView : BasePanel
                 //按钮监听
                 int mIndex = i;
                 // btnStatus is shared by this listener and the callbacks. It is set to 1 on the
-                // first click so a second tap is ignored while the reward panels are open.
+                // first click so a second tap is ignored while the reward panels are open. The
+                // previous draw's listener is removed first, so a redraw leaves one per button.
+                UIExtension.GetButton(mBtn).onClick.RemoveAllListeners();
                 UIExtension.GetButton(mBtn).onClick.AddListener(() =>
                 {
                     if (btnStatus == 1) return;
@@ -621,8 +623,7 @@ public class TaskView : BasePanel
                             }
                             Debug.Log(string.Format("奖励内容:\n{0}:{1}\n{2}:{3}", mAchieveTaskInfoInfo.RewardType, mAchieveTaskInfoInfo.RewardNumber, mAchieveTaskInfoInfo.RewardType2, mAchieveTaskInfoInfo.Rewardnumber2));
 
-                            // The redraw adds new listeners to the same buttons without removing
-                            // the old ones.
+                            // The redraw replaces the listeners on the same buttons.
                             AchieveTaskView();
                         }
                         else

@@ -182,6 +182,17 @@ public class TaskTests
         Assert.Equal(50, (double)Saved(run)["ConverCoin"]);
     }
 
+    // J30: after a claim redraws the rows, claiming another row sets up its reward panel once.
+    [Fact]
+    public void SecondAchievementClaimSetsUpOnePanel()
+    {
+        GameRun run = Today("\"Lv\":5,\"UnlockCarLv\":10,\"CountAds\":5");
+        string output = run.Start(TaskBtn + "click " + View + "/AchieveBtn\nwait 1\n" + ClaimFirstRow + TakeCoins + ClaimFirstRow + TakeCoins);
+        string second = From(output, ClaimFirstRow.Split('\n')[0], 2);
+        Assert.Equal(1, second.Substring(0, second.IndexOf("> wait")).Split("测试_赋值委托").Length - 1);
+        Assert.Equal(150, (double)Saved(run)["ConverCoin"]);
+    }
+
     // J30: closing the reward panel without taking it leaves the achievement to claim again.
     [Fact]
     public void ClosedAchievementRewardCanBeClaimedAgain()
