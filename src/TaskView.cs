@@ -544,8 +544,8 @@ public class TaskView : BasePanel
                         break;
                     case 7:
                         // The car tier is picked by searching the title for a number, checked in
-                        // the order listed.
-                        if (mAchieveTaskInfoInfo.Title.Contains("10"))
+                        // the order listed; "10" must exclude "100", since "100" contains "10".
+                        if (mAchieveTaskInfoInfo.Title.Contains("10") && !mAchieveTaskInfoInfo.Title.Contains("100"))
                             scheduleNum = uif.UnlockCar_10;
                         else if (mAchieveTaskInfoInfo.Title.Contains("20"))
                             scheduleNum = uif.UnlockCar_20;

@@ -182,6 +182,15 @@ public class TaskTests
         Assert.Equal(50, (double)Saved(run)["ConverCoin"]);
     }
 
+    // J30: the tier-100 car step reads its own counter, not the tier-10 one.
+    [Fact]
+    public void TierHundredCarStepReadsItsOwnCounter()
+    {
+        string output = Today("\"Lv\":4,\"UnlockCarLv\":10,\"UnlockCar_10\":1").Save("ACHIEVETASK_GETREWARDDATA", "{\"UnlockCarInfo_index\":9}")
+            .Start(TaskBtn + "click " + View + "/AchieveBtn\nwait 1\n" + List);
+        Assert.Contains("\"0/1\"", Row(output, "合成100级车"));
+    }
+
     // J30: after a claim redraws the rows, claiming another row sets up its reward panel once.
     [Fact]
     public void SecondAchievementClaimSetsUpOnePanel()
