@@ -13,8 +13,8 @@ public class TaskInfo : MonoBehaviour
 	public Transform mIcon;
 	private void Start()
 	{
-		// The first poll is delayed by one second; the inner interval has no AddTo, so it keeps
-		// running after this object is destroyed.
+		// The first poll is delayed by one second; both the timer and the interval end when this
+		// object is destroyed.
 		Observable
 			.Timer(TimeSpan.FromSeconds(1))
 			.Subscribe(_ =>
@@ -41,9 +41,9 @@ public class TaskInfo : MonoBehaviour
 					{
 						mIcon.HideCanvasGroup();
 					}
-				});
+				}).AddTo(this);
 
-			});
+			}).AddTo(this);
 	}
 
 
