@@ -521,6 +521,7 @@ public class TaskView : BasePanel
                 }
                 else
                 {
+                    m_Trans.Find("Reward/type2").ShowCanvasGroup();
                     int type2 = mAchieveTaskInfoInfo.RewardType2 - 1;
                     UIExtension.GetImage(m_Trans.Find("Reward/type2")).sprite = RewardIcons[type2];
                     UIExtension.GetText(m_Trans.Find("Reward/type2/Text")).text = mAchieveTaskInfoInfo.Rewardnumber2.ToString();
