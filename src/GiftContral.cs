@@ -598,12 +598,12 @@ public class GiftContral : IGiftLogic
     /// <summary>
     /// 领取达到三级的奖励
     /// </summary>
-    public void Reward_LvToThree()
+    public void Reward_LvToThree(int rewardLv = 3)
     {
-        // The claimed marker 3 stops this bundle (3 cars, 6 coins, 1 exchange coin) from being
-        // granted twice.
-        if (mGetRewardLv.Contains(3)) return;
-        mGetRewardLv.Add(3);
+        // The claimed marker rewardLv (3, then 9, 15, ...) stops this bundle (3 cars, 6 coins,
+        // 1 exchange coin) from being granted twice for one level.
+        if (mGetRewardLv.Contains(rewardLv)) return;
+        mGetRewardLv.Add(rewardLv);
         for (int i = 0; i < 3; i++) AddWillGift(new GiftInfo { ItemName = CarStr, Number = 1 });
         for (int i = 0; i < 6; i++) AddWillGift(new GiftInfo { ItemName = CoinStr, Number = 10 });
         for (int i = 0; i < 1; i++) AddWillGift(new GiftInfo { ItemName = ConvertCoinStr, Number = UnityEngine.Random.Range(25, 35) });
@@ -619,16 +619,12 @@ public class GiftContral : IGiftLogic
             {
                 if ((lv - 3) % 6 == 0)
                 {
-                    // needIndex counts reward steps: lv 9 gives 1, lv 15 gives 2, and so on. Its
-                    // values share mGetRewardLv with the marker 3, so index 3 (level 21) is
-                    // already seen as claimed.
+                    // needIndex counts reward steps: lv 9 gives 1, lv 15 gives 2, and so on. Each
+                    // step is stored by its level, apart from the level-three marker 3.
                     int needIndex = (lv - 3) / 6;
-                    if (needIndex > 0 && !mGetRewardLv.Contains(needIndex))
+                    if (needIndex > 0 && !mGetRewardLv.Contains(lv))
                     {
-                        mGetRewardLv.Add(needIndex);
-                        // Reward_LvToThree returns early once 3 is stored, so this adds nothing
-                        // after the first bundle.
-                        Reward_LvToThree();
+                        Reward_LvToThree(lv);
                     }
                 }
             });

@@ -94,6 +94,17 @@ public class MainScreenJobsTests
         Assert.DoesNotContain("CoinPark", output.Substring(output.LastIndexOf("> print")));
     }
 
+    // Past the level-three bundle, level 9 (and every sixth level after it) queues the bundle again.
+    [Fact]
+    public void LevelNineRewardDropsBoxesAfterTheLevelThreeRewardWasClaimed()
+    {
+        string output = new GameRun().Player("\"Lv\":8,\"UnlockCarLv\":6,\"Exp\":318,\"Gold\":1e9")
+            .Save("GAME_GIFTINFO", "{\"mList\":\"{\\\"target\\\":[]}\",\"mDIc\":\"{\\\"keys\\\":[],\\\"values\\\":[]}\",\"mRewardLvList\":\"{\\\"target\\\":[3]}\"}")
+            .Start(BuyTwoAndMerge + "wait 16\nprint " + Park.TrimEnd('/'));
+        Assert.Contains("[Analytics] event 'level_up'", output);
+        Assert.Contains("Gift(Clone)", GameRun.Printed(output, Park.TrimEnd('/')));
+    }
+
     [Fact]
     public void SavedExchangeCoinBoxOpensIntoExchangeCoins()
     {
