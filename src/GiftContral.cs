@@ -601,9 +601,9 @@ public class GiftContral : IGiftLogic
     public void Reward_LvToThree(int rewardLv = 3)
     {
         // The claimed marker rewardLv (3, then 9, 15, ...) stops this bundle (3 cars, 6 coins,
-        // 1 exchange coin) from being granted twice for one level.
+        // 1 exchange coin) from being granted twice for one level; 0 (offline) stores none.
         if (mGetRewardLv.Contains(rewardLv)) return;
-        mGetRewardLv.Add(rewardLv);
+        if (rewardLv > 0) mGetRewardLv.Add(rewardLv);
         for (int i = 0; i < 3; i++) AddWillGift(new GiftInfo { ItemName = CarStr, Number = 1 });
         for (int i = 0; i < 6; i++) AddWillGift(new GiftInfo { ItemName = CoinStr, Number = 10 });
         for (int i = 0; i < 1; i++) AddWillGift(new GiftInfo { ItemName = ConvertCoinStr, Number = UnityEngine.Random.Range(25, 35) });
@@ -634,7 +634,7 @@ public class GiftContral : IGiftLogic
 
     public void Reward_OffLine_24Hour()
     {
-        Reward_LvToThree();
+        Reward_LvToThree(0);
         ControlsBase<PopDialogControl>.Instance.popTipsView("获取离线奖励");
     }
 

@@ -82,6 +82,17 @@ public class MainScreenJobsTests
         Assert.Contains("Car(Clone)", output.Substring(box));
     }
 
+    // A day offline queues the level-three bundle even when the level-three reward was claimed long ago.
+    [Fact]
+    public void DayOfflineRewardDropsBoxesAfterTheLevelThreeRewardWasClaimed()
+    {
+        string output = new GameRun().Player("\"Lv\":5,\"UnlockCarLv\":6").Save("GAME_CREATGIFT", GameRun.Time(DateTime.Now.AddDays(-2)))
+            .Save("GAME_GIFTINFO", "{\"mList\":\"{\\\"target\\\":[]}\",\"mDIc\":\"{\\\"keys\\\":[],\\\"values\\\":[]}\",\"mRewardLvList\":\"{\\\"target\\\":[3]}\"}")
+            .Play("wait 2.7\nprint SecPageCanvas\nwait 16\nprint " + Park.TrimEnd('/'));
+        Assert.Contains("content \"获取离线奖励\"", output);
+        Assert.Contains("Gift(Clone)", GameRun.Printed(output, Park.TrimEnd('/')));
+    }
+
     [Fact]
     public void LevelThreeRewardDropsCarsThenGoldPiles()
     {
