@@ -50,9 +50,10 @@ public class Gift : MonoBehaviour
     private void Start()
     {
 
-        // An untapped box opens itself after 10 seconds; the subscription is tied to this object,
-        // so it ends when the box is destroyed.
+        // An untapped box opens itself after 10 seconds, unless a tap has already started opening
+        // it; the subscription is tied to this object, so it ends when the box is destroyed.
         Observable.Timer(TimeSpan.FromSeconds(10))
+        .Where(_ => !mStaratClick)
         .Subscribe(_ =>
         {
             ClickGift();

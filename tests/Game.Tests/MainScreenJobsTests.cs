@@ -93,6 +93,18 @@ public class MainScreenJobsTests
         Assert.Contains("Gift(Clone)", GameRun.Printed(output, Park.TrimEnd('/')));
     }
 
+    // A tap in the last second before the box opens itself opens it once.
+    [Fact]
+    public void GiftBoxTappedJustBeforeItOpensItselfOpensOnce()
+    {
+        string dic = "{\\\"keys\\\":[\\\"ParkSpace1\\\"],\\\"values\\\":[{\\\"ParkName\\\":\\\"ParkSpace1\\\",\\\"ItemName\\\":\\\"CoinPark(Clone)\\\",\\\"Number\\\":30,\\\"IsBox\\\":true}]}";
+        string gifts = "{\"mList\":\"{\\\"target\\\":[]}\",\"mDIc\":\"" + dic + "\",\"mRewardLvList\":\"{\\\"target\\\":[3]}\"}";
+        string output = new GameRun().Player("\"Lv\":5,\"UnlockCarLv\":6").Save("GAME_GIFTINFO", gifts)
+            .Play("wait 11.7\nclick " + Park + "ParkSpace1/Gift(Clone)\nwait 3\nprint " + Park + "ParkSpace1");
+        Assert.Contains("CoinPark(Clone)", GameRun.Printed(output, Park + "ParkSpace1"));
+        Assert.DoesNotContain("Exception", output);
+    }
+
     [Fact]
     public void LevelThreeRewardDropsCarsThenGoldPiles()
     {
