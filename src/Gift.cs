@@ -29,11 +29,13 @@ public class Gift : MonoBehaviour
             .SetEase(Ease.Linear);
 
         // The callback waits as long as the shake, then spawns the opening effect at the box
-        // position, runs the delete actions and destroys the box.
+        // position, runs the delete actions and destroys the box. A box destroyed meanwhile (a
+        // theme switch) does nothing; its saved record brings it back.
         DOTween.Sequence()
             .AppendInterval(1 * Time.timeScale)
             .AppendCallback(() =>
              {
+                 if (this == null) return;
                  AudioManager.PlayEffectAudio("lvup");
                  GameObject obj = GameObject.Instantiate(ResourcesLoad.Load<GameObject>("Prefab/Effect/bs/effect_baohekai"));
                  obj.transform.SetParent(transform.parent.transform, false);
