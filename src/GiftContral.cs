@@ -578,15 +578,15 @@ public class GiftContral : IGiftLogic
     //监听第三等级
     void ListenerThreeLv()
     {
-        // Subscribed one second after Init; lv 3 gives the first reward, and levels 1 to 8 other
-        // than 3 call Reward_AddSixLv, which adds another level subscription each time.
+        // Subscribed one second after Init; lv 3 gives the first reward, and lv 9, 15 and every
+        // sixth level after call Reward_AddSixLv, which grants that step.
         Observable.Timer(TimeSpan.FromSeconds(1))
            .Subscribe(_ =>
            {
                Sender.PlayerLv.Subscribe(lv =>
                {
                    if (lv == 3) Reward_LvToThree();
-                   else if (lv > 0 && (lv - 3) / 6 == 0)
+                   else if (lv > 0 && (lv - 3) % 6 == 0)
                    {
                        Reward_AddSixLv();
                    }

@@ -117,11 +117,11 @@ public class MainScreenJobsTests
         Assert.DoesNotContain("CoinPark", output.Substring(output.LastIndexOf("> print")));
     }
 
-    // Past the level-three bundle, level 9 (and every sixth level after it) queues the bundle again.
+    // Past the level-three bundle, level 9 and every sixth level after it (here 15) queue the bundle again.
     [Fact]
-    public void LevelNineRewardDropsBoxesAfterTheLevelThreeRewardWasClaimed()
+    public void SixLevelRewardDropsBoxesAfterTheLevelThreeRewardWasClaimed()
     {
-        string output = new GameRun().Player("\"Lv\":8,\"UnlockCarLv\":6,\"Exp\":318,\"Gold\":1e9")
+        string output = new GameRun().Player("\"Lv\":14,\"UnlockCarLv\":6,\"Exp\":558,\"Gold\":1e9")
             .Save("GAME_GIFTINFO", "{\"mList\":\"{\\\"target\\\":[]}\",\"mDIc\":\"{\\\"keys\\\":[],\\\"values\\\":[]}\",\"mRewardLvList\":\"{\\\"target\\\":[3]}\"}")
             .Start(BuyTwoAndMerge + "wait 16\nprint " + Park.TrimEnd('/'));
         Assert.Contains("[Analytics] event 'level_up'", output);
