@@ -275,7 +275,7 @@ public class GiftContral : IGiftLogic
             }
             else if (info.ItemName == ConvertCoinStr)
             {
-                CreatConvertCoin(trans);
+                CreatConvertCoin(trans, info.Number);
             }
         }
     }
@@ -401,8 +401,9 @@ public class GiftContral : IGiftLogic
     {
         GameObject obj = GameObject.Instantiate(ResourcesLoad.Load<GameObject>("Prefab/Gift/Gift_ConvertCoin"), mTrans, false);
         obj.name = ConvertCoinStr;
-        // Range with ints excludes the top, so the amount is 25 to 34.
-        int mrandom = UnityEngine.Random.Range(25, 35);
+        // A rebuilt item keeps its saved amount; a new one draws 25 to 34 (Range with ints
+        // excludes the top).
+        int mrandom = number > 0 ? (int)number : UnityEngine.Random.Range(25, 35);
         obj.transform.Find("Text").GetText().text = mrandom.ToString();
         UpdateGiftDic(mTrans.name, ConvertCoinStr, mrandom);
 
