@@ -89,13 +89,13 @@ public class GiftContral : IGiftLogic
         DateTime predata = LastCreatGiftTime;
         DateTime current = DateTime.Now;
         // Offline time is measured from the last saved creation time; over 24 hours adds a full
-        // level reward, and over 60 seconds adds 10 car gifts.
+        // level reward, and over 20 minutes adds 10 car gifts.
         int seconds = (current - predata).GetCountSeconds();
         if (seconds > 24 * 60 * 60)
         {
             Reward_OffLine_24Hour();
         }
-        else if (seconds > 60)
+        else if (seconds > 20 * 60)
         {
             Reward_OffLine_20Minute();
         }

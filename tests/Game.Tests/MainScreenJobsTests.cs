@@ -74,7 +74,7 @@ public class MainScreenJobsTests
     [Fact]
     public void GiftBoxesBringTheOfflineRewardAsCars()
     {
-        string output = new GameRun().Player("\"Lv\":5,\"UnlockCarLv\":6").Save("GAME_CREATGIFT", GameRun.Time(DateTime.Now.AddMinutes(-5)))
+        string output = new GameRun().Player("\"Lv\":5,\"UnlockCarLv\":6").Save("GAME_CREATGIFT", GameRun.Time(DateTime.Now.AddMinutes(-25)))
             .Play("wait 2.7\nprint SecPageCanvas\nwait 16\nprint " + Park + "ParkSpace1\nclick " + Park + "ParkSpace1/Gift(Clone)\nwait 1.5\nprint " + Park + "ParkSpace1");
         Assert.Contains("content \"获取离线奖励\"", output);
         int box = output.IndexOf("Gift(Clone)");
