@@ -267,8 +267,10 @@ public class GiftContral : IGiftLogic
         }
         else
         {
-            // Cars are not rebuilt here; CreatCar removes the record once the car is placed.
+            // Cars are not rebuilt here; CreatCar removes the record once the car is placed. An
+            // item still on its spot (Init runs again on a theme switch) is not built twice.
             Transform trans = mCarPark.transform.Find(info.ParkName);
+            if (trans.Find(info.ItemName)) return;
             if (info.ItemName == CoinStr)
             {
                 CreatCoin(trans);

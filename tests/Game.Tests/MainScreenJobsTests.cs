@@ -105,6 +105,20 @@ public class MainScreenJobsTests
         Assert.DoesNotContain("Exception", output);
     }
 
+    // An unclaimed gold pile stays one pile (one reward) through a theme switch.
+    [Fact]
+    public void UnclaimedGoldPileIsNotDoubledByAThemeSwitch()
+    {
+        string dic = "{\\\"keys\\\":[\\\"ParkSpace1\\\"],\\\"values\\\":[{\\\"ParkName\\\":\\\"ParkSpace1\\\",\\\"ItemName\\\":\\\"CoinPark(Clone)\\\",\\\"Number\\\":30,\\\"IsBox\\\":false}]}";
+        string gifts = "{\"mList\":\"{\\\"target\\\":[]}\",\"mDIc\":\"" + dic + "\",\"mRewardLvList\":\"{\\\"target\\\":[3]}\"}";
+        string output = new GameRun().Player("\"Lv\":10,\"UnlockCarLv\":20").Save("GAME_GIFTINFO", gifts)
+            .Start("click " + Mid + "beachBtn\nwait 8\nprint " + Park + "ParkSpace1");
+        string spot = GameRun.Printed(output, Park + "ParkSpace1");
+        Assert.Contains("SetThemeID:1", output);
+        Assert.Equal(spot.IndexOf("CoinPark(Clone)"), spot.LastIndexOf("CoinPark(Clone)"));
+        Assert.Contains("CoinPark(Clone)", spot);
+    }
+
     [Fact]
     public void LevelThreeRewardDropsCarsThenGoldPiles()
     {
