@@ -27,12 +27,11 @@ public class AddCoinsAdPanel : BasePanel
     }
     else
     {
-      // With the panel opted out, the ad plays at once and the panel pops only on a completed ad,
-      // so a skipped ad leaves it on the stack.
+      // With the panel opted out, the ad plays at once and the unshown panel pops whether or not
+      // the ad finished, so a skipped ad leaves nothing on the stack.
       Click(delegate(bool callback)
       {
-        if (callback)
-          UIPanelManager.Instance.PopPanel();
+        UIPanelManager.Instance.PopPanel();
       });
     }
   }
@@ -67,7 +66,7 @@ public class AddCoinsAdPanel : BasePanel
   private void Start()
   {
     Debug.Log(Btn1);
-    // Unlike the auto-play path, this pops the panel whether or not the ad finished.
+    // Like the auto-play path, this pops the panel whether or not the ad finished.
     Btn1.onClick.AddListener(delegate
     {
       Click(delegate(bool callback)

@@ -147,6 +147,17 @@ public class RewardPanelTests
         Assert.Contains("num \"204\"", after);
     }
 
+    // J23: with the panel opted out, a skipped ad leaves no hidden panel behind, so the next
+    // shortfall plays the ad again.
+    [Fact]
+    public void OptedOutSkippedAdLetsTheNextShortfallPlayItAgain()
+    {
+        string output = new GameRun { WatchAds = false }.Player("\"Lv\":2,\"UnlockCarLv\":2,\"Gold\":204,\"TodayAdCoinsIsShowPanel\":false,\"LastTaskTime\":\"" + Day(DateTime.Now) + "\"")
+            .Start($"click {Buy}\nwait 0.2\nclick {Buy}\nwait 0.5\nclick {Buy}\nwait 0.5\nprint Canvas/UIPanelCavas");
+        Assert.Equal(2, output.Split("rewarded ad 'goal_video' closed before the end").Length - 1);
+        Assert.DoesNotContain("AddCoinsAdPanel(Clone)", output.Substring(output.LastIndexOf("> print")));
+    }
+
     // J23: a player who closes the panel without ticking "don't show today" is asked again next
     // time (the tick's image starts unticked).
     [Fact]
