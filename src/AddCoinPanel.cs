@@ -77,6 +77,22 @@ public class AddCoinPanel : BasePanel
     public override void OnEnter()
     {
         base.OnEnter();
+        // Set on every opening, as the panel is kept and reused. Example: times 3 shows mBtn1 and
+        // mBtn2, offering the ad for triple gold; times 1 shows only mBtn3.
+        if (mTims > 1)
+        {
+            mBtn2.ShowCanvasGroup();
+            mBtn1.ShowCanvasGroup();
+            mBtn3.HideCanvasGroup();
+        }
+        else
+        {
+            mBtn2.HideCanvasGroup();
+            mBtn1.HideCanvasGroup();
+            mBtn3.ShowCanvasGroup();
+        }
+
+        transform.Find("Top/Number").GetText().text = "+" + ViewBase<GameView>.Instance.GoldConversion(mAddCoins);
         // Pops the Top panel in: it scales from 0 to ShowScale over EnterTime, settles to 1 over
         // EnterResTime, then calls SpeedUpView.ShowMessAD. OnSume repeats the same steps.
         var mTopScal = transform.Find("Top");
@@ -130,8 +146,8 @@ public class AddCoinPanel : BasePanel
 
 
     /// <summary>
-    /// Start runs once per component, so the listeners, button layout and number text use the
-    /// values present at the first activation. OnEnable runs again on each activation.
+    /// Start runs once per component, so the listeners are added once; the button layout and
+    /// number text are set in OnEnter on each opening.
     /// </summary>
     private void Start()
     {
@@ -154,23 +170,6 @@ public class AddCoinPanel : BasePanel
         {
             Click();
         });
-
-        // Example: times 3 shows mBtn1 and mBtn2, offering the ad for triple gold; times 1 shows
-        // only mBtn3.
-        if (mTims > 1)
-        {
-            mBtn2.ShowCanvasGroup();
-            mBtn1.ShowCanvasGroup();
-            mBtn3.HideCanvasGroup();
-        }
-        else
-        {
-            mBtn2.HideCanvasGroup();
-            mBtn1.HideCanvasGroup();
-            mBtn3.ShowCanvasGroup();
-        }
-
-        transform.Find("Top/Number").GetText().text = "+" + ViewBase<GameView>.Instance.GoldConversion(mAddCoins);
     }
 
     private void OnEnable()

@@ -119,6 +119,18 @@ public class RewardPanelTests
         Assert.Contains("num \"3,840\"", output);
     }
 
+    // J22: the panel is reused, so a second opening shows its own amount: the gift coin's panel is
+    // closed, then the daily merge task's 11K opens it again.
+    [Fact]
+    public void ReopenedGoldPanelShowsTheNewAmount()
+    {
+        string output = GiftItem("\"Lv\":4,\"UnlockCarLv\":10,\"TodayMergeCar\":20,\"LastTaskTime\":\"" + Day(DateTime.Now) + "\"", "CoinPark(Clone)")
+            .Start($"click {Park}ParkSpace3/CoinPark(Clone)\nwait 1\nprint {Panels}AddCoinPanel(Clone)/Top/Number\nclick {Panels}AddCoinPanel(Clone)/Top/Close\nwait 1\n" +
+                   $"click {Bottom}taskBtn\nwait 1\nclick {Panels}TaskView(Clone)/background/Scroll View/Viewport/Content/DayTaskItem(Clone)/Button\nwait 1\nprint {Panels}AddCoinPanel(Clone)/Top/Number");
+        Assert.DoesNotContain("Number \"+11K\"", output.Substring(0, output.IndexOf("> click")));
+        Assert.Contains("Number \"+11K\"", output.Substring(output.LastIndexOf("> print")));
+    }
+
     // J23: the buy button still shows the last price (100) after a buy raised it to 110, so the
     // next tap with 104 gold falls short and opens the ad panel; its ad pays that last price.
     [Fact]
