@@ -44,7 +44,8 @@ public class AddCoinPanel : BasePanel
     bool isClick;
 
     /// <summary>
-    /// This overload leaves mRewardPanel and mIsbanClose as the previous call set them.
+    /// This overload leaves mIsbanClose as the previous call set it; mRewardPanel is None, as the
+    /// last closing left it.
     /// </summary>
     public static void SettingPanel(double addCoins, int times, Action<bool> callback)
     {
@@ -134,6 +135,8 @@ public class AddCoinPanel : BasePanel
     /// </summary>
     public override void OnExit()
     {
+        // Cleared before the callback, which may open the next reward with its own placement.
+        mRewardPanel = PanelType.None;
         if (mAction != null)
         {
             // Runs on every exit, including the close button, with isClick telling whether gold
@@ -222,10 +225,6 @@ public class AddCoinPanel : BasePanel
         {
             ControlsBase<PopDialogControl>.Instance.popTipsView("广告未展示或跳过");
         });
-
-        // Runs as soon as the ad is requested, after the ID has already been read, so a retry on
-        // the same panel uses the default ID.
-        mRewardPanel = PanelType.None;
     }
 
 
