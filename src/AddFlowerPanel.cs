@@ -104,8 +104,9 @@ public class AddFlowerPanel : BasePanel
     });
     transform.Find("BG/Close").GetButton().onClick.AddListener(delegate
     {
-      // mAction is set only by SetInfo; in ad mode it may be null when Close is pressed.
-      mAction(false);
+      // mAction is set only by SetInfo, so ad mode has no callback to tell, not even an earlier one.
+      if (mIsOutReward)
+        mAction(false);
       UIPanelManager.Instance.PopPanel();
     });
     Btn1.GetButton().onClick.AddListener(delegate { Click2(); });

@@ -76,6 +76,15 @@ public class HelperTests
         Assert.Contains("\"AddSecretaryProp\":1,", (string)skipped.Prefs()["GAME_USERINFO"]);
     }
 
+    // J24: closing the flower panel's ad mode closes it; there is no reward callback to tell.
+    [Fact]
+    public void FlowerPanelAdModeCloses()
+    {
+        string flower = "Canvas/UIPanelCavas/AddFlowerPanel(Clone)";
+        string output = new GameRun().Player("\"Lv\":8,\"UnlockCarLv\":6").Start("key P\nwait 1\nclick " + flower + "/BG/Close\nwait 1\nprint Canvas/UIPanelCavas");
+        Assert.DoesNotContain("AddFlowerPanel(Clone)", After(output, "print Canvas/UIPanelCavas"));
+    }
+
     // J35: a helper is chosen only once the player level has unlocked her; the choice is kept.
     [Fact]
     public void SwitchingHelperNeedsHerUnlockLevelAndIsKept()
