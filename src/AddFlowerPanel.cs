@@ -76,9 +76,10 @@ public class AddFlowerPanel : BasePanel
 
   private void Start()
   {
-    // OutReward is consumed here so a later plain push falls back to the ad mode.
+    // OutReward and mTimes are consumed here so a later plain push falls back to the ad mode.
     mIsOutReward = OutReward;
     OutReward = false;
+    mTimes = 0;
     if (!mIsOutReward)
     {
       mText.transform.ShowCanvasGroup();
@@ -122,8 +123,8 @@ public class AddFlowerPanel : BasePanel
 
   private void OnEnable()
   {
-    // OnEnable runs before Start, so mTimes reflects the last SetInfo; above 1 offers the normal
-    // and the doubled buttons.
+    // OnEnable runs before Start, so mTimes reflects a pending SetInfo (0 once consumed); above 1
+    // offers the normal and the doubled buttons.
     if (mTimes > 1)
     {
       Btn2.ShowCanvasGroup();

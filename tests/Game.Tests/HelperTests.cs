@@ -85,6 +85,21 @@ public class HelperTests
         Assert.DoesNotContain("AddFlowerPanel(Clone)", After(output, "print Canvas/UIPanelCavas"));
     }
 
+    // J24: after a doubled work claim (times 2), the ad mode offers only its ad button, not the
+    // free claim buttons of the earlier reward.
+    [Fact]
+    public void FlowerPanelAdModeAfterADoubledClaimShowsOnlyTheAdButton()
+    {
+        string flower = "Canvas/UIPanelCavas/AddFlowerPanel(Clone)";
+        string output = new GameRun().Player("\"Lv\":11,\"UnlockCarLv\":10").Save("helper1", GameRun.Time(DateTime.Now.AddMinutes(-30)))
+            .Start(HelperBtn + "click " + Panel + "/RewardClickArea/WorkTab\nwait 1\nclick " + Work + "/Work2/Image\nwait 1\n" +
+                   "click " + flower + "/BG/Btn1\nwait 1\nkey P\nwait 1\nprint " + flower);
+        string panel = After(output, "print " + flower);
+        Assert.Contains("Button", panel);
+        Assert.DoesNotContain("Btn1", panel);
+        Assert.DoesNotContain("Btn2", panel);
+    }
+
     // J35: a helper is chosen only once the player level has unlocked her; the choice is kept.
     [Fact]
     public void SwitchingHelperNeedsHerUnlockLevelAndIsKept()
