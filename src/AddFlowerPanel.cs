@@ -145,12 +145,17 @@ public class AddFlowerPanel : BasePanel
     {
       UserBaseInfoControl.Instance.m_UserInfo.AddSecretaryProp += 30;
       // Flowers count up one per 10 ms, so 30 flowers take about 0.3 s; the subscriptions die with
-      // this panel.
+      // this panel, so after the last tick the display is set to the stored total.
       for (var i = 0; i < 30; i++)
         Observable.Timer(TimeSpan.FromSeconds(0.01f * i)).Subscribe(delegate
         {
           HelperPanel.Flowers.Value++;
         }).AddTo(this);
+
+      Observable.Timer(TimeSpan.FromSeconds(30 * 0.01)).Subscribe(delegate
+      {
+        HelperPanel.Flowers.Value = UserBaseInfoControl.Instance.m_UserInfo.AddSecretaryProp;
+      });
 
       UserBaseInfoControl.Instance.m_UserInfo.TodayAdHelperProp++;
       mText.text = $"今日可使用{UserBaseInfoControl.Instance.m_UserInfo.TodayAdHelperProp}/3次";
