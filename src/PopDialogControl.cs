@@ -159,9 +159,9 @@ public class PopDialogControl : ControlsBase<PopDialogControl>
             parent.SetActive(true);
             dialog.SetActive(true);
             dialog.transform.SetParent(parent.transform, false);
-            // All wiring, including the tip text, sits inside this check, so a call without funca
-            // shows the prefab's own text and attaches no buttons.
-            if (funca != null)
+            // The nodes are wired for whatever was passed: the tip text for data, button for func,
+            // button1 and close for funca.
+            if (data != null || func != null || funca != null)
             {
                 RectTransform[] todos = dialog.GetComponentsInChildren<RectTransform>();
                 foreach (RectTransform todo in todos)
