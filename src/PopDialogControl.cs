@@ -220,9 +220,8 @@ public class PopDialogControl : ControlsBase<PopDialogControl>
                 dialog.SetActive(true);
                 dialog.transform.SetParent(parent.transform, false);
                 dialog.GetComponent<TipsDialogView>().m_Content.text = data;
-                // closeFunc is wired only inside this check, so passing closeFunc without func
-                // attaches nothing.
-                if (func != null)
+                // Each button is wired only for the callback passed for it.
+                if (func != null || closeFunc != null)
                 {
                     RectTransform[] todos = dialog.GetComponentsInChildren<RectTransform>();
                     foreach (RectTransform todo in todos)
@@ -268,7 +267,7 @@ public class PopDialogControl : ControlsBase<PopDialogControl>
                 dialog.SetActive(true);
                 dialog.transform.SetParent(parent.transform, false);
                 dialog.GetComponent<TipsDialogView>().m_Content.text = data;
-                if (func != null)
+                if (func != null || closeFunc != null)
                 {
                     RectTransform[] todos = dialog.GetComponentsInChildren<RectTransform>();
                     foreach (RectTransform todo in todos)
