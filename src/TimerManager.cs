@@ -114,7 +114,8 @@ public class TimerManager
     /// <returns></returns>
     public bool IsTimeFinished()
     {
-        return b_IsTricking;
+        // The time Update fired at stays past the trigger until Restart or ResetTriggerTime re-arms.
+        return m_CurrentTime > m_TriggerTime;
     }
     /// <summary>
     /// 获取已经经过的时间(秒)
