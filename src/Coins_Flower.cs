@@ -109,6 +109,11 @@ public class Coins_Flower
 				});
 			});
 		}
+
+		// The caller's next step runs when the last coin starts flying, as the exchange coins' tally does.
+		if (callback != null)
+			Observable.Timer(TimeSpan.FromSeconds(CoinsList.Count * 0.1f * Time.timeScale + 1.5f * Time.timeScale))
+				.Subscribe(_ => callback(true));
 	}
 
 	public void PlayConvertCoinAni()
