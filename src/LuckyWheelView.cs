@@ -154,7 +154,7 @@ public class LuckyWheelView : BasePanel
     /// <summary>
     /// Free spins used in this slot by the active theme.
     /// </summary>
-    int FreeLottery
+    public static int FreeLottery
     {
         get
         {

@@ -26,7 +26,7 @@ public class ZhuanpanCheck : MonoBehaviour
                     isShow = false;
 
                     if (Sender.PlayerLv.Value >= 5
-                    && (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0 ? ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.TodayFreeLottery : ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.BeachTodayFreeLottery) < 10)
+                    && LuckyWheelView.FreeLottery < 10)
                     {
                         isShow = true;
                     }
