@@ -1,5 +1,5 @@
 /*
- * J0: the start boots AppInit, the scene "login" is requested and the game screen comes up.
+ * The start boots AppInit, the scene "login" is requested and the game screen comes up.
  */
 using Xunit;
 

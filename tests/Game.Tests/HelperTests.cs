@@ -1,5 +1,5 @@
 /*
- * J35–J40 through the start: the helper panel (flowers and affection, switching helpers, affection
+ * Through the start: the helper panel (flowers and affection, switching helpers, affection
  * rewards, outfits, helper work), the map panel and the car catalogue, opened from the main screen's
  * bottom buttons as a saved player would.
  */
@@ -27,7 +27,7 @@ public class HelperTests
         return output.Substring(at);
     }
 
-    // J35: the helper button opens the panel only from player level 8.
+    // The helper button opens the panel only from player level 8.
     [Fact]
     public void HelperPanelOpensFromLevelEight()
     {
@@ -36,7 +36,7 @@ public class HelperTests
         Assert.DoesNotContain("进入面板:HelperPanel", output);
     }
 
-    // J35: a tap spends one flower for one point of affection; with none left a watched ad gives 30.
+    // A tap spends one flower for one point of affection; with none left a watched ad gives 30.
     [Fact]
     public void TapSpendsFlowerForAffectionAndAdGivesThirtyWhenNoneLeft()
     {
@@ -59,7 +59,7 @@ public class HelperTests
         Assert.Contains("content \"广告未展示或跳过\"", output);
     }
 
-    // J24: the key P opens the flower panel in its ad mode: a watched ad pays 30 flowers and counts
+    // The key P opens the flower panel in its ad mode: a watched ad pays 30 flowers and counts
     // the day's use; a skipped one pays nothing.
     [Fact]
     public void FlowerPanelAdPaysThirtyFlowersAndCountsTheDay()
@@ -76,7 +76,7 @@ public class HelperTests
         Assert.Contains("\"AddSecretaryProp\":1,", (string)skipped.Prefs()["GAME_USERINFO"]);
     }
 
-    // J24: closing the flower panel's ad mode closes it; there is no reward callback to tell.
+    // Closing the flower panel's ad mode closes it; there is no reward callback to tell.
     [Fact]
     public void FlowerPanelAdModeCloses()
     {
@@ -85,7 +85,7 @@ public class HelperTests
         Assert.DoesNotContain("AddFlowerPanel(Clone)", After(output, "print Canvas/UIPanelCavas"));
     }
 
-    // J24: after a doubled work claim (times 2), the ad mode offers only its ad button, not the
+    // After a doubled work claim (times 2), the ad mode offers only its ad button, not the
     // free claim buttons of the earlier reward.
     [Fact]
     public void FlowerPanelAdModeAfterADoubledClaimShowsOnlyTheAdButton()
@@ -100,7 +100,7 @@ public class HelperTests
         Assert.DoesNotContain("Btn2", panel);
     }
 
-    // J35: a helper is chosen only once the player level has unlocked her; the choice is kept.
+    // A helper is chosen only once the player level has unlocked her; the choice is kept.
     [Fact]
     public void SwitchingHelperNeedsHerUnlockLevelAndIsKept()
     {
@@ -115,7 +115,7 @@ public class HelperTests
         Assert.Contains("秘书:晶晶", again);
     }
 
-    // J36: reached rows pay exchange coins, a permanent gold bonus (+5% on every later gold credit) and gold.
+    // Reached rows pay exchange coins, a permanent gold bonus (+5% on every later gold credit) and gold.
     [Fact]
     public void ReachedAffectionRowsPayExchangeCoinsGoldBonusAndGold()
     {
@@ -161,7 +161,7 @@ public class HelperTests
         Assert.DoesNotContain("领取2奖励", output);
     }
 
-    // J37: the second outfit unlocks when affection reaches 100; the chosen outfit is kept.
+    // The second outfit unlocks when affection reaches 100; the chosen outfit is kept.
     [Fact]
     public void OutfitUnlocksAtItsAffectionAndChoiceIsKept()
     {
@@ -194,7 +194,7 @@ public class HelperTests
         Assert.DoesNotContain("使用衣服", output);
     }
 
-    // J38: work since a saved start time five hours ago, at the caps: 20 min of helper gold, 60 flowers,
+    // Work since a saved start time five hours ago, at the caps: 20 min of helper gold, 60 flowers,
     // 4800 exchange coins; each claim pays and restarts the slot.
     [Fact]
     public void HelperWorkEarnsOverTimeAndIsClaimed()
@@ -229,7 +229,7 @@ public class HelperTests
         Assert.Contains("您还没有可领取的奖励", output);
     }
 
-    // J39: map 2 unlocks at player level 10; choosing it marks it in use.
+    // Map 2 unlocks at player level 10; choosing it marks it in use.
     [Fact]
     public void MapUnlockedAtLevelTenIsMarkedInUse()
     {
@@ -268,7 +268,7 @@ public class HelperTests
         Assert.Matches("Map\\s+Using\\s+Text \"使用中\"\\s+Map\\(Clone\\)\\s+Map\\(Clone\\)", After(output, "print " + MapList));
     }
 
-    // J40: the catalogue opens from player level 3.
+    // The catalogue opens from player level 3.
     [Fact]
     public void CarCatalogueOpensFromLevelThree()
     {
@@ -278,7 +278,7 @@ public class HelperTests
         Assert.DoesNotContain("进入面板:CarShopPanel", output);
     }
 
-    // J40: ninety rows, locked ones dark; an unlocked level costs its gold price, the highest is free after an ad.
+    // Ninety rows, locked ones dark; an unlocked level costs its gold price, the highest is free after an ad.
     [Fact]
     public void CatalogueBuysUnlockedForGoldAndHighestFreeAfterAd()
     {

@@ -1,6 +1,6 @@
 /*
- * Main-screen jobs J3, J6-J12 (shared/jobs.md) and issue 8's checks (the rewarded diamond ad, the
- * sound switch), played through the start as a player would.
+ * Main-screen jobs (free upgrade, gift boxes, cash truck, level box, balloon, speed-up, the rewarded
+ * diamond ad, the sound switch), played through the start as a player would.
  */
 using System;
 using Xunit;

@@ -1,6 +1,6 @@
 /*
- * The main screen, played through the start: J0 (loading view, then the tutorial for a new player),
- * J1 buy, J2 road income, J4 move / merge / swap, J5 sell, and J42 the save and the tables these jobs
+ * The main screen, played through the start: the boot (loading view, then the tutorial for a new
+ * player), buy, road income, move / merge / swap, sell, and the save and the tables these jobs
  * read (CarLvTabel prices, CarLvAttribute lap income and unlock reward; LvInfo's level rewards are
  * checked in MainScreenJobsTests: the cash truck and the level box).
  * The screen is up at about 7 s (login at 2 s, loading view 5 s); saved cars start their first lap

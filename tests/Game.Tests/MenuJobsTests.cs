@@ -1,5 +1,5 @@
 /*
- * Menu jobs J13-J20 (shared/jobs.md): time props, car coins and the shop's equipment, car gain
+ * Menu jobs: time props, car coins and the shop's equipment, car gain
  * upgrades, theme switch, offline earnings, the back key, the side menu's save and the tutorial,
  * played through the start as a player would.
  */

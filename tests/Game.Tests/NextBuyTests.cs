@@ -1,6 +1,7 @@
 /*
- * J23's other route: the "距离下次购买" button beside the buy button (ListenBuyCar) shows while gold is
- * short of the price of the level 5 below the highest unlocked, and a click opens AddCoinsAdPanel.
+ * The gold-shortfall ad panel's other route: the "距离下次购买" button beside the buy button
+ * (ListenBuyCar) shows while gold is short of the price of the level 5 below the highest unlocked,
+ * and a click opens AddCoinsAdPanel.
  */
 using Xunit;
 

@@ -1,5 +1,5 @@
 /*
- * J21–J24: the shared reward panels, reached as a player reaches them — exchange coins
+ * The shared reward panels, reached as a player reaches them — exchange coins
  * (ConvertCoinGetPanel) from a merge unlock and a gift coin, gold (AddCoinPanel) from a gift coin,
  * the gold-shortfall ad panel (AddCoinsAdPanel) from the buy button, flowers (AddFlowerPanel) from
  * the helper's work — with the coin and flower fly-in of Coins_Flower.
@@ -26,7 +26,7 @@ public class RewardPanelTests
         return new GameRun().Player(player).Save("GAME_GIFTINFO", gifts.ToJsonString());
     }
 
-    // J21 via a merge that unlocks car level 4 (ButtonType.Four, close banned): the single claim pays
+    // Via a merge that unlocks car level 4 (ButtonType.Four, close banned): the single claim pays
     // the level's UnlockReward (140), the balance and its yuan value show, the wallet lists the credit.
     [Fact]
     public void MergeUnlockClaimCreditsRewardShowsBalanceAndLogsItInWallet()
@@ -48,7 +48,7 @@ public class RewardPanelTests
         Assert.Contains("\"number\":140", (string)run.Prefs()["CONVERCOIN"]);
     }
 
-    // J21 via a gift's exchange coin (ButtonType.Four): the watched ad pays the amount drawn from the
+    // Via a gift's exchange coin (ButtonType.Four): the watched ad pays the amount drawn from the
     // RedTotal tier of the balance (25000 → 80..149), which the ad button shows.
     [Fact]
     public void GiftCoinAdPaysTheRedTotalTierAmountShownOnTheButton()
@@ -63,7 +63,7 @@ public class RewardPanelTests
         Assert.Contains($"num \"{25000 + value}\"", output);
     }
 
-    // J21 via the red envelope's stage 5 (ButtonType.Two, video only): the panel shows the amount
+    // Via the red envelope's stage 5 (ButtonType.Two, video only): the panel shows the amount
     // drawn from the RedTotal tier and the watched ad credits exactly that.
     [Fact]
     public void RedEnvelopeVideoClaimPaysTheShownTierAmount()
@@ -79,7 +79,7 @@ public class RewardPanelTests
         Assert.Contains($"num \"{25000 + value}\"", output);
     }
 
-    // J21: closing the panel credits nothing and logs nothing.
+    // Closing the panel credits nothing and logs nothing.
     [Fact]
     public void ClosingTheExchangeCoinPanelCreditsNothing()
     {
@@ -91,7 +91,7 @@ public class RewardPanelTests
         Assert.Equal("", (string)run.Prefs()["CONVERCOIN"] ?? "");
     }
 
-    // J22 via a gift's gold coin (times 2): the plain claim pays the amount after 1 s with the coin
+    // Via a gift's gold coin (times 2): the plain claim pays the amount after 1 s with the coin
     // fly-in; the callback (true) takes the coin off the spot.
     [Fact]
     public void GoldGiftPlainClaimPaysTheAmount()
@@ -105,7 +105,7 @@ public class RewardPanelTests
         Assert.DoesNotContain("CoinPark(Clone)\n", output.Substring(output.LastIndexOf("> print")));
     }
 
-    // J22: closing pays nothing and the callback (false) leaves the coin; the watched ad then pays
+    // Closing pays nothing and the callback (false) leaves the coin; the watched ad then pays
     // amount × times.
     [Fact]
     public void GoldGiftCloseKeepsTheCoinAndTheAdPaysTimesTwo()
@@ -119,7 +119,7 @@ public class RewardPanelTests
         Assert.Contains("num \"3,840\"", output);
     }
 
-    // J22: the panel is reused, so a second opening shows its own amount: the gift coin's panel is
+    // The panel is reused, so a second opening shows its own amount: the gift coin's panel is
     // closed, then the daily merge task's 11K opens it again.
     [Fact]
     public void ReopenedGoldPanelShowsTheNewAmount()
@@ -131,7 +131,7 @@ public class RewardPanelTests
         Assert.Contains("Number \"+11K\"", output.Substring(output.LastIndexOf("> print")));
     }
 
-    // J23: the buy button still shows the last price (100) after a buy raised it to 110, so the
+    // The buy button still shows the last price (100) after a buy raised it to 110, so the
     // next tap with 104 gold falls short and opens the ad panel; its ad pays that last price.
     [Fact]
     public void BuyingWithTooLittleGoldOpensTheAdPanelThatPaysTheLastPrice()
@@ -146,7 +146,7 @@ public class RewardPanelTests
         Assert.DoesNotContain("AddCoinsAdPanel(Clone)", output.Substring(output.LastIndexOf("> print")));
     }
 
-    // J23: after "don't show today" the next shortfall plays the ad at once, without the panel.
+    // After "don't show today" the next shortfall plays the ad at once, without the panel.
     [Fact]
     public void DontShowTodayPlaysTheAdWithoutThePanel()
     {
@@ -159,7 +159,7 @@ public class RewardPanelTests
         Assert.Contains("num \"204\"", after);
     }
 
-    // J23: with the panel opted out, a skipped ad leaves no hidden panel behind, so the next
+    // With the panel opted out, a skipped ad leaves no hidden panel behind, so the next
     // shortfall plays the ad again.
     [Fact]
     public void OptedOutSkippedAdLetsTheNextShortfallPlayItAgain()
@@ -170,7 +170,7 @@ public class RewardPanelTests
         Assert.DoesNotContain("AddCoinsAdPanel(Clone)", output.Substring(output.LastIndexOf("> print")));
     }
 
-    // J23: a player who closes the panel without ticking "don't show today" is asked again next
+    // A player who closes the panel without ticking "don't show today" is asked again next
     // time (the tick's image starts unticked).
     [Fact]
     public void ClosingWithoutTickingShowsThePanelAgain()
@@ -183,7 +183,7 @@ public class RewardPanelTests
         Assert.Contains("AddCoinsAdPanel(Clone)\n  BG", output.Substring(output.LastIndexOf("> print")));
     }
 
-    // J23: "don't show today" holds for the day it was set; the next day's start shows the panel again.
+    // "Don't show today" holds for the day it was set; the next day's start shows the panel again.
     [Fact]
     public void DontShowTodayLastsUntilTheNextDay()
     {
@@ -192,7 +192,7 @@ public class RewardPanelTests
         Assert.Contains("金币不足", output);
     }
 
-    // J24 via the helper panel's work tab (helper 2 works from level 11; 30 min → 30 flowers): the
+    // Via the helper panel's work tab (helper 2 works from level 11; 30 min → 30 flowers): the
     // watched ad doubles the claim, added to the helper props with the flower fly-in.
     [Fact]
     public void HelperWorkFlowersAreDoubledByTheAd()

@@ -1,5 +1,5 @@
 /*
- * J41: the game's calls for its server (nothing on screen calls them) against the server stand-in
+ * The game's calls for its server (nothing on screen calls them) against the server stand-in
  * on loopback, in this process: login connects the socket, a sent message's reply reaches the parser
  * registered for its action id, an HTTP reply is dispatched through NetManager, and a refused login
  * shows its tip and fires GAME_LOGIN with the login state false.

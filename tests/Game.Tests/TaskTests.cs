@@ -1,5 +1,5 @@
 /*
- * J29 daily tasks, J30 achievements (UIPanel/TaskView, rows Prefab/New/DayTaskItem) and J31 merge
+ * Daily tasks, achievements (UIPanel/TaskView, rows Prefab/New/DayTaskItem) and merge
  * targets (UIPanel/MergeTargetPanel), with their red dots TaskInfo and CheckCarUnlockLV.
  */
 using System;
@@ -49,7 +49,7 @@ public class TaskTests
         return JsonNode.Parse((string)run.Prefs()["GAME_USERINFO"]);
     }
 
-    // J29: the merge task finished today pays its gold once, then shows as taken; the red dot goes.
+    // The merge task finished today pays its gold once, then shows as taken; the red dot goes.
     [Fact]
     public void DailyTaskPaysGoldOnceAndShowsTaken()
     {
@@ -69,7 +69,7 @@ public class TaskTests
         Assert.DoesNotContain("RedPoint", after);
     }
 
-    // J29: buying and merging on the park counts today's merges and the new car level unlocked.
+    // Buying and merging on the park counts today's merges and the new car level unlocked.
     [Fact]
     public void MergesAndNewCarsCountTowardTodaysTasks()
     {
@@ -84,7 +84,7 @@ public class TaskTests
         Assert.Contains("可领取:解锁1辆新车", output);
     }
 
-    // J29: each task reads its own counter of today (spins, ads, shop buys, balloons, cash trucks).
+    // Each task reads its own counter of today (spins, ads, shop buys, balloons, cash trucks).
     [Fact]
     public void EachDailyTaskReadsItsOwnCounter()
     {
@@ -100,7 +100,7 @@ public class TaskTests
         Assert.Contains("\"9/20\"", Row(output, "合成汽车20次"));
     }
 
-    // J29: a task with two rewards pays its exchange coins, then its flowers, and only then counts
+    // A task with two rewards pays its exchange coins, then its flowers, and only then counts
     // as taken.
     [Fact]
     public void TwoRewardTaskPaysExchangeCoinsThenFlowers()
@@ -118,7 +118,7 @@ public class TaskTests
         Assert.Equal(5, (int)Saved(run)["AddSecretaryProp"]);
     }
 
-    // J29: closing the reward panel without taking it leaves the task to claim.
+    // Closing the reward panel without taking it leaves the task to claim.
     [Fact]
     public void ClosingTheRewardLeavesTheTaskToClaim()
     {
@@ -131,7 +131,7 @@ public class TaskTests
         Assert.Contains("num \"100K\"", output);
     }
 
-    // J29: on a new day the counters start again and yesterday's claims no longer count.
+    // On a new day the counters start again and yesterday's claims no longer count.
     [Fact]
     public void DailyCountsStartAgainTheNextDay()
     {
@@ -146,7 +146,7 @@ public class TaskTests
         Assert.DoesNotContain("RedPoint", output);
     }
 
-    // J29: below player level 4 the tasks stay shut and the red dot stays off.
+    // Below player level 4 the tasks stay shut and the red dot stays off.
     [Fact]
     public void TasksOpenFromPlayerLevelFour()
     {
@@ -157,7 +157,7 @@ public class TaskTests
         Assert.Contains("四级解锁", output);
     }
 
-    // J30: level, ads, merges and car levels each show their current step; a claim pays once and the
+    // Level, ads, merges and car levels each show their current step; a claim pays once and the
     // next step of that chain shows, also after reopening.
     [Fact]
     public void AchievementStepPaysOnceAndTheNextStepShows()
@@ -182,7 +182,7 @@ public class TaskTests
         Assert.Equal(50, (double)Saved(run)["ConverCoin"]);
     }
 
-    // J30: the tier-100 car step reads its own counter, not the tier-10 one.
+    // The tier-100 car step reads its own counter, not the tier-10 one.
     [Fact]
     public void TierHundredCarStepReadsItsOwnCounter()
     {
@@ -191,7 +191,7 @@ public class TaskTests
         Assert.Contains("\"0/1\"", Row(output, "合成100级车"));
     }
 
-    // J30: after a claim redraws the rows, claiming another row sets up its reward panel once.
+    // After a claim redraws the rows, claiming another row sets up its reward panel once.
     [Fact]
     public void SecondAchievementClaimSetsUpOnePanel()
     {
@@ -202,7 +202,7 @@ public class TaskTests
         Assert.Equal(150, (double)Saved(run)["ConverCoin"]);
     }
 
-    // J30: closing the reward panel without taking it leaves the achievement to claim again.
+    // Closing the reward panel without taking it leaves the achievement to claim again.
     [Fact]
     public void ClosedAchievementRewardCanBeClaimedAgain()
     {
@@ -212,7 +212,7 @@ public class TaskTests
         Assert.Equal(50, (double)Saved(run)["ConverCoin"]);
     }
 
-    // J30: the last step of a chain shows and pays like the others.
+    // The last step of a chain shows and pays like the others.
     [Fact]
     public void LastAchievementStepCanBeClaimed()
     {
@@ -222,7 +222,7 @@ public class TaskTests
         Assert.Equal(300, (double)Saved(run)["ConverCoin"]);
     }
 
-    // J30: once every level step is claimed, the level row is hidden and the other rows still show.
+    // Once every level step is claimed, the level row is hidden and the other rows still show.
     [Fact]
     public void FinishedLevelChainLeavesTheTabWorking()
     {
@@ -233,7 +233,7 @@ public class TaskTests
         Assert.DoesNotContain("Title \"\"", output);
     }
 
-    // J31: each reached car level pays its exchange coins once: 90 → 1 000 000, 50 → 100 000,
+    // Each reached car level pays its exchange coins once: 90 → 1 000 000, 50 → 100 000,
     // 20 → 10 000, 10 → 1 000; the red dot goes once the current level is paid.
     [Fact]
     public void MergeTargetsPayEachReachedLevelOnce()
@@ -256,7 +256,7 @@ public class TaskTests
         Assert.Equal(1111000, (double)Saved(run)["ConverCoin"]);
     }
 
-    // J31: levels not reached yet cannot be claimed.
+    // Levels not reached yet cannot be claimed.
     [Fact]
     public void MergeTargetsNotReachedCannotBeClaimed()
     {

@@ -1,6 +1,6 @@
 /*
- * J32 wallet (exchange-coin balance and credit log), J33 withdrawal (a stub that only answers a server
- * error) and J34 timed investments, each opened from the game screen as a saved player.
+ * The wallet (exchange-coin balance and credit log), withdrawal (a stub that only answers a server
+ * error) and timed investments, each opened from the game screen as a saved player.
  */
 using System;
 using Xunit;

@@ -1,6 +1,6 @@
 /*
- * J25 7-day sign-in and J26 online-time rewards (welfare panel, wealBtn), J27 timed red envelopes with the
- * envelope rain (RedPack button), J28 lucky wheel (wheelBtn). Clock-gated states are saved as a player who
+ * The 7-day sign-in and online-time rewards (welfare panel, wealBtn), timed red envelopes with the
+ * envelope rain (RedPack button), the lucky wheel (wheelBtn). Clock-gated states are saved as a player who
  * played earlier would have left them.
  */
 using System;
@@ -29,7 +29,6 @@ public class WelfareTests
         return int.Parse(tips[tips.Count - 1].Groups[1].Value);
     }
 
-    // J25
     [Fact]
     public void SignInPaysTodaysDayOnceThenShowsItTaken()
     {
@@ -81,7 +80,6 @@ public class WelfareTests
         Assert.Contains("wealBtn", sameDay.Substring(sameDay.IndexOf("> print")));
     }
 
-    // J26
     [Fact]
     public void OnlineRewardsOpenWithTimePlayedTodayAndPayOncePerDay()
     {
@@ -117,7 +115,6 @@ public class WelfareTests
         Assert.Contains("Button\n    Text \"领取\"", newDay);
     }
 
-    // J27
     [Fact]
     public void RedEnvelopeRainThenEnvelopePaysAndNextStageWaits()
     {
@@ -167,7 +164,6 @@ public class WelfareTests
         Assert.Contains("RedPack\n  Image", skipped);
     }
 
-    // J28
     [Fact]
     public void WheelFromLevelFiveSpinsAndPaysOneOfItsRewards()
     {
