@@ -91,7 +91,7 @@ public class Car : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandl
 
     public void InitCar()
     {
-        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             // From level 55 up, theme 0 uses plane sprites in place of car sprites.
             string cName = m_CarLv >= 55 ? "plane_" : "Car_Parking_";
@@ -163,7 +163,7 @@ public class Car : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandl
         // Temporary icon that starts at the pointer and slides back into the spot.
         GameObject itemCar =
             GameObject.Instantiate(ResourcesLoad.Load<GameObject>("Prefab/Car/itemCar"));
-        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             itemCar.GetComponent<Image>().sprite =
                 ParkSpace.GetParkIcon(ControlsBase<CarControl>.Instance.m_dictCarObj[m_CarId].m_CarLv);

@@ -19,7 +19,7 @@ public class CurrencyExchangeView : ViewBase<CurrencyExchangeView>
     public Image goldImg_1, goldImg_2;
     private void Start()
     {
-        if (UserBaseInfoControl.Instance.getThemeId() == 0)
+        if (UserBaseInfoControl.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             if (UserBaseInfoControl.Instance.m_UserInfo.GainLv[2] > 0)
             {
@@ -75,7 +75,7 @@ public class CurrencyExchangeView : ViewBase<CurrencyExchangeView>
         // returns true, so a failed spend grants nothing.
         if (UserBaseInfoControl.Instance.addGold(m_CarGold * -m_CarGoldRate))
         {
-            if (UserBaseInfoControl.Instance.getThemeId() == 0)
+            if (UserBaseInfoControl.Instance.getThemeId() == (int)ThemeObject.新手主题)
             {
                 UserBaseInfoControl.Instance.m_UserInfo.CarGold += m_CarGold;
             }
@@ -98,7 +98,7 @@ public class CurrencyExchangeView : ViewBase<CurrencyExchangeView>
     /// </summary>
     public void ClickMax()
     {
-        if (UserBaseInfoControl.Instance.getThemeId() == 0)
+        if (UserBaseInfoControl.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             // Max uses the whole balance divided by the rate, which can be a fraction, e.g. 25000
             // gold at 10000 gives 2.5 units. A balance under one unit's cost leaves the amount
@@ -132,7 +132,7 @@ public class CurrencyExchangeView : ViewBase<CurrencyExchangeView>
     /// </summary>
     public void ClickAdd()
     {
-        if (UserBaseInfoControl.Instance.getThemeId() == 0)
+        if (UserBaseInfoControl.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             // Stepping up is refused when the next whole unit would cost more than the current
             // balance of the active theme.

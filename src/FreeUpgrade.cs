@@ -37,7 +37,7 @@ public class FreeUpgrade : BasePanel
 	{
 		// Theme 0 takes icons from ParkSpace. Any other theme loads numbered beach sprites, so lv
 		// 3 loads the sprites ending in 3 and 4.
-		if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)//Bus
+		if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)//Bus
 		{
 			m_Car.sprite = ParkSpace.GetParkIcon(lv);
 			m_UpgradeCar.sprite = ParkSpace.GetParkIcon(lv+1);

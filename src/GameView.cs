@@ -197,7 +197,7 @@ public class GameView : ViewBase<GameView>
         // it as a plain string against the stored key, so the format must stay the same or every
         // player is reset once.
         string strNow = DateTime.Now.Year + "/" + DateTime.Now.Month + "/" + DateTime.Now.Day;
-        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             // The gift interval shrinks by 2 s per unlocked car level and never goes below 15 s.
             // Unlock level 10 gives 60 s, level 20 gives 40 s, and level 33 gives 14 s, which is
@@ -261,7 +261,7 @@ public class GameView : ViewBase<GameView>
         int marker = 0;
         // One start marker is shown per player level, capped at 10. Level 4 gives 4 markers; level
         // 15 gives 10.
-        if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             marker = ControlsBase<UserBaseInfoControl>.Instance.getLv();
         }
@@ -286,7 +286,7 @@ public class GameView : ViewBase<GameView>
         ControlsBase<CarControl>.Instance.Clear();
         // Picks the saved car table for the active theme. Both themes use the same parking spots.
         Dictionary<int, CarInfo> CarControl_m_dictCarInfo = ControlsBase<CarControl>.Instance.m_dictCarInfo;
-        if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             CarControl_m_dictCarInfo = ControlsBase<CarControl>.Instance.m_dictCarInfo;
         }
@@ -309,7 +309,7 @@ public class GameView : ViewBase<GameView>
             go.GetComponent<Car>().m_CarPrice = item.Value.price;
             Debug.Log("设置购买单价:" + item.Value.price);
             go.GetComponent<Car>().InitCar(); 
-            if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+            if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
             {
                 ControlsBase<CarControl>.Instance.AddCar((int)item.Value.Id, go.GetComponent<Car>());
             }
@@ -324,7 +324,7 @@ public class GameView : ViewBase<GameView>
             {
 
                 ControlsBase<CarParkControl>.Instance.m_dictParkSpaceObj[(int)item.Value.parkId].m_IsRun = true;
-                if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                 {
                     ControlsBase<CarControl>.Instance.m_dictCarObj[item.Value.Id].m_IsRun = true;
                     ControlsBase<CarControl>.Instance.m_dictCarObj[item.Value.Id].GetComponent<Image>().color = new Color(1f, 1f, 1f, 0.5f);
@@ -335,7 +335,7 @@ public class GameView : ViewBase<GameView>
                     ControlsBase<CarControl>.Instance.m_dictBeachCarObj[item.Value.Id].GetComponent<Image>().color = new Color(1f, 1f, 1f, 0.5f);
                 }
                 GameObject ro = null;
-                if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                 {
                     // The road prefab is chosen by car level, so a RoadCar_<lv> prefab must exist
                     // for every level that can be sent out.
@@ -350,7 +350,7 @@ public class GameView : ViewBase<GameView>
                 // starts its loop.
                 ro.transform.localPosition = new Vector3(-270, -200);
                 ro.transform.localScale = Vector3.one;
-                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                 {
                     ro.GetComponent<RoadCar>().m_CarId = ControlsBase<CarControl>.Instance.m_dictCarObj[item.Value.Id].m_CarId;
                     ro.GetComponent<RoadCar>().m_CarLv = ControlsBase<CarControl>.Instance.m_dictCarObj[item.Value.Id].m_CarLv;
@@ -399,7 +399,7 @@ public class GameView : ViewBase<GameView>
         // Seconds since the last saved real-time stamp. It is used to use up boost time that ran
         // out while the game was closed.
         long offlineTime = nowStamp - ControlsBase<UserBaseInfoControl>.Instance.getRealTimeStamp();
-        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             offlineTime = nowStamp - ControlsBase<UserBaseInfoControl>.Instance.getRealTimeStamp();
             // A stored stamp of 0 means none was ever saved. Without this check the whole epoch
@@ -427,7 +427,7 @@ public class GameView : ViewBase<GameView>
                 SpeedUpStart((int)(ControlsBase<UserBaseInfoControl>.Instance.getBeachSpeedUpTime() - offlineTime));
             }
         }
-        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             // The road sprite is picked after the boost may have been resumed above, so it matches
             // the boost state.
@@ -471,7 +471,7 @@ public class GameView : ViewBase<GameView>
     public void RefreshStartArea()
     {
         List<RoadCar> roadCarList = ControlsBase<RoadControl>.Instance.GetAllRoadCarObj();
-        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             for (int i = 0; i < m_StartList.Count; i++)
             {
@@ -627,7 +627,7 @@ public class GameView : ViewBase<GameView>
         // by timeScale.
         DOTween.Sequence().AppendInterval(1f*Time.timeScale).AppendCallback(()=> { Destroy(effect); });
         int lv = 1;
-        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             lv = ControlsBase<UserBaseInfoControl>.Instance.getUnlockCarLv() - 4;
         }
@@ -672,7 +672,7 @@ public class GameView : ViewBase<GameView>
                 //先找到一个可购买的位置，给它一个Id
                 for (int i = 1; i <= 15; i++)
                 {
-                    if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                    if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                     {
                         if (ControlsBase<CarControl>.Instance.m_dictCarObj.ContainsKey(i))
                         {
@@ -693,7 +693,7 @@ public class GameView : ViewBase<GameView>
                 // The per-level purchase count is read here and written back through the theme's
                 // setter after it is incremented.
                 int[] buyCarCount = ControlsBase<UserBaseInfoControl>.Instance.getBuyCarCount();
-                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                 {
                     buyCarCount = ControlsBase<UserBaseInfoControl>.Instance.getBuyCarCount();
                 }
@@ -709,7 +709,7 @@ public class GameView : ViewBase<GameView>
                 // The buy time for this level is recorded before the currency check, so it is
                 // updated even when the purchase then fails.
                 CarPrice.Instacen.UpdateBuyCarTime(lv);
-                if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                 {
                     // Diamond price rule: once six or more levels are unlocked, a car at unlock
                     // level minus 3 or higher costs lv diamonds. With unlock level 10, level 7 and
@@ -750,7 +750,7 @@ public class GameView : ViewBase<GameView>
                                     // skipped.
                                     Util.Singleton<AdControl>.Instance.ShowRwAd("xc_video",new Callback(()=>
                                     {
-                                        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                                        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                                         {
                                             ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.TodayWatchAd++;
                                             ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.CountAds++;
@@ -771,7 +771,7 @@ public class GameView : ViewBase<GameView>
                                 });
                             }
                             GameObject itemCar = Instantiate(ResourcesLoad.Load<GameObject>("Prefab/Car/itemCar"));
-                            if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                            if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                             {
                                 itemCar.GetComponent<Image>().sprite = ParkSpace.GetParkIcon(lv);
                             }
@@ -858,7 +858,7 @@ public class GameView : ViewBase<GameView>
                                 trans.transform.Find("background").Find("btn").GetComponent<Button>().onClick.AddListener(() => {
                                     Util.Singleton<AdControl>.Instance.ShowRwAd("xc_video",new Callback(()=> 
                                     {
-                                        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                                        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                                         {
                                             ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.TodayWatchAd++;
                                             ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.CountAds++;
@@ -877,7 +877,7 @@ public class GameView : ViewBase<GameView>
                                 });
                             }
                             GameObject itemCar = Instantiate(ResourcesLoad.Load<GameObject>("Prefab/Car/itemCar"));
-                            if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                            if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                             {
                                 itemCar.GetComponent<Image>().sprite = ParkSpace.GetParkIcon(lv);
                             }
@@ -950,7 +950,7 @@ public class GameView : ViewBase<GameView>
                                 trans.transform.Find("background").Find("btn").GetComponent<Button>().onClick.AddListener(() => {
                                     Util.Singleton<AdControl>.Instance.ShowRwAd("xc_video", new Callback(() =>
                                    {
-                                        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                                        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                                         {
                                             ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.TodayWatchAd++;
                                             ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.CountAds++;
@@ -969,7 +969,7 @@ public class GameView : ViewBase<GameView>
                                 });
                             }
                             GameObject itemCar = Instantiate(ResourcesLoad.Load<GameObject>("Prefab/Car/itemCar"));
-                            if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                            if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                             {
                                 itemCar.GetComponent<Image>().sprite = ParkSpace.GetParkIcon(lv);
                             }
@@ -1002,7 +1002,7 @@ public class GameView : ViewBase<GameView>
                             // including for free cars, before they leave the loop.
                             if (isFree)
                             {
-                                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                                 {
                                     ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.GetCarCount[lv - 1]++;
                                 }
@@ -1014,7 +1014,7 @@ public class GameView : ViewBase<GameView>
                             }
                             if (isFreeUpgrade)
                             {
-                                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                                 {
                                     ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.GetCarCount[lv - 1]++;
                                 }
@@ -1026,7 +1026,7 @@ public class GameView : ViewBase<GameView>
                             }
                             else
                             {
-                                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                                 {
                                     ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.GetCarCount[lv - 1]++;
                                 }
@@ -1071,7 +1071,7 @@ public class GameView : ViewBase<GameView>
                                 trans.transform.Find("background").Find("btn").GetComponent<Button>().onClick.AddListener(() => {
                                     Util.Singleton<AdControl>.Instance.ShowRwAd("xc_video", new Callback(() =>
                                    {
-                                       if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                                       if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                                        {
                                            ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.TodayWatchAd++;
                                            ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.CountAds++;
@@ -1090,7 +1090,7 @@ public class GameView : ViewBase<GameView>
                                 });
                             }
                             GameObject itemCar = Instantiate(ResourcesLoad.Load<GameObject>("Prefab/Car/itemCar"));
-                            if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                            if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                             {
                                 itemCar.GetComponent<Image>().sprite = ParkSpace.GetParkIcon(lv);
                             }
@@ -1119,7 +1119,7 @@ public class GameView : ViewBase<GameView>
                             item.Value.m_CarId = carId;
                             if (isFree)
                             {
-                                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                                 {
                                     ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.GetCarCount[lv - 1]++;
                                 }
@@ -1131,7 +1131,7 @@ public class GameView : ViewBase<GameView>
                             }
                             if (isFreeUpgrade)
                             {
-                                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                                 {
                                     ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.GetCarCount[lv - 1]++;
                                 }
@@ -1143,7 +1143,7 @@ public class GameView : ViewBase<GameView>
                             }
                             else
                             {
-                                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                                 {
                                     ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.GetCarCount[lv - 1]++;
                                 }
@@ -1207,7 +1207,7 @@ public class GameView : ViewBase<GameView>
                 //先找到一个可购买的位置，给它一个Id
                 for (int i = 1; i <= 15; i++)
                 {
-                    if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                    if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                     {
                         if (ControlsBase<CarControl>.Instance.m_dictCarObj.ContainsKey(i))
                         {
@@ -1226,7 +1226,7 @@ public class GameView : ViewBase<GameView>
                     }
                 }
                 int[] buyCarCount = ControlsBase<UserBaseInfoControl>.Instance.getBuyCarCount();
-                if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                 {
                     buyCarCount = ControlsBase<UserBaseInfoControl>.Instance.getBuyCarCount();
                 }
@@ -1274,7 +1274,7 @@ public class GameView : ViewBase<GameView>
                             trans.GetComponent<FreeUpgrade>().PlayAnimation(lv);
                             trans.transform.Find("background").Find("btn").GetComponent<Button>().onClick.AddListener(() => {
                                 Util.Singleton<AdControl>.Instance.ShowRwAd("xc_video",new Callback(()=> {
-                                    if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                                    if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                                     {
                                         ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.TodayWatchAd++;
                                         ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.CountAds++;
@@ -1294,7 +1294,7 @@ public class GameView : ViewBase<GameView>
                         }
                     }
                     GameObject itemCar = Instantiate(ResourcesLoad.Load<GameObject>("Prefab/Car/itemCar"));
-                    if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                    if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                     {
                         itemCar.GetComponent<Image>().sprite = ParkSpace.GetParkIcon(lv);
                     }
@@ -1319,7 +1319,7 @@ public class GameView : ViewBase<GameView>
                         }
                         Destroy(itemCar);
                     });
-                    if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                    if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                     {
                         ControlsBase<CarControl>.Instance.AddCar(carId, go.GetComponent<Car>());
                     }
@@ -1345,7 +1345,7 @@ public class GameView : ViewBase<GameView>
                 {
                     ShopView.Instance.RefreshView(lv - 1);
                 }
-                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                 {
                     ControlsBase<UserBaseInfoControl>.Instance.setBuyCarCount(buyCarCount);
                 }
@@ -1404,7 +1404,7 @@ public class GameView : ViewBase<GameView>
     public void CarMerger()
     {
         m_MergerCarCount++;
-        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.TodayMergeCar++;
             // The lifetime merge count is kept only for the normal theme.
@@ -1444,7 +1444,7 @@ public class GameView : ViewBase<GameView>
         // The lap payout does not use m_IncomeMul here.
         ControlsBase<UserBaseInfoControl>.Instance.addGold(gold);
         GameObject go = null;
-        if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             go = Instantiate(ResourcesLoad.Load<GameObject>("Prefab/Goal/AddGold"));
         }
@@ -1497,7 +1497,7 @@ public class GameView : ViewBase<GameView>
     /// </summary>
     public void ClickShop()
     {
-        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             if(ControlsBase<UserBaseInfoControl>.Instance.getUnlockCarLv() < 6)
             {
@@ -1538,7 +1538,7 @@ public class GameView : ViewBase<GameView>
     {
         m_IsRewardMul = true;
         m_RewardMulTime = 60;
-        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             if (ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.TrackLv == 0)
             {
@@ -1582,7 +1582,7 @@ public class GameView : ViewBase<GameView>
     public void RewardMulEnd()
     {
         m_IsRewardMul = false;
-        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             if (ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.TrackLv == 0)
             {
@@ -1631,7 +1631,7 @@ public class GameView : ViewBase<GameView>
             m_SpeedUp.transform.DOScale(Vector3.one, 0f);
             m_SpeedUpTween.Pause();
         }
-        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             m_CarRoad.GetComponent<Image>().sprite = ResourcesLoad.Load<Sprite>("Texture/UI/game/Car_Road_02");
             if (ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.GainLv[1] == 0)
@@ -1671,7 +1671,7 @@ public class GameView : ViewBase<GameView>
         m_SpeedMultiple.text = "X" + Time.timeScale;
         m_SpeedUpTime += time;
         m_IsSpeedUp = true;
-        if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             m_SpeedUpEffect.SetActive(true);
             m_BeachSpeedUpEffect.SetActive(false);
@@ -1688,7 +1688,7 @@ public class GameView : ViewBase<GameView>
         {
             item.Value.transform.Find("trail").gameObject.SetActive(false);
             item.Value.transform.Find("trailSpeedUp").gameObject.SetActive(true);
-            if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+            if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
             {
                 int carLv = ControlsBase<CarControl>.Instance.m_dictCarObj[item.Key].m_CarLv;
             }
@@ -1720,7 +1720,7 @@ public class GameView : ViewBase<GameView>
         m_SpeedUpVideo.SetActive(true);
         m_SpeedUpTime = 0f;
         m_IsSpeedUp = false;
-        if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             m_CarRoad.GetComponent<Image>().sprite = ResourcesLoad.Load<Sprite>("Texture/UI/game/Car_Road_01");
             if (ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.GainLv[1] == 0)
@@ -1778,7 +1778,7 @@ public class GameView : ViewBase<GameView>
     /// </summary>
     public void ClickCarGold()
     {
-        if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             if (ControlsBase<UserBaseInfoControl>.Instance.getUnlockCarLv() < 10)
             {
@@ -1810,7 +1810,7 @@ public class GameView : ViewBase<GameView>
         PopDialogControl.Instance.popDiamondDialog("观看视频,领取钻石", new PopDialogControl.Callback(() =>
         {
             Util.Singleton<AdControl>.Instance.ShowRwAd("xc_video",new Callback(()=> {
-                if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                 {
                     ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.TodayWatchAd++;
                     ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.CountAds++;
@@ -1863,7 +1863,7 @@ public class GameView : ViewBase<GameView>
     /// </summary>
     public void ClickGain()
     {
-        if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             if (ControlsBase<UserBaseInfoControl>.Instance.getUnlockCarLv() < 10)
             {
@@ -2070,7 +2070,7 @@ public class GameView : ViewBase<GameView>
     //刷新
     public void RefreshView()
     {
-        if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             //金币转换数值
             m_TotalGold.text = GoldConversion(ControlsBase<UserBaseInfoControl>.Instance.getGold());
@@ -2227,7 +2227,7 @@ public class GameView : ViewBase<GameView>
         m_Recycl.transform.ShowCanvasGroup();
         m_BuyCarBtn.HideCanvasGroup();
         // Looks up the active theme's car table. m_PickCarId must be set before this is called.
-        int carLv = ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0 ? ControlsBase<CarControl>.Instance.m_dictCarObj[m_PickCarId].m_CarLv : ControlsBase<CarControl>.Instance.m_dictBeachCarObj[m_PickCarId].m_CarLv;
+        int carLv = ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题 ? ControlsBase<CarControl>.Instance.m_dictCarObj[m_PickCarId].m_CarLv : ControlsBase<CarControl>.Instance.m_dictBeachCarObj[m_PickCarId].m_CarLv;
         double priceLv = CarPrice.Instacen.GetCarPrice(carLv)/100;
         m_Recycl.transform.Find("Text").GetText().text = string.Format("可获得:{0}",ViewBase<GameView>.Instance.GoldConversion(priceLv));
     }

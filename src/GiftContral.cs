@@ -292,7 +292,7 @@ public class GiftContral : IGiftLogic
             // /2 (exclusive); e.g. 12 unlocked gives levels 4 to 5.
             int mMinCarLv = (int)(UserBaseInfoControl.Instance.getUnlockCarLv() / 3);
             int mMaxCarLv = (int)(UserBaseInfoControl.Instance.getUnlockCarLv() / 2);
-            if (UserBaseInfoControl.Instance.getThemeId() == 0)
+            if (UserBaseInfoControl.Instance.getThemeId() == (int)ThemeObject.新手主题)
             {
                 mMinCarLv = (int)(UserBaseInfoControl.Instance.getUnlockCarLv() / 3);
                 mMaxCarLv = (int)(UserBaseInfoControl.Instance.getUnlockCarLv() / 2);
@@ -327,7 +327,7 @@ public class GiftContral : IGiftLogic
                     // are taken it stays 0.
                     for (var i = 1; i <= 15; i++)
                     {
-                        if (UserBaseInfoControl.Instance.getThemeId() == 0)
+                        if (UserBaseInfoControl.Instance.getThemeId() == (int)ThemeObject.新手主题)
                         {
                             if (ControlsBase<CarControl>.Instance.m_dictCarObj.ContainsKey(i)) continue;
                             mCarId = i;
@@ -341,7 +341,7 @@ public class GiftContral : IGiftLogic
                         }
                     }
 
-                    if (UserBaseInfoControl.Instance.getThemeId() == 0)
+                    if (UserBaseInfoControl.Instance.getThemeId() == (int)ThemeObject.新手主题)
                     {
                         // The counter array is indexed from level 1, so lv must be at least 1.
                         UserBaseInfoControl.Instance.m_UserInfo.GetCarCount[lv - 1]++;
@@ -357,7 +357,7 @@ public class GiftContral : IGiftLogic
                     obj.GetComponent<Car>().m_ParkSpaceId = item.Key;
                     obj.GetComponent<Car>().m_CarLv = lv;
                     obj.GetComponent<Car>().InitCar();
-                    if (UserBaseInfoControl.Instance.getThemeId() == 0)
+                    if (UserBaseInfoControl.Instance.getThemeId() == (int)ThemeObject.新手主题)
                     {
                         ControlsBase<CarControl>.Instance.AddCar(mCarId, obj.GetComponent<Car>());
                     }

@@ -107,7 +107,7 @@ public class LuckyWheelView : BasePanel
                 if (isSkipAd)
                 {
                     m_IsRotate = true;
-                    if (UserBaseInfoControl.Instance.getThemeId() == 0)
+                    if (UserBaseInfoControl.Instance.getThemeId() == (int)ThemeObject.新手主题)
                     {
                         UserBaseInfoControl.Instance.m_UserInfo.TodayWatchAd++;
                         UserBaseInfoControl.Instance.m_UserInfo.CountAds++;
@@ -128,7 +128,7 @@ public class LuckyWheelView : BasePanel
                     {
                         Debug.Log("广告后转盘");
                         m_IsRotate = true;
-                        if (UserBaseInfoControl.Instance.getThemeId() == 0)
+                        if (UserBaseInfoControl.Instance.getThemeId() == (int)ThemeObject.新手主题)
                         {
                             UserBaseInfoControl.Instance.m_UserInfo.TodayWatchAd++;
                             UserBaseInfoControl.Instance.m_UserInfo.CountAds++;
@@ -158,7 +158,7 @@ public class LuckyWheelView : BasePanel
     {
         get
         {
-            return UserBaseInfoControl.Instance.getThemeId() == 0 ? UserBaseInfoControl.Instance.m_UserInfo.TodayFreeLottery : UserBaseInfoControl.Instance.m_UserInfo.BeachTodayFreeLottery;
+            return UserBaseInfoControl.Instance.getThemeId() == (int)ThemeObject.新手主题 ? UserBaseInfoControl.Instance.m_UserInfo.TodayFreeLottery : UserBaseInfoControl.Instance.m_UserInfo.BeachTodayFreeLottery;
         }
     }
     void RefreshFreeBtn()

@@ -21,7 +21,7 @@ public class MoveWithMouse : MonoBehaviour,ICanvasRaycastFilter
 
         if (GameView.Instance.m_IsTouchCar && GameView.Instance.m_PickCarId != 0)
         {
-            if (UserBaseInfoControl.Instance.getThemeId() == 0)
+            if (UserBaseInfoControl.Instance.getThemeId() == (int)ThemeObject.新手主题)
             {
                 int iLv = CarControl.Instance.m_dictCarObj[GameView.Instance.m_PickCarId].m_CarLv;
                 // Levels 55 and up use the "plane_" sprite set, so level 60 loads

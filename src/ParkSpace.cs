@@ -57,7 +57,7 @@ public class ParkSpace : MonoBehaviour, IDropHandler
 
             ViewBase<GameView>.Instance.m_PickCarId = m_CarId;
 
-            if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+            if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
             {
                 // The picked car is hidden rather than moved; the drop or touch-up handlers
                 // restore its alpha. Theme 0 uses the normal car dictionary and any other theme
@@ -73,7 +73,7 @@ public class ParkSpace : MonoBehaviour, IDropHandler
             // meaning every valid merge target. This slot is excluded by its id.
             foreach (var m_Car in ControlsBase<CarParkControl>.Instance.m_dictParkSpaceObj)
             {
-                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                 {
                     if (m_Car.Value.m_CarId != 0
                         && m_Car.Value.m_ParkSpaceId != this.m_ParkSpaceId
@@ -129,7 +129,7 @@ public class ParkSpace : MonoBehaviour, IDropHandler
                 // A temporary copy of the car is spawned at the road car's position and flown back
                 // to the slot. The real road object is destroyed below, in the same frame.
                 GameObject itemCar = Instantiate(ResourcesLoad.Load<GameObject>("Prefab/Car/itemCar"));
-                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                 {
                     itemCar.GetComponent<Image>().sprite = GetParkIcon(ControlsBase<CarControl>.Instance.m_dictCarObj[this.m_CarId].m_CarLv);
                 }
@@ -144,7 +144,7 @@ public class ParkSpace : MonoBehaviour, IDropHandler
                 // keeping world position, so the flight starts where the road car was.
                 itemCar.transform.SetParent(ControlsBase<RoadControl>.Instance.m_dictRoadCarObj[this.m_CarId].transform.parent, false);
                 itemCar.transform.localPosition = ControlsBase<RoadControl>.Instance.m_dictRoadCarObj[this.m_CarId].transform.localPosition;
-                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                 {
                     itemCar.transform.SetParent(ControlsBase<CarParkControl>.Instance.m_dictParkSpaceObj[ControlsBase<CarControl>.Instance.m_dictCarObj[this.m_CarId].m_ParkSpaceId].transform.parent.transform, true);
                     itemCar.transform.localScale = new Vector3(0.35f, 0.35f);
@@ -166,7 +166,7 @@ public class ParkSpace : MonoBehaviour, IDropHandler
                .AppendInterval(0.3f * Time.timeScale)
                .AppendCallback(() =>
                {
-                   if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                   if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                    {
                        ControlsBase<CarControl>.Instance.m_dictCarObj[this.m_CarId].m_IsRun = false;
                        ControlsBase<CarControl>.Instance.m_dictCarObj[this.m_CarId].GetComponent<Image>().color = new Color(1, 1, 1, 1);
@@ -224,7 +224,7 @@ public class ParkSpace : MonoBehaviour, IDropHandler
 
                 ViewBase<GameView>.Instance.m_PickCarId = 0;
 
-                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                 {
                     ControlsBase<CarControl>.Instance.m_dictCarObj[this.m_CarId].GetComponent<Image>().color = Color.white;
                     ControlsBase<CarControl>.Instance.m_dictCarObj[this.m_CarId].transform.localPosition = new Vector3(0, 20);
@@ -281,7 +281,7 @@ public class ParkSpace : MonoBehaviour, IDropHandler
             ViewBase<GameView>.Instance.m_IsChange = true;
 
             int oldParkSpaceId = 0;
-            if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+            if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
             {
                 ControlsBase<CarControl>.Instance.m_dictCarObj[ViewBase<GameView>.Instance.m_PickCarId].transform.SetParent(this.transform, true);
                 ControlsBase<CarControl>.Instance.m_dictCarObj[ViewBase<GameView>.Instance.m_PickCarId].transform.localPosition = new Vector3(0, 20);
@@ -323,7 +323,7 @@ public class ParkSpace : MonoBehaviour, IDropHandler
                 return;
             }
 
-            if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+            if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
             {
                 if (ControlsBase<CarControl>.Instance.m_dictCarObj[this.m_CarId].m_CarLv == ControlsBase<CarControl>.Instance.m_dictCarObj[ViewBase<GameView>.Instance.m_PickCarId].m_CarLv)
                 {
@@ -511,7 +511,7 @@ public class ParkSpace : MonoBehaviour, IDropHandler
 
                     GameObject itemCar1 = Instantiate(ResourcesLoad.Load<GameObject>("Prefab/Car/itemCar"));
 
-                    if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                    if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                     {
                         itemCar1.GetComponent<Image>().sprite = GetParkIcon(ControlsBase<CarControl>.Instance.m_dictCarObj[ViewBase<GameView>.Instance.m_PickCarId].m_CarLv);
                     }
@@ -573,7 +573,7 @@ public class ParkSpace : MonoBehaviour, IDropHandler
 
                     GameObject itemCar2 = Instantiate(ResourcesLoad.Load<GameObject>("Prefab/Car/itemCar"));
 
-                    if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                    if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                     {
                         itemCar2.GetComponent<Image>().sprite = GetParkIcon(ControlsBase<CarControl>.Instance.m_dictCarObj[oCarId].m_CarLv);
                     }
@@ -649,7 +649,7 @@ public class ParkSpace : MonoBehaviour, IDropHandler
                     ControlsBase<CarControl>.Instance.m_dictBeachCarObj[m_CarId].GetComponent<Image>().DOFade(0.5f, 0f);
 
                     GameObject itemCar1 = Instantiate(ResourcesLoad.Load<GameObject>("Prefab/Car/itemCar"));
-                    if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                    if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                     {
                         itemCar1.GetComponent<Image>().sprite = GetParkIcon(ControlsBase<CarControl>.Instance.m_dictCarObj[this.m_CarId].m_CarLv);
                     }
@@ -664,7 +664,7 @@ public class ParkSpace : MonoBehaviour, IDropHandler
                     itemCar1.transform.localScale = new Vector3(0.35f, 0.35f);
 
                     GameObject itemCar2 = Instantiate(ResourcesLoad.Load<GameObject>("Prefab/Car/itemCar"));
-                    if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                    if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                     {
                         itemCar2.GetComponent<Image>().sprite = GetParkIcon(ControlsBase<CarControl>.Instance.m_dictCarObj[this.m_CarId].m_CarLv);
                     }
@@ -753,7 +753,7 @@ public class ParkSpace : MonoBehaviour, IDropHandler
                     ViewBase<GameView>.Instance.m_IsChange = false;
 
                     GameObject itemCar1 = Instantiate(ResourcesLoad.Load<GameObject>("Prefab/Car/itemCar"));
-                    if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                    if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                     {
                         itemCar1.GetComponent<Image>().sprite = GetParkIcon(ControlsBase<CarControl>.Instance.m_dictBeachCarObj[ViewBase<GameView>.Instance.m_PickCarId].m_CarLv);
                     }
@@ -808,7 +808,7 @@ public class ParkSpace : MonoBehaviour, IDropHandler
 
 
                     GameObject itemCar2 = Instantiate(ResourcesLoad.Load<GameObject>("Prefab/Car/itemCar"));
-                    if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                    if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                     {
                         itemCar2.GetComponent<Image>().sprite = GetParkIcon(ControlsBase<CarControl>.Instance.m_dictBeachCarObj[oCarId].m_CarLv);
                     }

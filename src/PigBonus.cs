@@ -33,7 +33,7 @@ public class PigBonus : MonoBehaviour
         Effect.transform.SetParent(transform.parent, false);
         Effect.transform.localPosition = transform.localPosition;
         DOTween.Sequence().AppendInterval(2 * Time.timeScale).AppendCallback(() => { Destroy(Effect); });
-        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             transform.Find("Bonus_Body_Effect_01").gameObject.SetActive(true);
             transform.Find("Beach_Bonus_Body_Effect").gameObject.SetActive(false);

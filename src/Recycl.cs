@@ -30,7 +30,7 @@ public class Recycl : MonoBehaviour,IDropHandler
         }
         // Cars at or above the unlock level are refused with a tip, so the highest car cannot be
         // sold.
-        if((UserBaseInfoControl.Instance.getThemeId() == 0 ? CarControl.Instance.m_dictCarObj : CarControl.Instance.m_dictBeachCarObj)[GameView.Instance.m_PickCarId].m_CarLv>= UserBaseInfoControl.Instance.getUnlockCarLv())
+        if((UserBaseInfoControl.Instance.getThemeId() == (int)ThemeObject.新手主题 ? CarControl.Instance.m_dictCarObj : CarControl.Instance.m_dictBeachCarObj)[GameView.Instance.m_PickCarId].m_CarLv>= UserBaseInfoControl.Instance.getUnlockCarLv())
         {
             PopDialogControl.Instance.popTipsView("不能回收最高等级");
             return;
@@ -42,7 +42,7 @@ public class Recycl : MonoBehaviour,IDropHandler
         GameView.Instance.Vibration();
         // Theme 0 frees the park space and destroys the car through m_dictCarObj; any other theme
         // uses m_dictBeachCarObj for those steps.
-        if (UserBaseInfoControl.Instance.getThemeId() == 0)
+        if (UserBaseInfoControl.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             CarParkControl.Instance.m_dictParkSpaceObj[CarControl.Instance.m_dictCarObj[GameView.Instance.m_PickCarId].m_ParkSpaceId].m_CarId = 0;
             
@@ -72,7 +72,7 @@ public class Recycl : MonoBehaviour,IDropHandler
         GameView.Instance.m_PickCarId = 0;
         GameView.Instance.RefreshView();
         GameObject effect = null;
-        if(UserBaseInfoControl.Instance.getThemeId()==0)
+        if(UserBaseInfoControl.Instance.getThemeId()==(int)ThemeObject.新手主题)
         {
              effect = Instantiate<GameObject>(ResourcesLoad.Load<GameObject>("Prefab/Effect/Sale_Car_Effect_01"));
         }

@@ -115,7 +115,7 @@ public class SaveDataManager : Util.Singleton<SaveDataManager>
         }
         int remain = System.Math.Max(0, (int)gameView.m_SpeedUpTime);
         long stamp = TimeUtil.GetTimeStamp(true);
-        if (m_LoadedThemeId == 0)
+        if (m_LoadedThemeId == (int)ThemeObject.新手主题)
         {
             info.SpeedUpTime = remain;
             info.RealTimeStamp = stamp;

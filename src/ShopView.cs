@@ -36,14 +36,14 @@ public class ShopView : ViewBase<ShopView>
                 Destroy(i.gameObject);
         }
         m_ShopItem.Clear();
-        int unlockLv = ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0 ? ControlsBase<UserBaseInfoControl>.Instance.getUnlockCarLv() : ControlsBase<UserBaseInfoControl>.Instance.getBeachUnlockCarLv();
+        int unlockLv = ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题 ? ControlsBase<UserBaseInfoControl>.Instance.getUnlockCarLv() : ControlsBase<UserBaseInfoControl>.Instance.getBeachUnlockCarLv();
         // One row per level, so m_ShopItem[lv - 1] is the row of level lv.
         for (int i = 0; i < unlockLv; i++)
         {
             int ind = i;
             GameObject go1 = Instantiate(ResourcesLoad.Load<GameObject>("Prefab/Shop/car_item"));
             go1.transform.SetParent(m_Layout.transform, false);
-            if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+            if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                 go1.transform.Find("car").GetComponent<Image>().sprite = ParkSpace.GetParkIcon(ind + 1);
             else
                 go1.transform.Find("car").GetComponent<Image>().sprite = ResourcesLoad.Load<Sprite>("Texture/UI/Car_Parking_Beach/Car_Parking_Beach_" + (ind + 1));
@@ -61,7 +61,7 @@ public class ShopView : ViewBase<ShopView>
     public void EquipView()
     {
         m_GoldImg.sprite = ResourcesLoad.Load<Sprite>("Texture/UI/new/icon_gold_01");
-        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
             m_Gold.text = ViewBase<GameView>.Instance.GoldConversion(ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.CarGold);
         else
             m_Gold.text = ViewBase<GameView>.Instance.GoldConversion(ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.BeachCarGold);
@@ -75,7 +75,7 @@ public class ShopView : ViewBase<ShopView>
         }
         // Equipment table keys 1-10 are track levels and keys 11-20 are discount card levels; both
         // themes share the same table and differ only in which saved levels they compare against.
-        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             for (int i = 0; i < 10; i++)
             {
@@ -183,7 +183,7 @@ public class ShopView : ViewBase<ShopView>
     {
         if (m_Gold != null && m_Tag == 0)
         {
-            if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+            if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                 m_Gold.text = ViewBase<GameView>.Instance.GoldConversion(ControlsBase<UserBaseInfoControl>.Instance.getGold());
             else
                 m_Gold.text = ViewBase<GameView>.Instance.GoldConversion(ControlsBase<UserBaseInfoControl>.Instance.getBeachGold());
@@ -196,7 +196,7 @@ public class ShopView : ViewBase<ShopView>
     public void RefreshView(int item)
     {
         int[] buyCount = ControlsBase<UserBaseInfoControl>.Instance.getBuyCarCount();
-        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
             buyCount = ControlsBase<UserBaseInfoControl>.Instance.getBuyCarCount();
         else
             buyCount = ControlsBase<UserBaseInfoControl>.Instance.getBeachBuyCarCount();
@@ -206,7 +206,7 @@ public class ShopView : ViewBase<ShopView>
             if (buyCount[item] == 1)
             {
                 double price = ControlsBase<CarControl>.Instance.m_SecondPrice[item];
-                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                 {
                     // Applies the discount only from the card whose lv equals the player's current
                     // level, e.g. a second price of 1000 with effect 0.2 becomes 1000 - 1000 * 0.2
@@ -230,7 +230,7 @@ public class ShopView : ViewBase<ShopView>
                     }
                 }
 
-                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                 {
                     // Near the unlock level the label shows item + 1 instead of a price, e.g. with
                     // unlock level 10, items 6 and above show their number.
@@ -291,7 +291,7 @@ public class ShopView : ViewBase<ShopView>
     /// </summary>
     void ClickLvUp(int ind)//等级提升
     {
-        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             // Coins are checked before deducting, so the balance does not go below zero through
             // this path.
@@ -377,7 +377,7 @@ delegate
     // Theme 0 counts both today's and total ads watched; other themes count only the theme's daily
     // ads.
     if (
-    ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+    ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
 {
     ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.TodayWatchAd++;
     ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.CountAds++;
@@ -400,7 +400,7 @@ else
         AdControl.Instance.ShowRwAd("shop_video",
      delegate
      {
-         if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+         if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
          {
              ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.TodayWatchAd++;
              ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.CountAds++;

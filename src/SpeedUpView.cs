@@ -87,7 +87,7 @@ public class SpeedUpView : BasePanel
         AdControl.Instance.ShowRwAd("js_video", () =>
         {
 
-            if (UserBaseInfoControl.Instance.getThemeId() == 0)
+            if (UserBaseInfoControl.Instance.getThemeId() == (int)ThemeObject.新手主题)
             {
                 UserBaseInfoControl.Instance.m_UserInfo.TodayWatchAd++;
                 UserBaseInfoControl.Instance.m_UserInfo.CountAds++;

@@ -12,7 +12,7 @@ public class SwitchTheme : ViewBase<SwitchTheme>
     void Start()
     {
 
-        if (UserBaseInfoControl.Instance.getThemeId() == 0)
+        if (UserBaseInfoControl.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             //极速赛场
             m_ThemeName.text = "极速赛场";

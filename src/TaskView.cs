@@ -111,7 +111,7 @@ public class TaskView : BasePanel
         }
 
         //普通模式
-        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             // Type 1 tasks are listed in the dictionary's enumeration order.
             List<TaskDefine> TaskList = new List<TaskDefine>();
@@ -308,7 +308,7 @@ public class TaskView : BasePanel
     {
         AudioManager.PlayEffectAudio("lvup", false);
         ViewBase<GameView>.Instance.Vibration();
-        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             if (ControlsBase<TaskControl>.Instance.m_dictTaskData[ind].type == 1)
             {

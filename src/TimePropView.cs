@@ -19,7 +19,7 @@ public class TimePropView : ViewBase<TimePropView>
         this.Gold[2].text = ViewBase<GameView>.Instance.GoldConversion(ViewBase<GameView>.Instance.m_SecGold * 48 * 60 * 60);
         // Theme 0 uses the default gold icon; every other theme id falls back to the beach bill
         // icon.
-        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
             for(int i = 0; i < GoldImg.Length; i++)
             {

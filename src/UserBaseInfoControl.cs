@@ -61,7 +61,7 @@ public class UserBaseInfoControl : ControlsBase<UserBaseInfoControl> {
     /// </summary>
     public bool addGold(double num) {
         if (num < 0) {
-            if (getThemeId() == 0) {
+            if (getThemeId() == (int)ThemeObject.新手主题) {
                 if (m_UserInfo.Gold + num >= 0) {
                     m_UserInfo.Gold += num;
                     // Only theme 0 gold is pushed to Sender.Gold, so beach gold changes reach no
@@ -92,7 +92,7 @@ public class UserBaseInfoControl : ControlsBase<UserBaseInfoControl> {
 
             // The coin gain is a percentage: a gain of 50 turns 100 coins into 150. It applies
             // only to additions, never to spending.
-            if (getThemeId() == 0) {
+            if (getThemeId() == (int)ThemeObject.新手主题) {
                 m_UserInfo.Gold += num;
                 Sender.Gold.Value = m_UserInfo.Gold;
             } else {
@@ -108,7 +108,7 @@ public class UserBaseInfoControl : ControlsBase<UserBaseInfoControl> {
     /// </summary>
     public bool addDiamond(int num) {
         if (num < 0) {
-            if (getThemeId() == 0) {
+            if (getThemeId() == (int)ThemeObject.新手主题) {
                 if (m_UserInfo.Diamond + num >= 0) {
                     m_UserInfo.Diamond += num;
                     ViewBase<GameView>.Instance.RefreshView();
@@ -121,7 +121,7 @@ public class UserBaseInfoControl : ControlsBase<UserBaseInfoControl> {
                     // not when the dialog opened.
                     var popupDialog = ControlsBase<PopDialogControl>.Instance.popDiamondDialog("钻石不足,领取钻石", () => {
                         Util.Singleton<AdControl>.Instance.ShowRwAd("new_car_video", () => {
-                            if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId()==0)
+                            if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId()==(int)ThemeObject.新手主题)
                             {
                                 ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.TodayWatchAd++;
                                 ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.CountAds++;
@@ -153,7 +153,7 @@ public class UserBaseInfoControl : ControlsBase<UserBaseInfoControl> {
                     var popupDialog = ControlsBase<PopDialogControl>.Instance.popDiamondDialog("钻石不足,领取钻石", () => {
                         // The only difference from the theme 0 branch is the ad placement name.
                         Util.Singleton<AdControl>.Instance.ShowRwAd("xc_video", () => {
-                            if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0)
+                            if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                             {
                                 ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.TodayWatchAd++;
                                 ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.CountAds++;
@@ -171,7 +171,7 @@ public class UserBaseInfoControl : ControlsBase<UserBaseInfoControl> {
                 }
             }
         } else {
-            if (getThemeId() == 0) {
+            if (getThemeId() == (int)ThemeObject.新手主题) {
                 m_UserInfo.Diamond += num;
             } else {
                 m_UserInfo.BeachDiamond += num;
@@ -195,7 +195,7 @@ public class UserBaseInfoControl : ControlsBase<UserBaseInfoControl> {
     /// BeachLv*8 (level 3 needs 24).
     /// </summary>
     public void addExp(int num) {
-        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == 0) {
+        if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题) {
             m_UserInfo.Exp += num;
             Debug.Log("经验升级:" + m_UserInfo.Exp + "->" + getLv() * 40);
             int exp_need = getLv() * 40;
