@@ -31,12 +31,11 @@ public class HttpClient
 	public void Init(string url, string data, int actionId)
 	{
 		HTTPRequest request = new HTTPRequest(new Uri(url), HTTPMethods.Post, OnRequestFinished);
-		String dataStr = data;
 		
 		HttpRequestHead requestdata = new HttpRequestHead();
 		requestdata.sid = "";
 		requestdata.actionId = actionId;
-		requestdata.data = dataStr;
+		requestdata.data = data;
 		requestdata.sign = EncryptionAlgorithm.UserMd5 (requestdata.data + "YOUR_SIGN_SECRET");
 		String jsonStr = JsonUtility.ToJson(requestdata);
 		request.RawData = System.Text.Encoding.UTF8.GetBytes(jsonStr);
@@ -59,7 +58,7 @@ public class HttpClient
 					{
 						Net.NetManager.Instance.DispatchHttpProto(responseHead.actionId, responseHead.data);
 					}
-					else if(responseHead.actionId == 1001)
+					else if(responseHead.actionId == (int)vmessllage.Mtype.MSG_LOGIN_REQUEST)
 					{
 						ControlsBase<PopDialogControl>.Instance.popTipsDialog("当前无法登录该帐号", null ,null );
 						ControlsBase<LoginControl>.Instance.setLoginState(false);

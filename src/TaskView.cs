@@ -534,16 +534,16 @@ public class TaskView : BasePanel
                 // level, and 7 is unlocks for a car tier. Any other type leaves progress at 0.
                 switch (mAchieveTaskInfoInfo.TaskType)
                 {
-                    case 2:
+                    case (int)AchieveTask.TaskType.Ads:
                         scheduleNum = uif.CountAds;
                         break;
-                    case 6:
+                    case (int)AchieveTask.TaskType.MergeCar:
                         scheduleNum = uif.CountMergeCar;
                         break;
-                    case 8:
+                    case (int)AchieveTask.TaskType.Lv:
                         scheduleNum = ControlsBase<UserBaseInfoControl>.Instance.getLv();
                         break;
-                    case 7:
+                    case (int)AchieveTask.TaskType.LockCar:
                         // The car tier is picked by searching the title for a number, checked in
                         // the order listed; "10" must exclude "100", since "100" contains "10".
                         if (mAchieveTaskInfoInfo.Title.Contains("10") && !mAchieveTaskInfoInfo.Title.Contains("100"))
