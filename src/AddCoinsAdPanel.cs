@@ -102,8 +102,7 @@ public class AddCoinsAdPanel : BasePanel
       Debug.Log("增加金币翻倍");
       UserBaseInfoControl.Instance.m_UserInfo.TodayWatchAd++;
       UserBaseInfoControl.Instance.m_UserInfo.CountAds++;
-      var warp = BuyCar.BuyCarGolds;
-      UserBaseInfoControl.Instance.addGold(warp);
+      UserBaseInfoControl.Instance.addGold(BuyCar.BuyCarGolds);
       Coins_Flower.Instance.PlayerCoinsAni(null);
       GameView.Instance.RefreshView();
       Debug.Log("视频奖励金币");

@@ -55,16 +55,16 @@ public class GameView : ViewBase<GameView>
     /// for offline rewards is the one saved through setSecondGold.
     /// </summary>
     public double m_SecGold = 0d;
-    private bool EampIsTouchCar;
+    private bool mIsTouchCar;
     public bool m_IsTouchCar
     {
         get
         {
-            return EampIsTouchCar;
+            return mIsTouchCar;
         }
         set
         {
-            EampIsTouchCar = value;
+            mIsTouchCar = value;
             Debug.Log(value);
         }
     }
@@ -285,21 +285,21 @@ public class GameView : ViewBase<GameView>
         // meet the ids left from the previous theme.
         ControlsBase<CarControl>.Instance.Clear();
         // Picks the saved car table for the active theme. Both themes use the same parking spots.
-        Dictionary<int, CarInfo> CarControl_m_dictCarInfo = ControlsBase<CarControl>.Instance.m_dictCarInfo;
+        Dictionary<int, CarInfo> dictCarInfo = ControlsBase<CarControl>.Instance.m_dictCarInfo;
         if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
         {
-            CarControl_m_dictCarInfo = ControlsBase<CarControl>.Instance.m_dictCarInfo;
+            dictCarInfo = ControlsBase<CarControl>.Instance.m_dictCarInfo;
         }
         else
         {
-            CarControl_m_dictCarInfo = ControlsBase<CarControl>.Instance.m_dictBeachCarInfo;
+            dictCarInfo = ControlsBase<CarControl>.Instance.m_dictBeachCarInfo;
         }
-        foreach (var item in CarControl_m_dictCarInfo)
+        foreach (var item in dictCarInfo)
         {
             GameObject go = Instantiate(ResourcesLoad.Load<GameObject>("Prefab/Car/Car"));
             // Assumes every saved parkId is one of the spots registered above. An unknown id
             // throws KeyNotFoundException.
-            go.transform.SetParent(ControlsBase<CarParkControl>.Instance.m_dictParkSpaceObj[(int)item.Value.parkId].transform, false);
+            go.transform.SetParent(ControlsBase<CarParkControl>.Instance.m_dictParkSpaceObj[item.Value.parkId].transform, false);
             // Cars sit 20 units above the centre of the spot. BuyCar uses the same offset, so
             // placed and bought cars line up.
             go.transform.localPosition = new Vector3(0, 20);
@@ -311,19 +311,19 @@ public class GameView : ViewBase<GameView>
             go.GetComponent<Car>().InitCar(); 
             if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
             {
-                ControlsBase<CarControl>.Instance.AddCar((int)item.Value.Id, go.GetComponent<Car>());
+                ControlsBase<CarControl>.Instance.AddCar(item.Value.Id, go.GetComponent<Car>());
             }
             else
             {
-                ControlsBase<CarControl>.Instance.AddBeachCar((int)item.Value.Id, go.GetComponent<Car>());
+                ControlsBase<CarControl>.Instance.AddBeachCar(item.Value.Id, go.GetComponent<Car>());
             }
-            ControlsBase<CarParkControl>.Instance.m_dictParkSpaceObj[(int)item.Value.parkId].m_CarId = item.Value.Id;
+            ControlsBase<CarParkControl>.Instance.m_dictParkSpaceObj[item.Value.parkId].m_CarId = item.Value.Id;
             // A car that is out on the road stays in its spot as a half-transparent placeholder,
             // and a separate RoadCar prefab runs the track.
             if (item.Value.isRun)
             {
 
-                ControlsBase<CarParkControl>.Instance.m_dictParkSpaceObj[(int)item.Value.parkId].m_IsRun = true;
+                ControlsBase<CarParkControl>.Instance.m_dictParkSpaceObj[item.Value.parkId].m_IsRun = true;
                 if(ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                 {
                     ControlsBase<CarControl>.Instance.m_dictCarObj[item.Value.Id].m_IsRun = true;

@@ -290,17 +290,17 @@ public class GiftContral : IGiftLogic
         {
             // The random level is drawn from the unlocked level of the active theme, from /3 up to
             // /2 (exclusive); e.g. 12 unlocked gives levels 4 to 5.
-            int mMinCarLv = (int)(UserBaseInfoControl.Instance.getUnlockCarLv() / 3);
-            int mMaxCarLv = (int)(UserBaseInfoControl.Instance.getUnlockCarLv() / 2);
+            int mMinCarLv = UserBaseInfoControl.Instance.getUnlockCarLv() / 3;
+            int mMaxCarLv = UserBaseInfoControl.Instance.getUnlockCarLv() / 2;
             if (UserBaseInfoControl.Instance.getThemeId() == (int)ThemeObject.新手主题)
             {
-                mMinCarLv = (int)(UserBaseInfoControl.Instance.getUnlockCarLv() / 3);
-                mMaxCarLv = (int)(UserBaseInfoControl.Instance.getUnlockCarLv() / 2);
+                mMinCarLv = UserBaseInfoControl.Instance.getUnlockCarLv() / 3;
+                mMaxCarLv = UserBaseInfoControl.Instance.getUnlockCarLv() / 2;
             }
             else
             {
-                mMinCarLv = (int)(UserBaseInfoControl.Instance.getBeachUnlockCarLv() / 3);
-                mMaxCarLv = (int)(UserBaseInfoControl.Instance.getBeachUnlockCarLv() / 2);
+                mMinCarLv = UserBaseInfoControl.Instance.getBeachUnlockCarLv() / 3;
+                mMaxCarLv = UserBaseInfoControl.Instance.getBeachUnlockCarLv() / 2;
             }
             // The floors keep Range at no less than 1 to 2, which always yields level 1.
             if (mMinCarLv < 1)
@@ -457,18 +457,18 @@ public class GiftContral : IGiftLogic
     /// </summary>
     public bool CheckParkIsHaveObject(Transform mtran)
     {
-        bool mobj = false;
+        bool isHave = false;
         foreach (string temp in CheckStr)
         {
             if (mtran.Find(temp))
             {
-                mobj = true;
+                isHave = true;
                 break;
             }
 
         }
 
-        return mobj;
+        return isHave;
     }
     #endregion
     #region controller

@@ -373,8 +373,7 @@ public class PopDialogControl : ControlsBase<PopDialogControl>
         // Returns the third dash-separated part; for example, "a-3-10" gives "10". Input with
         // fewer than three parts throws IndexOutOfRangeException.
         string[] ret = data.Split('-');
-        string content = ret[2];
-        return content;
+        return ret[2];
     }
 
 

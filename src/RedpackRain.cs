@@ -132,10 +132,9 @@ public class RedpackRain : BasePanel
     //创建红包
     void CreatRedpack()
     {
-        Transform mRedPack = mRedpackPrefab;
         // Spawned at the moving point, then reparented to the panel so it falls on its own rather
         // than swaying with the point.
-        Transform red = Instantiate(mRedPack, RedpackPoint, false);
+        Transform red = Instantiate(mRedpackPrefab, RedpackPoint, false);
         red.transform.localPosition = Vector3.zero;
         red.SetParent(transform);
         red.DOLocalMoveY(-1000, 4).SetEase(Ease.InOutSine);

@@ -26,8 +26,6 @@ public class SceneManager : Singleton<SceneManager> {
 	public AsyncOperation LoadSceneAsync(string sceneName)
 	{
 		// Fully qualified because this class hides Unity's own SceneManager name.
-		AsyncOperation asyncOperation = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(sceneName);
-		
-		return asyncOperation;
+		return UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(sceneName);
 	}
 }

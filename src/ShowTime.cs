@@ -24,9 +24,7 @@ public class ShowTime : MonoBehaviour
     {
         if (m_UILabel != null)
         {
-            DateTime max = DateTime.Now;
-
-            m_UILabel.text = max.ToShortTimeString();
+            m_UILabel.text = DateTime.Now.ToShortTimeString();
         }
 	}
 }

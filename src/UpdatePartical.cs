@@ -18,8 +18,7 @@ public class UpdatePartical : MonoBehaviour
     void Update()
     {
 
-        var getComponent = GetComponentsInChildren<Transform>();
-        foreach (var item in getComponent)
+        foreach (var item in GetComponentsInChildren<Transform>())
         {
             // GetComponentsInChildren includes this object's own Transform, so this object is
             // changed as well when it has a ParticleSystem.

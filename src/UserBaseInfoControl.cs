@@ -210,7 +210,7 @@ public class UserBaseInfoControl : ControlsBase<UserBaseInfoControl> {
             m_UserInfo.BeachExp += num;
             // Beach level-ups go through setBeachLv, which does not update Sender.PlayerLv or send
             // the level-up event.
-            int exp_need = (int)(getBeachLv() * 8);
+            int exp_need = getBeachLv() * 8;
             if (m_UserInfo.BeachExp >= exp_need) {
                 setBeachLv(getBeachLv() + 1);
                 m_UserInfo.BeachExp -= exp_need;
