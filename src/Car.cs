@@ -61,7 +61,7 @@ public class Car : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandl
     public static bool IsLoaded = false;
 
     /// <summary>
-    /// Always true in the shown code, so Start always sends a car onto the road.
+    /// Always true, so Start always sends a car onto the road.
     /// </summary>
     private bool mIsAutoCreat = true;
 
@@ -135,9 +135,9 @@ public class Car : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandl
     public void OnEndDrag(PointerEventData eventData)
     {
         // Every spot's merge hint is hidden once the drag ends, whatever the drop result.
-        foreach (var VARIABLE in ControlsBase<CarParkControl>.Instance.m_dictParkSpaceObj)
+        foreach (var item in ControlsBase<CarParkControl>.Instance.m_dictParkSpaceObj)
         {
-            VARIABLE.Value.transform.Find("tips").gameObject.SetActive(false);
+            item.Value.transform.Find("tips").gameObject.SetActive(false);
         }
 
         ViewBase<GameView>.Instance.HideRecycle();
@@ -289,8 +289,8 @@ public class Car : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandl
 
             // From level 55 up the road sprite is a plane, fixed at 130 x 130 below.
             var cName = (m_CarLv >= 55 ? "C-plane_" : "Car_Running_") + m_CarLv;
-            var sName = ResourcesLoad.Load<Sprite>("Texture/UI/Car_Running/" + cName);
-            WayCar.GetComponent<Image>().sprite = sName;
+            var sprite = ResourcesLoad.Load<Sprite>("Texture/UI/Car_Running/" + cName);
+            WayCar.GetComponent<Image>().sprite = sprite;
             WayCar.GetComponent<Image>().SetNativeSize();
             if (m_CarLv >= 55)
             {

@@ -71,26 +71,26 @@ public class CarControl : ControlsBase<CarControl>
     /// <summary>
     /// 获得角色
     /// </summary>
-    /// <param name="npcId"></param>
+    /// <param name="tag"></param>
     /// <returns></returns>
-    public Car GetCarObj(int npcId)
+    public Car GetCarObj(int tag)
     {
         // Returns null for an unknown ID instead of throwing, so callers must check the result.
-        if (!m_dictCarObj.ContainsKey(npcId))
+        if (!m_dictCarObj.ContainsKey(tag))
             return null;
-        return m_dictCarObj[npcId];
+        return m_dictCarObj[tag];
     }
 
     /// <summary>
     /// 获得角色
     /// </summary>
-    /// <param name="npcId"></param>
+    /// <param name="tag"></param>
     /// <returns></returns>
-    public Car GetBeachCarObj(int npcId)
+    public Car GetBeachCarObj(int tag)
     {
-        if (!m_dictBeachCarObj.ContainsKey(npcId))
+        if (!m_dictBeachCarObj.ContainsKey(tag))
             return null;
-        return m_dictBeachCarObj[npcId];
+        return m_dictBeachCarObj[tag];
     }
 
     /// <summary>

@@ -13,23 +13,23 @@ public class CarParkControl : ControlsBase<CarParkControl>
     /// <summary>
     /// 爱好者车辆保存
     /// </summary>
-    public void AddParkSpace(int tag, ParkSpace car)
+    public void AddParkSpace(int tag, ParkSpace parkSpace)
     {
         // A repeated tag is ignored, so the space registered first stays.
         if (!m_dictParkSpaceObj.ContainsKey(tag))
-            m_dictParkSpaceObj.Add(tag, car);
+            m_dictParkSpaceObj.Add(tag, parkSpace);
     }
 
     /// <summary>
     /// 获得角色
     /// </summary>
-    /// <param name="npcId"></param>
+    /// <param name="tag"></param>
     /// <returns></returns>
-    public ParkSpace GetParkSpaceObj(int npcId)
+    public ParkSpace GetParkSpaceObj(int tag)
     {
-        if (!m_dictParkSpaceObj.ContainsKey(npcId))
+        if (!m_dictParkSpaceObj.ContainsKey(tag))
             return null;
-        return m_dictParkSpaceObj[npcId];
+        return m_dictParkSpaceObj[tag];
     }
 
     /// <summary>
@@ -38,12 +38,12 @@ public class CarParkControl : ControlsBase<CarParkControl>
     public List<ParkSpace> GetAllParkSpaceObj()
     {
         // A fresh list each call, so changing it does not change the registry.
-        List<ParkSpace> cars = new List<ParkSpace>();
+        List<ParkSpace> parkSpaces = new List<ParkSpace>();
         foreach (KeyValuePair<int, ParkSpace> kv in m_dictParkSpaceObj)
         {
-            cars.Add(kv.Value);
+            parkSpaces.Add(kv.Value);
         }
-        return cars;
+        return parkSpaces;
     }
 
     /// <summary>

@@ -43,10 +43,10 @@ public class CarShopPanel : BasePanel
     mStart();
     // Scrolls to the first locked car after the rows are built.
     Observable.Timer(TimeSpan.FromSeconds(0.05f)).Subscribe(delegate { Skip(); });
-    var parkObj = transform.Find("BG");
-    parkObj.localScale = Vector3.zero;
-    DOTween.Sequence().Append(parkObj.DOScale(ShowScale, EnterTime))
-      .Append(parkObj.DOScale(Vector3.one, EnterResTime)).AppendCallback(delegate
+    var tBg = transform.Find("BG");
+    tBg.localScale = Vector3.zero;
+    DOTween.Sequence().Append(tBg.DOScale(ShowScale, EnterTime))
+      .Append(tBg.DOScale(Vector3.one, EnterResTime)).AppendCallback(delegate
         { SpeedUpView.HideMessAD(); });
   }
 
@@ -78,17 +78,17 @@ public class CarShopPanel : BasePanel
 
   private void PanelSetting()
   {
-    var mCount = transform.Find("BG/Scroll View/Viewport/Content");
+    var mContent = transform.Find("BG/Scroll View/Viewport/Content");
     if (mDic_car == null)
     {
       mDic_car = new Dictionary<int, ItemInfo>();
       // Built once: row 0 is the template in the scene and rows 2 to 90 are clones; later openings
       // only refresh.
       mCarList = new List<Transform>(90);
-      var mItem = mCount.GetChild(0);
+      var mItem = mContent.GetChild(0);
       for (var i = 0; i < 90; i++)
       {
-        var carTran = i == 0 ? mItem : UnityEngine.Object.Instantiate(mItem, mCount, false);
+        var carTran = i == 0 ? mItem : UnityEngine.Object.Instantiate(mItem, mContent, false);
         var carLv = i + 1;
         mCarList.Add(carTran);
         var info = new ItemInfo
@@ -109,11 +109,11 @@ public class CarShopPanel : BasePanel
     // 0.15 s delay lets the frame settle.
     Observable.Timer(TimeSpan.FromSeconds(0.15f)).Subscribe(delegate
     {
-      for (var i = 0; i < mCount.childCount; i++)
+      for (var i = 0; i < mContent.childCount; i++)
       {
-        var mVerticalG = mCount.GetChild(i).Find("Button").GetComponent<HorizontalLayoutGroup>();
-        mVerticalG.enabled = false;
-        mVerticalG.enabled = true;
+        var mLayoutGroup = mContent.GetChild(i).Find("Button").GetComponent<HorizontalLayoutGroup>();
+        mLayoutGroup.enabled = false;
+        mLayoutGroup.enabled = true;
       }
     });
   }

@@ -26,11 +26,11 @@ public class CheckRun : MonoBehaviour
         });
     }
 
-    void OnApplicationPause(bool focus)
+    void OnApplicationPause(bool pause)
     {
         // Unity passes true when the app is paused, so this branch records the time the player
         // left.
-        if (focus)
+        if (pause)
         {
             OutLinePanel.OutTime=DateTime.Now;
             return;

@@ -12,7 +12,7 @@ public class GuideFollwo : MonoBehaviour
 {
     Transform mTarget;
     // The target last asked for; a timer stores its own target only if it is still this one.
-    Transform mEAMP;
+    Transform mRequestedTarget;
     public Transform Target
     {
         get { return mTarget; }
@@ -20,7 +20,7 @@ public class GuideFollwo : MonoBehaviour
         {
             // Null clears the target at once; a non-null target is stored by a one-second UniRx
             // timer, so the marker keeps its old state during that second.
-            mEAMP = value;
+            mRequestedTarget = value;
             if (value == null)
             {
                 mTarget = null;
@@ -29,7 +29,7 @@ public class GuideFollwo : MonoBehaviour
             {
                 Observable.Timer(TimeSpan.FromSeconds(1)).Subscribe(_ =>
                 {
-                    if (mEAMP == value)
+                    if (mRequestedTarget == value)
                     {
                         mTarget = value;
                     }

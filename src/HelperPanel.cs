@@ -777,7 +777,7 @@ public class HelperPanel : BasePanel
 
     /// <summary>
     /// Re-marks only the selected outfit as in use and redraws the lock state. Beyond the first
-    /// outfit for helper 1, or the first two for the others, slots always show as locked with
+    /// two outfits for helper 1, or the first one for the others, slots always show as locked with
     /// lockSkip regardless of affection.
     /// </summary>
     private void RefreshSkipRoom()
@@ -803,27 +803,27 @@ public class HelperPanel : BasePanel
             {
                 PeopleSkip dicValue = mDic_Skip[id];
 
-                bool isHelper;
+                bool isAvailable;
                 if (UsingHelp.ID == 1)
                 {
                     if (i < 2)
-                        isHelper = true;
+                        isAvailable = true;
                     else
-                        isHelper = false;
+                        isAvailable = false;
                 }
                 else
                 {
                     if (i < 1)
-                        isHelper = true;
+                        isAvailable = true;
                     else
-                        isHelper = false;
+                        isAvailable = false;
                 }
 
                 Transform t = content.GetChild(i);
 
                 t.Find("change").gameObject.SetActive(dicValue.IsUsing);
                 t.Find("xin").gameObject.SetActive(!dicValue.IsUnlock);
-                if (isHelper)
+                if (isAvailable)
                 {
                     t.Find("NoUnlock").gameObject.SetActive(!dicValue.IsUnlock);
                     t.Find("xin/Text").GetText().text = dicValue.Sercretary.ToString();
@@ -1327,7 +1327,7 @@ public class HelperPanel : BasePanel
 
         if (id == 0)
         {
-            mSeconds = (int)(10 * 1);
+            mSeconds = 10 * 1;
         }
         else if (id == 1)
         {

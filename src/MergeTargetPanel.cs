@@ -54,12 +54,12 @@ public class MergeTargetPanel : BasePanel
 
     void SetButtons()
     {
-        foreach (var VARIABLE in mDic_lv_trans)
+        foreach (var item in mDic_lv_trans)
         {
             var number = 0;
             // The key is copied into a local so each button's callback keeps its own level.
-            int i = VARIABLE.Key;
-            switch (VARIABLE.Key)
+            int lv = item.Key;
+            switch (item.Key)
             {
                 case 10:
                     number = 1000;
@@ -75,7 +75,7 @@ public class MergeTargetPanel : BasePanel
                     break;
             }
 
-            VARIABLE.Value.Find("Btn").GetButton().onClick.AddListener(() =>
+            item.Value.Find("Btn").GetButton().onClick.AddListener(() =>
             {
                 ConverCoin.Instace.UpdateCoins(ConvertCoinGetPanel.ButtonType.Four,
                     ConvertCoinGetPanel.ShowType.RedPack,
@@ -88,7 +88,7 @@ public class MergeTargetPanel : BasePanel
                         {
                             // Each claimed level sets its saved flag to 1. Data is saved and the
                             // panel redrawn only when the reward flow succeeds.
-                            switch (i)
+                            switch (lv)
                             {
                                 case 10:
                                     ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.GetUnlockRewardLv_10 = 1;
@@ -125,14 +125,14 @@ public class MergeTargetPanel : BasePanel
     void Refresh()
     {
         int unlockLv = ControlsBase<UserBaseInfoControl>.Instance.getUnlockCarLv();
-        foreach (var VARIABLE in mDic_lv_trans)
+        foreach (var item in mDic_lv_trans)
         {
             int getStatus = 0;
             // Below the milestone the state is 0. At or above it, the state is 1 if unclaimed and
             // 2 once the flag is 1.
-            if (unlockLv >= VARIABLE.Key)
+            if (unlockLv >= item.Key)
             {
-                switch (VARIABLE.Key)
+                switch (item.Key)
                 {
                     case 10:
                         getStatus = ControlsBase<UserBaseInfoControl>.Instance.m_UserInfo.GetUnlockRewardLv_10 == 1 ? 2 : 1;
@@ -153,7 +153,7 @@ public class MergeTargetPanel : BasePanel
                 getStatus = 0;
             }
 
-            SetItem(VARIABLE.Value, getStatus);
+            SetItem(item.Value, getStatus);
         }
 
         Lv_Show.text = string.Format("当前等级{0}级", unlockLv);

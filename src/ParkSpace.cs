@@ -71,24 +71,24 @@ public class ParkSpace : MonoBehaviour, IDropHandler
 
             // Highlights every other occupied slot whose car has the same level as the picked one,
             // meaning every valid merge target. This slot is excluded by its id.
-            foreach (var m_Car in ControlsBase<CarParkControl>.Instance.m_dictParkSpaceObj)
+            foreach (var item in ControlsBase<CarParkControl>.Instance.m_dictParkSpaceObj)
             {
                 if (ControlsBase<UserBaseInfoControl>.Instance.getThemeId() == (int)ThemeObject.新手主题)
                 {
-                    if (m_Car.Value.m_CarId != 0
-                        && m_Car.Value.m_ParkSpaceId != this.m_ParkSpaceId
-                        && ControlsBase<CarControl>.Instance.m_dictCarObj[m_CarId].m_CarLv == ControlsBase<CarControl>.Instance.m_dictCarObj[m_Car.Value.m_CarId].m_CarLv)
+                    if (item.Value.m_CarId != 0
+                        && item.Value.m_ParkSpaceId != this.m_ParkSpaceId
+                        && ControlsBase<CarControl>.Instance.m_dictCarObj[m_CarId].m_CarLv == ControlsBase<CarControl>.Instance.m_dictCarObj[item.Value.m_CarId].m_CarLv)
                     {
-                        m_Car.Value.transform.Find("tips").gameObject.SetActive(true);
+                        item.Value.transform.Find("tips").gameObject.SetActive(true);
                     }
                 }
                 else
                 {
-                    if (m_Car.Value.m_CarId != 0
-                        && m_Car.Value.m_ParkSpaceId != this.m_ParkSpaceId
-                        && ControlsBase<CarControl>.Instance.m_dictBeachCarObj[m_CarId].m_CarLv == ControlsBase<CarControl>.Instance.m_dictBeachCarObj[m_Car.Value.m_CarId].m_CarLv)
+                    if (item.Value.m_CarId != 0
+                        && item.Value.m_ParkSpaceId != this.m_ParkSpaceId
+                        && ControlsBase<CarControl>.Instance.m_dictBeachCarObj[m_CarId].m_CarLv == ControlsBase<CarControl>.Instance.m_dictBeachCarObj[item.Value.m_CarId].m_CarLv)
                     {
-                        m_Car.Value.transform.Find("tips").gameObject.SetActive(true);
+                        item.Value.transform.Find("tips").gameObject.SetActive(true);
                     }
                 }
 
@@ -109,9 +109,9 @@ public class ParkSpace : MonoBehaviour, IDropHandler
         Debug.Log(transform + ":OnTouchUp");
         // All highlight markers are cleared first, whichever branch runs, so none stay on after
         // release.
-        foreach (var m_Car in ControlsBase<CarParkControl>.Instance.m_dictParkSpaceObj)
+        foreach (var item in ControlsBase<CarParkControl>.Instance.m_dictParkSpaceObj)
         {
-            m_Car.Value.transform.Find("tips").gameObject.SetActive(false);
+            item.Value.transform.Find("tips").gameObject.SetActive(false);
         }
         ViewBase<GameView>.Instance.HideRecycle();
 
@@ -250,9 +250,9 @@ public class ParkSpace : MonoBehaviour, IDropHandler
     {
         // Touch state is cleared before any early return, so a drop never leaves highlights or the
         // recycle area showing.
-        foreach (var m_Car in ControlsBase<CarParkControl>.Instance.m_dictParkSpaceObj)
+        foreach (var item in ControlsBase<CarParkControl>.Instance.m_dictParkSpaceObj)
         {
-            m_Car.Value.transform.Find("tips").gameObject.SetActive(false);
+            item.Value.transform.Find("tips").gameObject.SetActive(false);
         }
         ViewBase<GameView>.Instance.HideRecycle();
 

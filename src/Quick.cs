@@ -57,10 +57,10 @@ public class Quick
                 minIndex = mList[j] < mList[minIndex] ? j : minIndex;
             }
 
-            // Despite its name, max holds the old value at i, which swaps into minIndex.
-            int max = mList[i];
+            // The old value at i swaps into minIndex.
+            int temp = mList[i];
             mList[i] = mList[minIndex];
-            mList[minIndex] = max;
+            mList[minIndex] = temp;
         }
 
         Debug.Log(ListToString(mList));

@@ -24,15 +24,15 @@ public class ReckonTime : MonoBehaviour
     {
         string todaySeconds = TimeExtension.GetToday() + "ReckonTime_Seconds";
         mSeconds = PlayerPrefsExtension.GetPlayerPrefsInt(todaySeconds, 0);
-        int mIndex = 0;
+        int tickCount = 0;
         Observable.Interval(TimeSpan.FromSeconds(1)).Subscribe(_ =>
         {
-            mIndex += 1;
+            tickCount += 1;
             // A second is counted only after Time.timeScale ticks; at timeScale 2 every second
             // tick counts, and at timeScale 1 or lower every tick counts.
-            if (mIndex >= Time.timeScale)
+            if (tickCount >= Time.timeScale)
             {
-                mIndex = 0;
+                tickCount = 0;
                 mSeconds += 1;
                 PlayerPrefsExtension.SetPlayerPrefsInt(todaySeconds, mSeconds);
             }

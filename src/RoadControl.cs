@@ -44,11 +44,11 @@ public class RoadControl : ControlsBase<RoadControl> {
         }
     }
 
-    public RoadCar GetRoadCarObj( int npcId ) {
-        if( !m_dictRoadCarObj.ContainsKey(npcId) ) {
+    public RoadCar GetRoadCarObj( int tag ) {
+        if( !m_dictRoadCarObj.ContainsKey(tag) ) {
             return null;
         }
-        return m_dictRoadCarObj[npcId];
+        return m_dictRoadCarObj[tag];
     }
 
     /// <summary>

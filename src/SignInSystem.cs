@@ -74,10 +74,10 @@ public class SignInSystem
             DateTime today = DateTime.Now;
 
             //time1-time2 time1比time2大多少
-            int i = (today - mlasttime).Days;
+            int days = (today - mlasttime).Days;
             // Either a full day has passed or the calendar date has changed. Either case counts as
             // a new day, so signing in again after midnight is allowed.
-            if (i > 0 || today.Date > mlasttime.Date)
+            if (days > 0 || today.Date > mlasttime.Date)
             {
                 isHad = false;
             }

@@ -27,6 +27,6 @@ public class StartArea : MonoBehaviour, IDropHandler
         Debug.Log("StartArea:OnDrop");
         if (ViewBase<GameView>.Instance.m_PickCarId == 0)
             return;
-        List<RoadCar> go = ControlsBase<RoadControl>.Instance.GetAllRoadCarObj();
+        List<RoadCar> roadCarList = ControlsBase<RoadControl>.Instance.GetAllRoadCarObj();
     }
 }

@@ -44,16 +44,16 @@ public class StringCalculation : Util.Singleton<StringCalculation>
     /// <summary>
     /// 字串除法
     /// </summary>
-    /// <param name="divisor">被除數和</param>
-    /// <param name="dividend"></param>
+    /// <param name="dividend">被除數和</param>
+    /// <param name="divisor"></param>
     /// <returns></returns>
-    public string GetStringDivide(string divisor, string dividend)
+    public string GetStringDivide(string dividend, string divisor)
     {
         // The first argument's digits are brought down one at a time and the second argument is
         // the value divided by; charNum3 is the running remainder, rowReturn the quotient digits,
         // countIndex the latest quotient digit and index the next digit to bring down.
-        List<char> charNum = divisor.ToCharArray().ToList();
-        List<char> charNum2 = dividend.ToCharArray().ToList();
+        List<char> charNum = dividend.ToCharArray().ToList();
+        List<char> charNum2 = divisor.ToCharArray().ToList();
         List<char> charNum3 = new List<char>();
         List<char> rowReturn = new List<char>();
         int countIndex = -1;
@@ -81,7 +81,7 @@ public class StringCalculation : Util.Singleton<StringCalculation>
             }
             // The quotient digit becomes the largest i whose multiple of the value does not exceed
             // the remainder; if even one times is too large, the '0' written above stays.
-            for (int i = 1; CompareTwoStringNum(GetListToString(charNum3), GetStringMultiply(dividend, i.ToString())) >= 0; i++)
+            for (int i = 1; CompareTwoStringNum(GetListToString(charNum3), GetStringMultiply(divisor, i.ToString())) >= 0; i++)
             {
                 rowReturn[countIndex] = Convert.ToChar(i.ToString());
             }
