@@ -12,7 +12,7 @@ public class CraftDataDefine {
     public int Item_ID;              //制作ID
     public string Item;             //制作道具	
     /// <summary>
-    /// Materials is a single string, and any list inside it is not split here.
+    /// Materials is a single string, and any list inside it is not split.
     /// </summary>
     public string Materials;               //制作材料	
     public int PlayerLevel;           //最低等级
@@ -31,7 +31,7 @@ public class CraftDataDefine {
     public string HorizontalSize;  //装饰种类      
     public string TableSize;      //地板与墙的关系
     /// <summary>
-    /// Offsets is a raw string, and nothing here parses it.
+    /// Offsets is a raw string, and nothing parses it.
     /// </summary>
     public string Offsets;
     /// <summary>

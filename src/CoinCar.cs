@@ -26,7 +26,7 @@ public class CoinCar
     }
 
     /// <summary>
-    /// Not read in the shown code.
+    /// Never read.
     /// </summary>
     bool mGameStartIsCreat = true;
 

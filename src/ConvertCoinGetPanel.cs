@@ -93,7 +93,7 @@ public class ConvertCoinGetPanel : BasePanel
     }
 
     /// <summary>
-    /// The ADAddcoins value is stored here, but this file never reads it.
+    /// The ADAddcoins value is stored here, but it is never read.
     /// </summary>
     public static void SetInfo(ShowType showType, ButtonType buttonType, ConverCoin.ConverCoinInfo info, int ADAddcoins, System.Action<int> callback,
         bool isBanClose = false)

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class PigBonus : MonoBehaviour
 {
     /// <summary>
-    /// Neither of these two fields is read in the shown code.
+    /// Neither of these two fields is read.
     /// </summary>
     private int m_ClickCount = 5;
     private float m_DeltaTime;
