@@ -99,6 +99,24 @@ public class GameRun
         return day.Year + "/" + day.Month + "/" + day.Day;
     }
 
+    // The saved gift state (GAME_GIFTINFO) with the level-three reward taken and, where an item is
+    // given, that gift item (still a box where isBox) waiting on the spot.
+    public static string Gifts(string spot = null, string item = null, bool isBox = false)
+    {
+        JsonArray keys = new JsonArray(), values = new JsonArray();
+        if (item != null)
+        {
+            keys.Add(spot);
+            values.Add(new JsonObject { ["ParkName"] = spot, ["ItemName"] = item, ["Number"] = 30, ["IsBox"] = isBox });
+        }
+        return new JsonObject
+        {
+            ["mList"] = "{\"target\":[]}",
+            ["mDIc"] = new JsonObject { ["keys"] = keys, ["values"] = values }.ToJsonString(),
+            ["mRewardLvList"] = "{\"target\":[3]}",
+        }.ToJsonString();
+    }
+
     // The lines printed by the n-th (0-based) "print path" command.
     public static string Printed(string output, string path, int n = 0)
     {

@@ -87,7 +87,7 @@ public class MainScreenJobsTests
     public void DayOfflineRewardDropsBoxesAfterTheLevelThreeRewardWasClaimed()
     {
         string output = new GameRun().Player("\"Lv\":5,\"UnlockCarLv\":6").Save("GAME_CREATGIFT", GameRun.Time(DateTime.Now.AddDays(-2)))
-            .Save("GAME_GIFTINFO", "{\"mList\":\"{\\\"target\\\":[]}\",\"mDIc\":\"{\\\"keys\\\":[],\\\"values\\\":[]}\",\"mRewardLvList\":\"{\\\"target\\\":[3]}\"}")
+            .Save("GAME_GIFTINFO", Gifts())
             .Play("wait 2.7\nprint SecPageCanvas\nwait 16\nprint " + Park.TrimEnd('/'));
         Assert.Contains("content \"获取离线奖励\"", output);
         Assert.Contains("Gift(Clone)", GameRun.Printed(output, Park.TrimEnd('/')));
@@ -97,9 +97,7 @@ public class MainScreenJobsTests
     [Fact]
     public void GiftBoxTappedJustBeforeItOpensItselfOpensOnce()
     {
-        string dic = "{\\\"keys\\\":[\\\"ParkSpace1\\\"],\\\"values\\\":[{\\\"ParkName\\\":\\\"ParkSpace1\\\",\\\"ItemName\\\":\\\"CoinPark(Clone)\\\",\\\"Number\\\":30,\\\"IsBox\\\":true}]}";
-        string gifts = "{\"mList\":\"{\\\"target\\\":[]}\",\"mDIc\":\"" + dic + "\",\"mRewardLvList\":\"{\\\"target\\\":[3]}\"}";
-        string output = new GameRun().Player("\"Lv\":5,\"UnlockCarLv\":6").Save("GAME_GIFTINFO", gifts)
+        string output = new GameRun().Player("\"Lv\":5,\"UnlockCarLv\":6").Save("GAME_GIFTINFO", Gifts("ParkSpace1", "CoinPark(Clone)", true))
             .Play("wait 11.7\nclick " + Park + "ParkSpace1/Gift(Clone)\nwait 3\nprint " + Park + "ParkSpace1");
         Assert.Contains("CoinPark(Clone)", GameRun.Printed(output, Park + "ParkSpace1"));
         Assert.DoesNotContain("Exception", output);
@@ -109,9 +107,7 @@ public class MainScreenJobsTests
     [Fact]
     public void UnclaimedGoldPileIsNotDoubledByAThemeSwitch()
     {
-        string dic = "{\\\"keys\\\":[\\\"ParkSpace1\\\"],\\\"values\\\":[{\\\"ParkName\\\":\\\"ParkSpace1\\\",\\\"ItemName\\\":\\\"CoinPark(Clone)\\\",\\\"Number\\\":30,\\\"IsBox\\\":false}]}";
-        string gifts = "{\"mList\":\"{\\\"target\\\":[]}\",\"mDIc\":\"" + dic + "\",\"mRewardLvList\":\"{\\\"target\\\":[3]}\"}";
-        string output = new GameRun().Player("\"Lv\":10,\"UnlockCarLv\":20").Save("GAME_GIFTINFO", gifts)
+        string output = new GameRun().Player("\"Lv\":10,\"UnlockCarLv\":20").Save("GAME_GIFTINFO", Gifts("ParkSpace1", "CoinPark(Clone)", false))
             .Start("click " + Mid + "beachBtn\nwait 8\nprint " + Park + "ParkSpace1");
         string spot = GameRun.Printed(output, Park + "ParkSpace1");
         Assert.Contains("SetThemeID:1", output);
@@ -136,7 +132,7 @@ public class MainScreenJobsTests
     public void SixLevelRewardDropsBoxesAfterTheLevelThreeRewardWasClaimed()
     {
         string output = new GameRun().Player("\"Lv\":14,\"UnlockCarLv\":6,\"Exp\":558,\"Gold\":1e9")
-            .Save("GAME_GIFTINFO", "{\"mList\":\"{\\\"target\\\":[]}\",\"mDIc\":\"{\\\"keys\\\":[],\\\"values\\\":[]}\",\"mRewardLvList\":\"{\\\"target\\\":[3]}\"}")
+            .Save("GAME_GIFTINFO", Gifts())
             .Start(BuyTwoAndMerge + "wait 16\nprint " + Park.TrimEnd('/'));
         Assert.Contains("[Analytics] event 'level_up'", output);
         Assert.Contains("Gift(Clone)", GameRun.Printed(output, Park.TrimEnd('/')));
@@ -145,9 +141,7 @@ public class MainScreenJobsTests
     [Fact]
     public void SavedExchangeCoinBoxOpensIntoExchangeCoins()
     {
-        string dic = "{\\\"keys\\\":[\\\"ParkSpace1\\\"],\\\"values\\\":[{\\\"ParkName\\\":\\\"ParkSpace1\\\",\\\"ItemName\\\":\\\"ConvertCoinPard(Clone)\\\",\\\"Number\\\":30,\\\"IsBox\\\":true}]}";
-        string gifts = "{\"mList\":\"{\\\"target\\\":[]}\",\"mDIc\":\"" + dic + "\",\"mRewardLvList\":\"{\\\"target\\\":[3]}\"}";
-        string output = new GameRun().Player("\"Lv\":5,\"UnlockCarLv\":6").Save("GAME_GIFTINFO", gifts)
+        string output = new GameRun().Player("\"Lv\":5,\"UnlockCarLv\":6").Save("GAME_GIFTINFO", Gifts("ParkSpace1", "ConvertCoinPard(Clone)", true))
             .Start("click " + Park + "ParkSpace1/Gift(Clone)\nwait 1.5\nclick " + Park + "ParkSpace1/ConvertCoinPard(Clone)\nwait 0.5\n"
                 + "click " + Panels + "ConvertCoinGetPanel(Clone)/Btn1\nwait 0.1\nprint SecPageCanvas");
         Assert.Contains("进入面板:ConvertCoinGetPanel(Clone)", output);

@@ -5,7 +5,6 @@
  * the helper's work — with the coin and flower fly-in of Coins_Flower.
  */
 using System;
-using System.Text.Json.Nodes;
 using Xunit;
 using static GameRun;
 
@@ -16,14 +15,7 @@ public class RewardPanelTests
     // A saved player with an opened gift's item (CoinPark / ConvertCoinPard) waiting on ParkSpace3.
     static GameRun GiftItem(string player, string item)
     {
-        JsonObject spot = new JsonObject { ["ParkName"] = "ParkSpace3", ["ItemName"] = item, ["Number"] = 30, ["IsBox"] = false };
-        JsonObject gifts = new JsonObject
-        {
-            ["mList"] = "{\"target\":[]}",
-            ["mDIc"] = new JsonObject { ["keys"] = new JsonArray("ParkSpace3"), ["values"] = new JsonArray(spot) }.ToJsonString(),
-            ["mRewardLvList"] = "{\"target\":[3]}",
-        };
-        return new GameRun().Player(player).Save("GAME_GIFTINFO", gifts.ToJsonString());
+        return new GameRun().Player(player).Save("GAME_GIFTINFO", Gifts("ParkSpace3", item));
     }
 
     // Via a merge that unlocks car level 4 (ButtonType.Four, close banned): the single claim pays
